@@ -1,0 +1,31 @@
+namespace WinApp.Sections.SubSections
+{
+    using System.ComponentModel;
+    using System.Windows.Forms;
+
+    using DatabaseLib.DataObject;
+    using Bridevan.Framework.Patterns;
+    using SoftwareERPLib;
+    using Caldazo.Psicotropicos.Lib.DataObjects;
+    using WinApp.Sections.Inputs;
+    using Psicoclass.Reportes;
+
+    public partial class EmployeeSubTableControl 
+    {
+        Container components;
+
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing && this.components != null)
+            {
+                this.components.Dispose();
+            }
+            base.Dispose(disposing);
+        }
+
+        private void InitializeComponent()
+        {
+            this.components = new Container();
+        }
+    }
+}

@@ -1,0 +1,12 @@
+namespace WinApp.Security
+{
+    using SoftwareERPLib.Livro;
+
+    interface ILoginProvider
+    {
+        /// <summary>
+        /// True when the user name and password pair is accepted.
+        /// </summary>
+        bool IsValidLogin(string userName, string password);
+    }
+}
