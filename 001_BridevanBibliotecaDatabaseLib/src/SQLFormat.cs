@@ -71,10 +71,32 @@ public class SQLFormat
 		return strRet;
 	}
 
+    /// <summary>
+    /// The other spellings the callers use stand for the same two operators; Operator writes
+    /// the SQL word, since ToString() of a value with several names may return any of them.
+    /// </summary>
     public enum EnumSQLLogic
     {
         AND,
-        OR
+        OR,
+        And = AND, and = AND, AND_CLAUSE = AND, AND_Logic = AND, AndLogic = AND, LOGIC_AND = AND, None = AND,
+        Or = OR, or = OR, OR_CLAUSE = OR, OrLogic = OR, LOGIC_OR = OR, LIKE = OR, WHERE = OR
+    }
+
+    private static string Operator(EnumSQLLogic udtLogic)
+    {
+        return udtLogic == EnumSQLLogic.OR ? "OR" : "AND";
+    }
+
+    /// <summary>Any field may match (OR); every word must match in it (AND).</summary>
+    public static string SuperLike(string[] strFieldsList, string strFindExpression)
+    {
+        return SuperLike(strFieldsList, strFindExpression, EnumSQLLogic.OR, EnumSQLLogic.AND);
+    }
+
+    public static string SuperLike(string strField, string strFindExpression)
+    {
+        return SuperLike(strField, strFindExpression, EnumSQLLogic.AND);
     }
 
     /// <summary>
@@ -93,7 +115,7 @@ public class SQLFormat
             // The operator goes only between fields. Each part is padded with spaces, so the
             // operator needs none of its own.
             if (Query.Length != 0)
-                Query.Append(udtLogicBetweenFields.ToString());
+                Query.Append(Operator(udtLogicBetweenFields));
 
             Query.Append(" (" + SuperLike(strField, strFindExpression, udtLogicBetweenExpressionParts) + ") ");
         }
@@ -125,7 +147,7 @@ public class SQLFormat
 			sb.Append(objFactory.Like(strField, strExpressions[i],true,true));
 			sb.Append(")");
 			if ((i+1) < strExpressions.Length)
-				sb.Append(" ").Append(udtLogicBetweenExpressionParts.ToString()).Append(" ");
+				sb.Append(" ").Append(Operator(udtLogicBetweenExpressionParts)).Append(" ");
 		}
 		sb.Append(")");
 

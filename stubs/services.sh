@@ -1,0 +1,24 @@
+# Starts, on this machine only, the services the tests and the program reach; sourced by test.sh.
+# PostgreSQL: a throw-away cluster in a temporary folder on a free localhost port; the tests read
+# its address from PSICO_PG (an Npgsql connection string without a database).
+
+free_port() { python3 -c 'import socket; s=socket.socket(); s.bind(("127.0.0.1", 0)); print(s.getsockname()[1])'; }
+
+start_services() {
+    local pgbin
+    pgbin=$(ls -d /usr/lib/postgresql/*/bin | sort -V | tail -1)
+    PG_DIR=$(mktemp -d)
+    chown postgres "$PG_DIR"
+    local port
+    port=$(free_port)
+    su postgres -c "$pgbin/initdb -D $PG_DIR/data -A trust -U postgres" > "$PG_DIR/initdb.log"
+    su postgres -c "$pgbin/pg_ctl -D $PG_DIR/data -l $PG_DIR/log -w -o '-p $port -k $PG_DIR -c listen_addresses=127.0.0.1' start" > /dev/null
+    export PSICO_PG="Server=127.0.0.1;Port=$port;User Id=postgres;Password=postgres;"
+    export PSICO_PG_PORT=$port
+}
+
+stop_services() {
+    local pgbin
+    pgbin=$(ls -d /usr/lib/postgresql/*/bin | sort -V | tail -1)
+    [ -n "${PG_DIR:-}" ] && su postgres -c "$pgbin/pg_ctl -D $PG_DIR/data -m fast stop" > /dev/null || true
+}
