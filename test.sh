@@ -5,6 +5,8 @@
 set -euo pipefail
 cd "$(dirname "$0")"
 export MONO_IOMAP=all
+# A lock folder of its own, so that no other Firebird process on the machine can block this run.
+export FIREBIRD_LOCK=$(mktemp -d)
 dotnet build Psicotropicos.sln -nologo -v q
 out=tests/bin/Debug/net48
 # Embedded Firebird: the driver loads "fbembed", the system's client library serves it.
@@ -14,4 +16,11 @@ source stubs/services.sh
 start_services
 trap stop_services EXIT
 runner=$(find "${NUGET_PACKAGES:-$HOME/.nuget/packages}/xunit.runner.console/2.9.3" -name xunit.console.exe -path '*net48*' | head -1)
-xvfb-run -a mono "$runner" "$out/Tests.dll" -parallel none "$@"
+status=0
+xvfb-run -a mono "$runner" "$out/Tests.dll" -parallel none -xml "$out/results.xml" "$@" || status=$?
+python3 - "$out/results.xml" <<'PY'
+import sys, xml.etree.ElementTree as ET
+a = ET.parse(sys.argv[1]).getroot().find("assembly")
+print("%s passed, %s failed, %s skipped" % (a.get("passed"), int(a.get("failed")) + int(a.get("errors")), a.get("skipped")))
+PY
+exit $status
