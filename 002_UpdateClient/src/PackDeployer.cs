@@ -159,6 +159,8 @@ namespace UpdateClient
 		/// </summary>
 		private void DeployDirectories()
 		{
+			// The temporary folder itself, for packages whose files all lie at the root.
+			Directory.CreateDirectory(this._tempPath);
 			Queue<string> directories = new Queue<string>(this._softPack.Directories);
 
 			while (true)
