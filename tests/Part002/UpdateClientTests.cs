@@ -103,8 +103,8 @@ namespace Tests.Part002
             deployer.StartDeploy();
             Assert.True(extracting.WaitOne(10000));
             // The worker stays in its first trace until Cancel has raised the flag.
-            new Timer(_ => release.Set(), null, 500, Timeout.Infinite);
-            deployer.Cancel();
+            using (new Timer(_ => release.Set(), null, 500, Timeout.Infinite))
+                deployer.Cancel();
 
             Assert.True(deployer.WaitOne(10000));
             Assert.Null(deployer.InnerException);
