@@ -353,7 +353,7 @@ namespace TalnoZa
 			List<FilterInfo> objList = new List<FilterInfo>();
 			// With no filter text every item is kept and gets no matches, so nothing is
 			// highlighted.
-			if (!filterText.HasText())
+			if (!CaldazoUtils.HasText(filterText))
 			{
 				foreach (HyperTextItem item in itemsList)
 				{
@@ -364,12 +364,12 @@ namespace TalnoZa
 			{
                 // Accents are removed from both the pattern and each item's text, and case is
                 // ignored, so the filter matches regardless of accents or case.
-                string strPattern = filterText.RemoveAccents().BuildPatternOr();
+                string strPattern = CaldazoUtils.BuildPatternOr(CaldazoUtils.RemoveAccents(filterText));
                 Regex objRegex = new Regex(strPattern, RegexOptions.IgnoreCase);
 
 				foreach (HyperTextItem item in itemsList)
 				{
-					MatchCollection objMatchCollection = objRegex.Matches(item.Text.RemoveAccents());
+					MatchCollection objMatchCollection = objRegex.Matches(CaldazoUtils.RemoveAccents(item.Text));
 					if (objMatchCollection.Count > 0)
 					{
 						Match[] objRegexMatches = new Match[objMatchCollection.Count];

@@ -417,8 +417,8 @@ namespace TalnoZa
 				// Define some interpolation positions
 				System.Drawing.Drawing2D.Blend Blend = new System.Drawing.Drawing2D.Blend();
                 
-				Blend.Factors = new float[] { 0.2f };
-				Blend.Positions = new float[] { 1.7f };
+				Blend.Factors = new float[] { 0.2f, 1f };
+				Blend.Positions = new float[] { 0f, 1f };
                 
 				// Apply the interpolation to the brush
 				Brush.Blend = Blend;

@@ -8,7 +8,7 @@ namespace TalnoZa.Buttons
 	/// <summary>
 	/// Summary description for LengthenButtonEventArgs.
 	/// </summary>
-	public class LengthenButtonEventArgs : EventArgs
+	public partial class LengthenButtonEventArgs : EventArgs
 	{
 		/// <summary>
 		/// Both amounts are stored as passed. No sign or range check is made here.

@@ -5,7 +5,7 @@ namespace TalnoZa.Buttons
     /// <summary>
     /// Carries the button that raised the event; the constructor rejects null.
     /// </summary>
-    public class LengthenButtonEventArgs : EventArgs
+    public partial class LengthenButtonEventArgs : EventArgs
     {
         private LengthenButton mobjButton;
 

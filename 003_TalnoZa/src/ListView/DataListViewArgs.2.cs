@@ -8,7 +8,7 @@ namespace TalnoZa.ListView
 	/// <summary>
 	/// Summary description for DataListViewArgs.
 	/// </summary>
-	public class DataListViewArgs : EventArgs
+	public partial class DataListViewArgs : EventArgs
 	{
 		/// <summary>
 		/// dr is stored as given, even when it is null.

@@ -5,7 +5,7 @@ namespace TalnoZa.ListView {
     /// Passed to ItemFill once an item's cells are filled, so handlers can restyle the item using
     /// its source row.
     /// </summary>
-    public class DataListViewArgs:EventArgs {
+    public partial class DataListViewArgs:EventArgs {
         private System.Windows.Forms.ListViewItem mobjItem;
         private System.Data.DataRow mobjDataRow;
 

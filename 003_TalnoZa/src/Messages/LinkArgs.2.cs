@@ -10,10 +10,10 @@ namespace TalnoZa.Messages
 	/// <summary>
 	/// Summary description for LinkArgs.
 	/// </summary>
-	public class LinkArgs : EventArgs
+	public partial class LinkArgs : EventArgs
 	{
 		/// <summary>
-		/// This class carries no data. Handlers get only the sender.
+		/// This constructor carries no data: LinkName and LinkText stay null.
 		/// </summary>
 		public LinkArgs()
 		{

@@ -4,7 +4,7 @@ namespace TalnoZa.Messages {
 	/// <summary>
 	/// Carries the name and visible text of the clicked link to LinkClicked handlers.
 	/// </summary>
-	public class LinkArgs : EventArgs {
+	public partial class LinkArgs : EventArgs {
 		private String mstrLinkName;		
 		private String mstrLinkText;
 

@@ -240,7 +240,7 @@ namespace WinApp.Security
             // htbEmail
             // 
             this.htbEmail.Blocked = false;
-            this.htbEmail.CollectionBehavior = TalnoZa.HyperTextBox.CollectionFillingBehavior.MatchAllSubstrings;
+            this.htbEmail.CollectionBehavior = TalnoZa.HyperTextBox.CollectionFillingBehavior.Simple;
             this.htbEmail.IsDigits = false;
             this.htbEmail.IsDropDown = false;
             this.htbEmail.Location = new System.Drawing.Point(56, 58);

@@ -256,8 +256,8 @@ namespace TalnoZa.Navigation.Pages
 
 			//manually calculates the blend
 			Blend blend = new Blend();
-			blend.Factors = new float[] { (float)0.2 };
-			blend.Positions = new float[] { (float)1.7 };
+			blend.Factors = new float[] { (float)0.2, 1f };
+			blend.Positions = new float[] { 0f, 1f };
 			gradient.Blend = blend;
 
 			g.FillRectangle(gradient, topRect);

@@ -57,7 +57,7 @@ namespace WinApp.Sections.DrugstoreControls
             // htbEmployee
             // 
             this.htbEmployee.Blocked = true;
-            this.htbEmployee.CollectionBehavior = TalnoZa.HyperTextBox.CollectionFillingBehavior.OnSearchContains;
+            this.htbEmployee.CollectionBehavior = TalnoZa.HyperTextBox.CollectionFillingBehavior.Complex;
             this.htbEmployee.DataFieldText = "NAME";
             this.htbEmployee.DataFieldValue = "ID";
             this.htbEmployee.DataTable = "EMPLOYEE";

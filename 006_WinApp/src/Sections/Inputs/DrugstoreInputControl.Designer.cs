@@ -93,7 +93,7 @@ namespace WinApp.Sections.Inputs
             // htbName
             // 
             this.htbName.Blocked = false;
-            this.htbName.CollectionBehavior = TalnoZa.HyperTextBox.CollectionFillingBehavior.ItemStartMatch;
+            this.htbName.CollectionBehavior = TalnoZa.HyperTextBox.CollectionFillingBehavior.Simple;
             this.htbName.IsDigits = false;
             this.htbName.IsDropDown = false;
             this.htbName.Location = new System.Drawing.Point(20, 26);
@@ -116,7 +116,7 @@ namespace WinApp.Sections.Inputs
             // htbCNPJ
             // 
             this.htbCNPJ.Blocked = false;
-            this.htbCNPJ.CollectionBehavior = TalnoZa.HyperTextBox.CollectionFillingBehavior.ItemStartMatch;
+            this.htbCNPJ.CollectionBehavior = TalnoZa.HyperTextBox.CollectionFillingBehavior.Simple;
             this.htbCNPJ.IsDigits = false;
             this.htbCNPJ.IsDropDown = false;
             this.htbCNPJ.Location = new System.Drawing.Point(490, 26);
@@ -150,7 +150,7 @@ namespace WinApp.Sections.Inputs
             // htbLicence
             // 
             this.htbLicence.Blocked = false;
-            this.htbLicence.CollectionBehavior = TalnoZa.HyperTextBox.CollectionFillingBehavior.ItemStartMatch;
+            this.htbLicence.CollectionBehavior = TalnoZa.HyperTextBox.CollectionFillingBehavior.Simple;
             this.htbLicence.IsDigits = false;
             this.htbLicence.IsDropDown = false;
             this.htbLicence.Location = new System.Drawing.Point(20, 67);
@@ -173,7 +173,7 @@ namespace WinApp.Sections.Inputs
             // htbRegion
             // 
             this.htbRegion.Blocked = true;
-            this.htbRegion.CollectionBehavior = TalnoZa.HyperTextBox.CollectionFillingBehavior.ItemStartMatch;
+            this.htbRegion.CollectionBehavior = TalnoZa.HyperTextBox.CollectionFillingBehavior.Simple;
             this.htbRegion.IsDigits = false;
             this.htbRegion.IsDropDown = false;
             this.htbRegion.Location = new System.Drawing.Point(148, 67);
@@ -196,7 +196,7 @@ namespace WinApp.Sections.Inputs
             // htbAddress
             // 
             this.htbAddress.Blocked = false;
-            this.htbAddress.CollectionBehavior = TalnoZa.HyperTextBox.CollectionFillingBehavior.ItemStartMatch;
+            this.htbAddress.CollectionBehavior = TalnoZa.HyperTextBox.CollectionFillingBehavior.Simple;
             this.htbAddress.IsDigits = false;
             this.htbAddress.IsDropDown = false;
             this.htbAddress.Location = new System.Drawing.Point(276, 67);
@@ -219,7 +219,7 @@ namespace WinApp.Sections.Inputs
             // htbCity
             // 
             this.htbCity.Blocked = false;
-            this.htbCity.CollectionBehavior = TalnoZa.HyperTextBox.CollectionFillingBehavior.ItemStartMatch;
+            this.htbCity.CollectionBehavior = TalnoZa.HyperTextBox.CollectionFillingBehavior.Simple;
             this.htbCity.IsDigits = false;
             this.htbCity.IsDropDown = false;
             this.htbCity.Location = new System.Drawing.Point(20, 108);
@@ -242,7 +242,7 @@ namespace WinApp.Sections.Inputs
             // htbFone
             // 
             this.htbFone.Blocked = false;
-            this.htbFone.CollectionBehavior = TalnoZa.HyperTextBox.CollectionFillingBehavior.ItemStartMatch;
+            this.htbFone.CollectionBehavior = TalnoZa.HyperTextBox.CollectionFillingBehavior.Simple;
             this.htbFone.IsDigits = false;
             this.htbFone.IsDropDown = false;
             this.htbFone.Location = new System.Drawing.Point(276, 108);
@@ -266,7 +266,7 @@ namespace WinApp.Sections.Inputs
             // htbFax
             // 
             this.htbFax.Blocked = false;
-            this.htbFax.CollectionBehavior = TalnoZa.HyperTextBox.CollectionFillingBehavior.ItemStartMatch;
+            this.htbFax.CollectionBehavior = TalnoZa.HyperTextBox.CollectionFillingBehavior.Simple;
             this.htbFax.IsDigits = false;
             this.htbFax.IsDropDown = false;
             this.htbFax.Location = new System.Drawing.Point(445, 108);

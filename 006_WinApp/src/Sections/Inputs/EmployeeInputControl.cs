@@ -273,7 +273,7 @@ namespace WinApp.Sections.Inputs
             // htbName
             // 
             this.htbName.Blocked = false;
-            this.htbName.CollectionBehavior = TalnoZa.HyperTextBox.CollectionFillingBehavior.All;
+            this.htbName.CollectionBehavior = TalnoZa.HyperTextBox.CollectionFillingBehavior.Simple;
             this.htbName.IsDigits = false;
             this.htbName.IsDropDown = false;
             this.htbName.Location = new System.Drawing.Point(20, 26);
@@ -287,7 +287,7 @@ namespace WinApp.Sections.Inputs
             // htbRegister
             // 
             this.htbRegister.Blocked = false;
-            this.htbRegister.CollectionBehavior = TalnoZa.HyperTextBox.CollectionFillingBehavior.All;
+            this.htbRegister.CollectionBehavior = TalnoZa.HyperTextBox.CollectionFillingBehavior.Simple;
             this.htbRegister.IsDigits = false;
             this.htbRegister.IsDropDown = false;
             this.htbRegister.Location = new System.Drawing.Point(20, 65);
@@ -301,7 +301,7 @@ namespace WinApp.Sections.Inputs
             // htbCpf
             // 
             this.htbCpf.Blocked = false;
-            this.htbCpf.CollectionBehavior = TalnoZa.HyperTextBox.CollectionFillingBehavior.All;
+            this.htbCpf.CollectionBehavior = TalnoZa.HyperTextBox.CollectionFillingBehavior.Simple;
             this.htbCpf.IsDigits = false;
             this.htbCpf.IsDropDown = false;
             this.htbCpf.Location = new System.Drawing.Point(212, 65);
@@ -352,7 +352,7 @@ namespace WinApp.Sections.Inputs
             // htbCrf
             // 
             this.htbCrf.Blocked = false;
-            this.htbCrf.CollectionBehavior = TalnoZa.HyperTextBox.CollectionFillingBehavior.All;
+            this.htbCrf.CollectionBehavior = TalnoZa.HyperTextBox.CollectionFillingBehavior.Simple;
             this.htbCrf.IsDigits = false;
             this.htbCrf.IsDropDown = false;
             this.htbCrf.Location = new System.Drawing.Point(321, 65);
@@ -375,7 +375,7 @@ namespace WinApp.Sections.Inputs
             // htbRegion
             // 
             this.htbRegion.Blocked = true;
-            this.htbRegion.CollectionBehavior = TalnoZa.HyperTextBox.CollectionFillingBehavior.All;
+            this.htbRegion.CollectionBehavior = TalnoZa.HyperTextBox.CollectionFillingBehavior.Simple;
             this.htbRegion.IsDigits = false;
             this.htbRegion.IsDropDown = true;
             this.htbRegion.Location = new System.Drawing.Point(430, 65);

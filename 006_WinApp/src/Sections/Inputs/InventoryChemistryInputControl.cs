@@ -122,7 +122,7 @@ namespace WinApp.Sections.Inputs
             // htbManufactureGroup
             // 
             this.htbManufactureGroup.Blocked = false;
-            this.htbManufactureGroup.CollectionBehavior = TalnoZa.HyperTextBox.CollectionFillingBehavior.ValuesOnly;
+            this.htbManufactureGroup.CollectionBehavior = TalnoZa.HyperTextBox.CollectionFillingBehavior.Complex;
             this.htbManufactureGroup.DataFieldText = "m.NUMBER";
             this.htbManufactureGroup.DataFieldValue = "m.id";
             this.htbManufactureGroup.IsDigits = false;
@@ -169,7 +169,7 @@ namespace WinApp.Sections.Inputs
             // htbLength
             // 
             this.htbLength.Blocked = false;
-            this.htbLength.CollectionBehavior = TalnoZa.HyperTextBox.CollectionFillingBehavior.ValuesAndDescriptions;
+            this.htbLength.CollectionBehavior = TalnoZa.HyperTextBox.CollectionFillingBehavior.Simple;
             this.htbLength.IsDigits = false;
             this.htbLength.IsDropDown = false;
             this.htbLength.Location = new System.Drawing.Point(518, 62);
@@ -183,7 +183,7 @@ namespace WinApp.Sections.Inputs
             // htbManufacture
             // 
             this.htbManufacture.Blocked = false;
-            this.htbManufacture.CollectionBehavior = TalnoZa.HyperTextBox.CollectionFillingBehavior.ValuesOnly;
+            this.htbManufacture.CollectionBehavior = TalnoZa.HyperTextBox.CollectionFillingBehavior.Complex;
             this.htbManufacture.DataFieldText = "NAME";
             this.htbManufacture.DataFieldValue = "ID";
             this.htbManufacture.DataTable = "MANUFACTURE";
@@ -212,7 +212,7 @@ namespace WinApp.Sections.Inputs
             // htbMeasureType
             // 
             this.htbMeasureType.Blocked = true;
-            this.htbMeasureType.CollectionBehavior = TalnoZa.HyperTextBox.CollectionFillingBehavior.ValuesAndDescriptions;
+            this.htbMeasureType.CollectionBehavior = TalnoZa.HyperTextBox.CollectionFillingBehavior.Simple;
             this.htbMeasureType.IsDigits = false;
             this.htbMeasureType.IsDropDown = true;
             this.htbMeasureType.Location = new System.Drawing.Point(308, 62);
@@ -229,7 +229,7 @@ namespace WinApp.Sections.Inputs
             // htbSupplier
             // 
             this.htbSupplier.Blocked = true;
-            this.htbSupplier.CollectionBehavior = TalnoZa.HyperTextBox.CollectionFillingBehavior.ValuesOnly;
+            this.htbSupplier.CollectionBehavior = TalnoZa.HyperTextBox.CollectionFillingBehavior.Complex;
             this.htbSupplier.DataFieldText = "NAME_CNPJ";
             this.htbSupplier.DataFieldValue = "ID";
             this.htbSupplier.DataTable = "VW_SUPPLIER";
@@ -259,7 +259,7 @@ namespace WinApp.Sections.Inputs
             // htbProduct
             // 
             this.htbProduct.Blocked = false;
-            this.htbProduct.CollectionBehavior = TalnoZa.HyperTextBox.CollectionFillingBehavior.ValuesOnly;
+            this.htbProduct.CollectionBehavior = TalnoZa.HyperTextBox.CollectionFillingBehavior.Complex;
             this.htbProduct.DataFieldText = "FULL_NAME";
             this.htbProduct.DataFieldValue = "PRODUCT_ID";
             this.htbProduct.DataTable = "vw_prod_chemistry_manufacture";
@@ -279,7 +279,7 @@ namespace WinApp.Sections.Inputs
             // htbCodeDCB
             // 
             this.htbCodeDCB.Blocked = false;
-            this.htbCodeDCB.CollectionBehavior = TalnoZa.HyperTextBox.CollectionFillingBehavior.ValuesAndDescriptions;
+            this.htbCodeDCB.CollectionBehavior = TalnoZa.HyperTextBox.CollectionFillingBehavior.Simple;
             this.htbCodeDCB.IsDigits = false;
             this.htbCodeDCB.IsDropDown = false;
             this.htbCodeDCB.Location = new System.Drawing.Point(308, 23);

@@ -111,7 +111,7 @@ namespace WinApp.Sections.Inputs
             // htbList
             // 
             this.htbList.Blocked = true;
-            this.htbList.CollectionBehavior = TalnoZa.HyperTextBox.CollectionFillingBehavior.Manual;
+            this.htbList.CollectionBehavior = TalnoZa.HyperTextBox.CollectionFillingBehavior.Simple;
             this.htbList.IsDigits = false;
             this.htbList.IsDropDown = true;
             this.htbList.Location = new Point(302, 64);
@@ -125,7 +125,7 @@ namespace WinApp.Sections.Inputs
             // htbCodeDCB
             // 
             this.htbCodeDCB.Blocked = true;
-            this.htbCodeDCB.CollectionBehavior = TalnoZa.HyperTextBox.CollectionFillingBehavior.Automatic;
+            this.htbCodeDCB.CollectionBehavior = TalnoZa.HyperTextBox.CollectionFillingBehavior.Complex;
             this.htbCodeDCB.DataFieldText = "NAME";
             this.htbCodeDCB.DataFieldValue = "CODE_DCB";
             this.htbCodeDCB.IsDigits = false;
@@ -167,7 +167,7 @@ namespace WinApp.Sections.Inputs
             // htbManufactureGroupNumber
             // 
             this.htbManufactureGroupNumber.Blocked = false;
-            this.htbManufactureGroupNumber.CollectionBehavior = TalnoZa.HyperTextBox.CollectionFillingBehavior.Automatic;
+            this.htbManufactureGroupNumber.CollectionBehavior = TalnoZa.HyperTextBox.CollectionFillingBehavior.Complex;
             this.htbManufactureGroupNumber.DataFieldText = "m.NUMBER";
             this.htbManufactureGroupNumber.DataFieldValue = "m.id";
             this.htbManufactureGroupNumber.IsDigits = false;
@@ -185,7 +185,7 @@ namespace WinApp.Sections.Inputs
             // htbLength
             // 
             this.htbLength.Blocked = false;
-            this.htbLength.CollectionBehavior = TalnoZa.HyperTextBox.CollectionFillingBehavior.Manual;
+            this.htbLength.CollectionBehavior = TalnoZa.HyperTextBox.CollectionFillingBehavior.Simple;
             this.htbLength.IsDigits = false;
             this.htbLength.IsDropDown = false;
             this.htbLength.Location = new Point(567, 64);
@@ -199,7 +199,7 @@ namespace WinApp.Sections.Inputs
             // htbProduct
             // 
             this.htbProduct.Blocked = true;
-            this.htbProduct.CollectionBehavior = TalnoZa.HyperTextBox.CollectionFillingBehavior.Automatic;
+            this.htbProduct.CollectionBehavior = TalnoZa.HyperTextBox.CollectionFillingBehavior.Complex;
             this.htbProduct.DataFieldText = "FULL_NAME";
             this.htbProduct.DataFieldValue = "PRODUCT_ID";
             this.htbProduct.DataTable = "VW_PROD_MEDICINE_MANUFACTURE";

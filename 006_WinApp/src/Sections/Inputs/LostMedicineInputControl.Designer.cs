@@ -132,7 +132,7 @@ namespace WinApp.Sections.Inputs
             // htbLostDate
             // 
             this.htbLostDate.Blocked = false;
-            this.htbLostDate.CollectionBehavior = TalnoZa.HyperTextBox.CollectionFillingBehavior.Fixed;
+            this.htbLostDate.CollectionBehavior = TalnoZa.HyperTextBox.CollectionFillingBehavior.Simple;
             this.htbLostDate.IsDigits = false;
             this.htbLostDate.IsDropDown = false;
             this.htbLostDate.Location = new System.Drawing.Point(561, 65);
@@ -159,7 +159,7 @@ namespace WinApp.Sections.Inputs
             // htbLength
             // 
             this.htbLength.Blocked = false;
-            this.htbLength.CollectionBehavior = TalnoZa.HyperTextBox.CollectionFillingBehavior.Fixed;
+            this.htbLength.CollectionBehavior = TalnoZa.HyperTextBox.CollectionFillingBehavior.Simple;
             this.htbLength.IsDigits = false;
             this.htbLength.IsDropDown = false;
             this.htbLength.Location = new System.Drawing.Point(520, 65);
@@ -183,7 +183,7 @@ namespace WinApp.Sections.Inputs
             // htbProduct
             // 
             this.htbProduct.Blocked = true;
-            this.htbProduct.CollectionBehavior = TalnoZa.HyperTextBox.CollectionFillingBehavior.DataBind;
+            this.htbProduct.CollectionBehavior = TalnoZa.HyperTextBox.CollectionFillingBehavior.Complex;
             this.htbProduct.DataFieldText = "FULL_NAME";
             this.htbProduct.DataFieldValue = "PRODUCT_ID";
             this.htbProduct.DataTable = "VW_PROD_MEDICINE_MANUFACTURE";
@@ -229,7 +229,7 @@ namespace WinApp.Sections.Inputs
             // htbMotive
             // 
             this.htbMotive.Blocked = false;
-            this.htbMotive.CollectionBehavior = TalnoZa.HyperTextBox.CollectionFillingBehavior.Fixed;
+            this.htbMotive.CollectionBehavior = TalnoZa.HyperTextBox.CollectionFillingBehavior.Simple;
             this.htbMotive.IsDigits = false;
             this.htbMotive.IsDropDown = true;
             this.htbMotive.Location = new System.Drawing.Point(20, 65);
@@ -243,7 +243,7 @@ namespace WinApp.Sections.Inputs
             // htbManufactureGroupNumber
             // 
             this.htbManufactureGroupNumber.Blocked = true;
-            this.htbManufactureGroupNumber.CollectionBehavior = TalnoZa.HyperTextBox.CollectionFillingBehavior.DataBind;
+            this.htbManufactureGroupNumber.CollectionBehavior = TalnoZa.HyperTextBox.CollectionFillingBehavior.Complex;
             this.htbManufactureGroupNumber.DataFieldText = "NUMBER";
             this.htbManufactureGroupNumber.DataFieldValue = "ID";
             this.htbManufactureGroupNumber.IsDigits = false;

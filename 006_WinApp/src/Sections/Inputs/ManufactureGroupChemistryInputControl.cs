@@ -105,7 +105,7 @@ namespace WinApp.Sections.Inputs
 			// htbNumber
 			// 
 			this.htbNumber.Blocked = false;
-			this.htbNumber.CollectionBehavior = TalnoZa.HyperTextBox.CollectionFillingBehavior.Search;
+			this.htbNumber.CollectionBehavior = TalnoZa.HyperTextBox.CollectionFillingBehavior.Simple;
 			this.htbNumber.IsDropDown = false;
 			this.htbNumber.Location = new System.Drawing.Point(407, 26);
 			this.htbNumber.Name = "htbNumber";
@@ -135,7 +135,7 @@ namespace WinApp.Sections.Inputs
 			// htbLength
 			// 
 			this.htbLength.Blocked = false;
-			this.htbLength.CollectionBehavior = TalnoZa.HyperTextBox.CollectionFillingBehavior.Search;
+			this.htbLength.CollectionBehavior = TalnoZa.HyperTextBox.CollectionFillingBehavior.Simple;
 			this.htbLength.IsDropDown = false;
 			this.htbLength.Location = new System.Drawing.Point(20, 65);
 			this.htbLength.Name = "htbLength";
@@ -156,7 +156,7 @@ namespace WinApp.Sections.Inputs
 			// htbProduct
 			// 
 			this.htbProduct.Blocked = true;
-			this.htbProduct.CollectionBehavior = TalnoZa.HyperTextBox.CollectionFillingBehavior.Default;
+			this.htbProduct.CollectionBehavior = TalnoZa.HyperTextBox.CollectionFillingBehavior.Complex;
 			this.htbProduct.DataFieldText = "NAME";
 			this.htbProduct.DataFieldValue = "ID";
 			this.htbProduct.DataTable = "PRODUCT";
@@ -174,7 +174,7 @@ namespace WinApp.Sections.Inputs
 			// htbSupplier
 			// 
 			this.htbSupplier.Blocked = true;
-			this.htbSupplier.CollectionBehavior = TalnoZa.HyperTextBox.CollectionFillingBehavior.Default;
+			this.htbSupplier.CollectionBehavior = TalnoZa.HyperTextBox.CollectionFillingBehavior.Complex;
 			this.htbSupplier.DataFieldText = "NAME";
 			this.htbSupplier.DataFieldValue = "ID";
 			this.htbSupplier.DataTable = "VW_SUPPLIER";

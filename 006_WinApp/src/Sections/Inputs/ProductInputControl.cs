@@ -104,7 +104,7 @@ namespace WinApp.Sections.Inputs
             // htbRegisterMS
             // 
             this.htbRegisterMS.Blocked = false;
-            this.htbRegisterMS.CollectionBehavior = TalnoZa.HyperTextBox.CollectionFillingBehavior.Instant;
+            this.htbRegisterMS.CollectionBehavior = TalnoZa.HyperTextBox.CollectionFillingBehavior.Simple;
             this.htbRegisterMS.IsDigits = false;
             this.htbRegisterMS.IsDropDown = false;
             this.htbRegisterMS.Location = new System.Drawing.Point(20, 68);
@@ -119,7 +119,7 @@ namespace WinApp.Sections.Inputs
             // htbName
             // 
             this.htbName.Blocked = false;
-            this.htbName.CollectionBehavior = TalnoZa.HyperTextBox.CollectionFillingBehavior.Instant;
+            this.htbName.CollectionBehavior = TalnoZa.HyperTextBox.CollectionFillingBehavior.Simple;
             this.htbName.IsDigits = false;
             this.htbName.IsDropDown = false;
             this.htbName.Location = new System.Drawing.Point(20, 26);
@@ -151,7 +151,7 @@ namespace WinApp.Sections.Inputs
             // htbManufacture
             // 
             this.htbManufacture.Blocked = true;
-            this.htbManufacture.CollectionBehavior = TalnoZa.HyperTextBox.CollectionFillingBehavior.Overloaded;
+            this.htbManufacture.CollectionBehavior = TalnoZa.HyperTextBox.CollectionFillingBehavior.Complex;
             this.htbManufacture.DataFieldText = "NAME";
             this.htbManufacture.DataFieldValue = "ID";
             this.htbManufacture.DataTable = "MANUFACTURE";
@@ -188,7 +188,7 @@ namespace WinApp.Sections.Inputs
             // htbCodeDCB
             // 
             this.htbCodeDCB.Blocked = true;
-            this.htbCodeDCB.CollectionBehavior = TalnoZa.HyperTextBox.CollectionFillingBehavior.Overloaded;
+            this.htbCodeDCB.CollectionBehavior = TalnoZa.HyperTextBox.CollectionFillingBehavior.Complex;
             this.htbCodeDCB.DataFieldText = "NAME";
             this.htbCodeDCB.DataFieldValue = "CODE_DCB";
             this.htbCodeDCB.IsDigits = false;
@@ -230,7 +230,7 @@ namespace WinApp.Sections.Inputs
             // htbList
             // 
             this.htbList.Blocked = true;
-            this.htbList.CollectionBehavior = TalnoZa.HyperTextBox.CollectionFillingBehavior.Instant;
+            this.htbList.CollectionBehavior = TalnoZa.HyperTextBox.CollectionFillingBehavior.Simple;
             this.htbList.IsDigits = false;
             this.htbList.IsDropDown = true;
             this.htbList.Location = new System.Drawing.Point(441, 107);

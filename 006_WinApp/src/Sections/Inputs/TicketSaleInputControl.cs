@@ -261,7 +261,7 @@ namespace WinApp.Sections.Inputs
             // htbNumber
             // 
             this.htbNumber.Blocked = false;
-            this.htbNumber.CollectionBehavior = TalnoZa.HyperTextBox.CollectionFillingBehavior.OnInput;
+            this.htbNumber.CollectionBehavior = TalnoZa.HyperTextBox.CollectionFillingBehavior.Simple;
             this.htbNumber.IsDropDown = false;
             this.htbNumber.Location = new System.Drawing.Point(20, 65);
             this.htbNumber.Name = "htbNumber";
@@ -273,7 +273,7 @@ namespace WinApp.Sections.Inputs
             // htbDate
             // 
             this.htbDate.Blocked = false;
-            this.htbDate.CollectionBehavior = TalnoZa.HyperTextBox.CollectionFillingBehavior.OnInput;
+            this.htbDate.CollectionBehavior = TalnoZa.HyperTextBox.CollectionFillingBehavior.Simple;
             this.htbDate.IsDropDown = false;
             this.htbDate.Location = new System.Drawing.Point(325, 65);
             this.htbDate.Mask = "00/00/00";
@@ -305,7 +305,7 @@ namespace WinApp.Sections.Inputs
             // htbType
             // 
             this.htbType.Blocked = true;
-            this.htbType.CollectionBehavior = TalnoZa.HyperTextBox.CollectionFillingBehavior.OnInput;
+            this.htbType.CollectionBehavior = TalnoZa.HyperTextBox.CollectionFillingBehavior.Simple;
             this.htbType.IsDropDown = true;
             this.htbType.Location = new System.Drawing.Point(390, 65);
             this.htbType.Name = "htbType";
@@ -318,7 +318,7 @@ namespace WinApp.Sections.Inputs
             // htbOrigin
             // 
             this.htbOrigin.Blocked = true;
-            this.htbOrigin.CollectionBehavior = TalnoZa.HyperTextBox.CollectionFillingBehavior.OnInit;
+            this.htbOrigin.CollectionBehavior = TalnoZa.HyperTextBox.CollectionFillingBehavior.Complex;
             this.htbOrigin.DataFieldText = "CNPJ_NAME";
             this.htbOrigin.DataFieldValue = "ID";
             this.htbOrigin.DataTable = "VW_SUPPLIER_DRUGSTORE";
@@ -335,7 +335,7 @@ namespace WinApp.Sections.Inputs
             // htbDestiny
             // 
             this.htbDestiny.Blocked = true;
-            this.htbDestiny.CollectionBehavior = TalnoZa.HyperTextBox.CollectionFillingBehavior.OnInit;
+            this.htbDestiny.CollectionBehavior = TalnoZa.HyperTextBox.CollectionFillingBehavior.Complex;
             this.htbDestiny.DataFieldText = "CNPJ_NAME";
             this.htbDestiny.DataFieldValue = "ID";
             this.htbDestiny.DataTable = "VW_SUPPLIER_DRUGSTORE";

@@ -128,7 +128,7 @@ namespace WinApp.Sections.Inputs
             // htbTicketSaleOrigin
             // 
             this.htbTicketSaleOrigin.Blocked = true;
-            this.htbTicketSaleOrigin.CollectionBehavior = TalnoZa.HyperTextBox.CollectionFillingBehavior.OnDropDown;
+            this.htbTicketSaleOrigin.CollectionBehavior = TalnoZa.HyperTextBox.CollectionFillingBehavior.Complex;
             this.htbTicketSaleOrigin.DataFieldText = "CNPJ_NAME";
             this.htbTicketSaleOrigin.DataFieldValue = "ID";
             this.htbTicketSaleOrigin.IsDigits = false;
@@ -148,7 +148,7 @@ namespace WinApp.Sections.Inputs
             // htbTicketSaleDestiny
             // 
             this.htbTicketSaleDestiny.Blocked = true;
-            this.htbTicketSaleDestiny.CollectionBehavior = TalnoZa.HyperTextBox.CollectionFillingBehavior.OnDropDown;
+            this.htbTicketSaleDestiny.CollectionBehavior = TalnoZa.HyperTextBox.CollectionFillingBehavior.Complex;
             this.htbTicketSaleDestiny.DataFieldText = "CNPJ_NAME";
             this.htbTicketSaleDestiny.DataFieldValue = "ID";
             this.htbTicketSaleDestiny.IsDigits = false;
@@ -177,7 +177,7 @@ namespace WinApp.Sections.Inputs
             // htbTicketSaleDate
             // 
             this.htbTicketSaleDate.Blocked = false;
-            this.htbTicketSaleDate.CollectionBehavior = TalnoZa.HyperTextBox.CollectionFillingBehavior.Manually;
+            this.htbTicketSaleDate.CollectionBehavior = TalnoZa.HyperTextBox.CollectionFillingBehavior.Simple;
             this.htbTicketSaleDate.IsDigits = false;
             this.htbTicketSaleDate.IsDropDown = false;
             this.htbTicketSaleDate.Location = new System.Drawing.Point(189, 26);
@@ -220,7 +220,7 @@ namespace WinApp.Sections.Inputs
             // htbTicketSaleNumber
             // 
             this.htbTicketSaleNumber.Blocked = false;
-            this.htbTicketSaleNumber.CollectionBehavior = TalnoZa.HyperTextBox.CollectionFillingBehavior.OnDropDown;
+            this.htbTicketSaleNumber.CollectionBehavior = TalnoZa.HyperTextBox.CollectionFillingBehavior.Complex;
             this.htbTicketSaleNumber.DataFieldText = "NUMBER";
             this.htbTicketSaleNumber.DataFieldValue = "ID";
             this.htbTicketSaleNumber.IsDigits = true;
@@ -251,7 +251,7 @@ namespace WinApp.Sections.Inputs
             // htbLength
             // 
             this.htbLength.Blocked = false;
-            this.htbLength.CollectionBehavior = TalnoZa.HyperTextBox.CollectionFillingBehavior.Manually;
+            this.htbLength.CollectionBehavior = TalnoZa.HyperTextBox.CollectionFillingBehavior.Simple;
             this.htbLength.IsDigits = false;
             this.htbLength.IsDropDown = false;
             this.htbLength.Location = new System.Drawing.Point(521, 104);
@@ -266,7 +266,7 @@ namespace WinApp.Sections.Inputs
             // htbTransferDate
             // 
             this.htbTransferDate.Blocked = false;
-            this.htbTransferDate.CollectionBehavior = TalnoZa.HyperTextBox.CollectionFillingBehavior.Manually;
+            this.htbTransferDate.CollectionBehavior = TalnoZa.HyperTextBox.CollectionFillingBehavior.Simple;
             this.htbTransferDate.IsDigits = false;
             this.htbTransferDate.IsDropDown = false;
             this.htbTransferDate.Location = new System.Drawing.Point(554, 104);
@@ -283,7 +283,7 @@ namespace WinApp.Sections.Inputs
             // htbProduct
             // 
             this.htbProduct.Blocked = true;
-            this.htbProduct.CollectionBehavior = TalnoZa.HyperTextBox.CollectionFillingBehavior.OnDropDown;
+            this.htbProduct.CollectionBehavior = TalnoZa.HyperTextBox.CollectionFillingBehavior.Complex;
             this.htbProduct.DataFieldText = "FULL_NAME";
             this.htbProduct.DataFieldValue = "PRODUCT_ID";
             this.htbProduct.DataTable = "VW_PROD_MEDICINE_MANUFACTURE";
@@ -329,7 +329,7 @@ namespace WinApp.Sections.Inputs
             // htbManufactureGroupNumber
             // 
             this.htbManufactureGroupNumber.Blocked = true;
-            this.htbManufactureGroupNumber.CollectionBehavior = TalnoZa.HyperTextBox.CollectionFillingBehavior.OnDropDown;
+            this.htbManufactureGroupNumber.CollectionBehavior = TalnoZa.HyperTextBox.CollectionFillingBehavior.Complex;
             this.htbManufactureGroupNumber.DataFieldText = "m.NUMBER";
             this.htbManufactureGroupNumber.DataFieldValue = "m.ID";
             this.htbManufactureGroupNumber.IsDigits = false;

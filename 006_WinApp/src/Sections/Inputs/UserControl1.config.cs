@@ -87,7 +87,7 @@ namespace WinApp.Sections.Inputs
             // htbCustomer
             // 
             this.htbCustomer.Blocked = true;
-            this.htbCustomer.CollectionBehavior = TalnoZa.HyperTextBox.CollectionFillingBehavior.Regex;
+            this.htbCustomer.CollectionBehavior = TalnoZa.HyperTextBox.CollectionFillingBehavior.Complex;
             this.htbCustomer.DataFieldText = "NAME";
             this.htbCustomer.DataFieldValue = "ID";
             this.htbCustomer.DataTable = "CUSTOMER";
@@ -103,7 +103,7 @@ namespace WinApp.Sections.Inputs
             // dataHyperTextBox3
             // 
             this.dataHyperTextBox3.Blocked = true;
-            this.dataHyperTextBox3.CollectionBehavior = TalnoZa.HyperTextBox.CollectionFillingBehavior.Regex;
+            this.dataHyperTextBox3.CollectionBehavior = TalnoZa.HyperTextBox.CollectionFillingBehavior.Complex;
             this.dataHyperTextBox3.DataFieldText = "NAME";
             this.dataHyperTextBox3.DataFieldValue = "ID";
             this.dataHyperTextBox3.DataTable = "SUPPLIER";
@@ -119,7 +119,7 @@ namespace WinApp.Sections.Inputs
             // dataHyperTextBox2
             // 
             this.dataHyperTextBox2.Blocked = true;
-            this.dataHyperTextBox2.CollectionBehavior = TalnoZa.HyperTextBox.CollectionFillingBehavior.Regex;
+            this.dataHyperTextBox2.CollectionBehavior = TalnoZa.HyperTextBox.CollectionFillingBehavior.Complex;
             this.dataHyperTextBox2.DataFieldText = "NAME";
             this.dataHyperTextBox2.DataFieldValue = "ID";
             this.dataHyperTextBox2.DataTable = "SUPPLIER";
@@ -153,7 +153,7 @@ namespace WinApp.Sections.Inputs
             // dataHyperTextBox1
             // 
             this.dataHyperTextBox1.Blocked = true;
-            this.dataHyperTextBox1.CollectionBehavior = TalnoZa.HyperTextBox.CollectionFillingBehavior.Regex;
+            this.dataHyperTextBox1.CollectionBehavior = TalnoZa.HyperTextBox.CollectionFillingBehavior.Complex;
             this.dataHyperTextBox1.DataFieldText = "NAME";
             this.dataHyperTextBox1.DataFieldValue = "ID";
             this.dataHyperTextBox1.DataTable = "SUPPLIER";
@@ -187,7 +187,7 @@ namespace WinApp.Sections.Inputs
             // htbPurchaseDate
             // 
             this.htbPurchaseDate.Blocked = false;
-            this.htbPurchaseDate.CollectionBehavior = TalnoZa.HyperTextBox.CollectionFillingBehavior.StartsWith;
+            this.htbPurchaseDate.CollectionBehavior = TalnoZa.HyperTextBox.CollectionFillingBehavior.Simple;
             this.htbPurchaseDate.IsDropDown = false;
             this.htbPurchaseDate.Location = new System.Drawing.Point(505, 33);
             this.htbPurchaseDate.Mask = "00/00/00";
@@ -211,7 +211,7 @@ namespace WinApp.Sections.Inputs
             // htbLength
             // 
             this.htbLength.Blocked = false;
-            this.htbLength.CollectionBehavior = TalnoZa.HyperTextBox.CollectionFillingBehavior.StartsWith;
+            this.htbLength.CollectionBehavior = TalnoZa.HyperTextBox.CollectionFillingBehavior.Simple;
             this.htbLength.IsDropDown = false;
             this.htbLength.Location = new System.Drawing.Point(435, 33);
             this.htbLength.Name = "htbLength";
@@ -232,7 +232,7 @@ namespace WinApp.Sections.Inputs
             // htbProduct
             // 
             this.htbProduct.Blocked = true;
-            this.htbProduct.CollectionBehavior = TalnoZa.HyperTextBox.CollectionFillingBehavior.Regex;
+            this.htbProduct.CollectionBehavior = TalnoZa.HyperTextBox.CollectionFillingBehavior.Complex;
             this.htbProduct.DataFieldText = "NAME";
             this.htbProduct.DataFieldValue = "ID";
             this.htbProduct.DataTable = "PRODUCT";
@@ -257,7 +257,7 @@ namespace WinApp.Sections.Inputs
             // htbManufactureGroup
             // 
             this.htbManufactureGroup.Blocked = false;
-            this.htbManufactureGroup.CollectionBehavior = TalnoZa.HyperTextBox.CollectionFillingBehavior.Regex;
+            this.htbManufactureGroup.CollectionBehavior = TalnoZa.HyperTextBox.CollectionFillingBehavior.Complex;
             this.htbManufactureGroup.DataFieldText = "NUMBER";
             this.htbManufactureGroup.DataFieldValue = "ID";
             this.htbManufactureGroup.DataTable = "MANUFACTURE_GROUP";
@@ -291,7 +291,7 @@ namespace WinApp.Sections.Inputs
             // htbSupplier
             // 
             this.htbSupplier.Blocked = true;
-            this.htbSupplier.CollectionBehavior = TalnoZa.HyperTextBox.CollectionFillingBehavior.Regex;
+            this.htbSupplier.CollectionBehavior = TalnoZa.HyperTextBox.CollectionFillingBehavior.Complex;
             this.htbSupplier.DataFieldText = "NAME";
             this.htbSupplier.DataFieldValue = "ID";
             this.htbSupplier.DataTable = "SUPPLIER";

@@ -273,7 +273,7 @@ namespace WinApp.Sections.Reports
             // htbEmployee
             // 
             this.htbEmployee.Blocked = true;
-            this.htbEmployee.CollectionBehavior = TalnoZa.HyperTextBox.CollectionFillingBehavior.FirstTimeOnly;
+            this.htbEmployee.CollectionBehavior = TalnoZa.HyperTextBox.CollectionFillingBehavior.Complex;
             this.htbEmployee.DataFieldText = "EMPLOYEE_DRUGSTORE";
             this.htbEmployee.DataFieldValue = "ID";
             this.htbEmployee.IsDigits = false;

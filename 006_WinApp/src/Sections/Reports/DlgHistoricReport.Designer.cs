@@ -77,7 +77,7 @@ namespace WinApp.Sections.Reports
 			// htbEmployee
 			// 
 			this.htbEmployee.Blocked = true;
-			this.htbEmployee.CollectionBehavior = TalnoZa.HyperTextBox.CollectionFillingBehavior.FillFromSelection;
+			this.htbEmployee.CollectionBehavior = TalnoZa.HyperTextBox.CollectionFillingBehavior.Complex;
 			this.htbEmployee.DataFieldText = "EMPLOYEE_DRUGSTORE";
 			this.htbEmployee.DataFieldValue = "ID";
 			this.htbEmployee.IsDigits = false;
@@ -105,7 +105,7 @@ namespace WinApp.Sections.Reports
 			// htbManufactureNumber
 			// 
 			this.htbManufactureNumber.Blocked = true;
-			this.htbManufactureNumber.CollectionBehavior = TalnoZa.HyperTextBox.CollectionFillingBehavior.FillFromSelection;
+			this.htbManufactureNumber.CollectionBehavior = TalnoZa.HyperTextBox.CollectionFillingBehavior.Complex;
 			this.htbManufactureNumber.DataFieldText = "Number";
 			this.htbManufactureNumber.DataFieldValue = "ID";
 			this.htbManufactureNumber.Enabled = false;

@@ -102,7 +102,7 @@ namespace WinApp.Sections.Reports
             // htbEmployee
             // 
             this.htbEmployee.Blocked = true;
-            this.htbEmployee.CollectionBehavior = TalnoZa.HyperTextBox.CollectionFillingBehavior.PrepopulateWhenCallingK;
+            this.htbEmployee.CollectionBehavior = TalnoZa.HyperTextBox.CollectionFillingBehavior.Complex;
             this.htbEmployee.DataFieldText = "EMPLOYEE_DRUGSTORE";
             this.htbEmployee.DataFieldValue = "ID";
             this.htbEmployee.IsDropDown = true;

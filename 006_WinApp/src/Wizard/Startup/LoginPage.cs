@@ -233,7 +233,7 @@ namespace WinApp.Wizard.Startup
             // htbConfirmPassword
             // 
             this.htbConfirmPassword.Blocked = false;
-            this.htbConfirmPassword.CollectionBehavior = TalnoZa.HyperTextBox.CollectionFillingBehavior.MyCollection;
+            this.htbConfirmPassword.CollectionBehavior = TalnoZa.HyperTextBox.CollectionFillingBehavior.Simple;
             this.htbConfirmPassword.IsDigits = false;
             this.htbConfirmPassword.IsDropDown = false;
             this.htbConfirmPassword.Location = new System.Drawing.Point(107, 131);
@@ -249,7 +249,7 @@ namespace WinApp.Wizard.Startup
             // htbPassword
             // 
             this.htbPassword.Blocked = false;
-            this.htbPassword.CollectionBehavior = TalnoZa.HyperTextBox.CollectionFillingBehavior.MyCollection;
+            this.htbPassword.CollectionBehavior = TalnoZa.HyperTextBox.CollectionFillingBehavior.Simple;
             this.htbPassword.IsDigits = false;
             this.htbPassword.IsDropDown = false;
             this.htbPassword.Location = new System.Drawing.Point(107, 104);
@@ -265,7 +265,7 @@ namespace WinApp.Wizard.Startup
             // htbEmail
             // 
             this.htbEmail.Blocked = false;
-            this.htbEmail.CollectionBehavior = TalnoZa.HyperTextBox.CollectionFillingBehavior.MyCollection;
+            this.htbEmail.CollectionBehavior = TalnoZa.HyperTextBox.CollectionFillingBehavior.Simple;
             this.htbEmail.IsDigits = false;
             this.htbEmail.IsDropDown = false;
             this.htbEmail.Location = new System.Drawing.Point(107, 77);
@@ -280,7 +280,7 @@ namespace WinApp.Wizard.Startup
             // htbCPF
             // 
             this.htbCPF.Blocked = false;
-            this.htbCPF.CollectionBehavior = TalnoZa.HyperTextBox.CollectionFillingBehavior.MyCollection;
+            this.htbCPF.CollectionBehavior = TalnoZa.HyperTextBox.CollectionFillingBehavior.Simple;
             this.htbCPF.IsDigits = false;
             this.htbCPF.IsDropDown = false;
             this.htbCPF.Location = new System.Drawing.Point(107, 50);
