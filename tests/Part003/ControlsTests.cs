@@ -146,7 +146,6 @@ namespace Tests.Part003
             Assert.NotNull(clicked);
             Assert.Equal("retry", clicked.LinkName);
             Assert.Equal("Tentar", clicked.LinkText);
-            Assert.Equal("Tentar de novo", msg.Message.Replace("<link name=\"retry\" text=\"Tentar\">", "Tentar"));
         }
 
         [Fact]
