@@ -12,7 +12,7 @@ namespace TalnoZa
     {
         private List<NameValue> mobjNameValuesList = new List<NameValue>();
 
-        public ConstantsList(NameValue[] nameValues)
+        public ConstantsList(params NameValue[] nameValues)
         {
             // Keeps the given order; a null array throws.
             mobjNameValuesList.AddRange(nameValues);

@@ -177,8 +177,8 @@ namespace SoftwareERP.Lib.DataObjects
             }
             if (blnHideFinish)
             {
-                strSql += string.Format("   AND cs.status<>{0}", (int)CallStatus.FINISH);
-                strSql += string.Format("   AND cs.status<>{0}", (int)CallStatus.CANCELED);
+                strSql += string.Format("   AND cs.status<>{0}", (int)Constants.EnumCallServiceStatus.FINISH_BY_SYSTEM);
+                strSql += string.Format("   AND cs.status<>{0}", (int)Constants.EnumCallServiceStatus.FINISH_BY_CUSTOMER);
             }
 
             strSql += " order by cs.id desc ";

@@ -169,7 +169,7 @@ namespace SoftwareERP.Lib.DataObjects
             }
             if (blnHideCanceled)
             {
-                strSql += string.Format("   AND p.status <> {0}", EnumPurchaseStatus.Canceled.GetHashCode());
+                strSql += string.Format("   AND p.status <> {0}", Constants.EnumPurchaseStatus.CANCELADO.GetHashCode());
             }
             strSql += @"  ORDER BY p.id DESC";
 
@@ -203,7 +203,7 @@ namespace SoftwareERP.Lib.DataObjects
             }
             if (blnHideCanceled)
             {
-                strSql += string.Format("   AND p.status<>{0}", EnumPurchaseStatus.Canceled.GetHashCode());
+                strSql += string.Format("   AND p.status<>{0}", Constants.EnumPurchaseStatus.CANCELADO.GetHashCode());
             }
             strSql += " order by p.id desc ";
 
@@ -225,7 +225,7 @@ namespace SoftwareERP.Lib.DataObjects
             }
             if (blnHideCanceled)
             {
-                strSql += string.Format("   AND p.status<>{0}", EnumPurchaseStatus.Canceled.GetHashCode());
+                strSql += string.Format("   AND p.status<>{0}", Constants.EnumPurchaseStatus.CANCELADO.GetHashCode());
             }
             // In this overload the vendor filter is the only bound parameter, so it must stay the
             // sole placeholder.
@@ -252,7 +252,7 @@ namespace SoftwareERP.Lib.DataObjects
             }
             if (blnHideCanceled)
             {
-                strSql += string.Format("   AND p.status<>{0}", EnumPurchaseStatus.Canceled.GetHashCode());
+                strSql += string.Format("   AND p.status<>{0}", Constants.EnumPurchaseStatus.CANCELADO.GetHashCode());
             }
             strSql += " order by p.id desc ";
 
@@ -773,7 +773,7 @@ namespace SoftwareERP.Lib.DataObjects
             DateTime dtFim = DateTime.Now + tsRange;
 
             StringBuilder strSql = new StringBuilder();
-            strSql.Append(" UPDATE Purchase set status=").Append(EnumPurchaseStatus.Canceled.GetHashCode());
+            strSql.Append(" UPDATE Purchase set status=").Append(Constants.EnumPurchaseStatus.CANCELADO.GetHashCode());
             // The reference purchase is excluded by id, and rows already at the given status are
             // left as they are. The parameters below bind to these placeholders in order.
             strSql.Append(" WHERE ( purchase_date > ? AND purchase_date < ? AND customer_id = ? AND status <> ? AND id <> ? ) ");

@@ -195,7 +195,7 @@ namespace SoftwareERP.Lib.DataObjects
             // The search text is matched against sa.email only. The product join is inner, so a
             // trial whose product row is absent is left out. The customer join is left, so a trial
             // with no customer stays, with a null customer_name.
-            strSql = " select sa.*, cust.name as customer_name, prod.name as product_name \r\n            \r\n                               from ((software_avaliation sa inner join product prod on (prod.id = sa.product_id)) \r\n                                                             left join customer cust on (cust.id = sa.customer_id)) \r\n                               where " + SQLFormat.SuperLike(strParameters, strFindExpression, EnumLogicalSqlOperator.And, EnumLikeType.AnyWordStart);
+            strSql = " select sa.*, cust.name as customer_name, prod.name as product_name \r\n            \r\n                               from ((software_avaliation sa inner join product prod on (prod.id = sa.product_id)) \r\n                                                             left join customer cust on (cust.id = sa.customer_id)) \r\n                               where " + SQLFormat.SuperLike(strParameters, strFindExpression, SQLFormat.EnumSQLLogic.AND, SQLFormat.EnumSQLLogic.AND);
 
             // Zero or a negative id means all products.
             if (lngProductID > 0)

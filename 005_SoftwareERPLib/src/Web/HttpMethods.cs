@@ -21,6 +21,11 @@ namespace SoftwareErp.Lib.Web
         {
         }
 
+        public CookieContainer Cookies
+        {
+            get { return cookieContainer; }
+        }
+
         #region CreateRequest
         private HttpWebRequest CreateWebRequest(Uri uri)
         {
