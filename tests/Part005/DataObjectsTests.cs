@@ -134,6 +134,27 @@ namespace Tests.Part005
         }
 
         [Fact]
+        public void CancelPurchasesSameGroupKey_CancelsOnlyOpenPurchasesSharingAProduct()
+        {
+            Customer customer = new Customer { Name = Unique("Cliente "), Email = Unique("c") + "@test.example", Password = "" };
+            Customer.Insert(customer);
+            Func<string, int, Purchase> purchase = (key, status) =>
+            {
+                Purchase p = new Purchase { CustomerID = customer.ID, PurchaseDate = DateTime.Now, Status = status, Discount = 0, GroupKey = key };
+                Purchase.Insert(p);
+                return p;
+            };
+            Purchase reference = purchase(";7;12;", 0), sameProduct = purchase(";12;", 0), otherProduct = purchase(";1;", 0), paid = purchase(";7;", 2);
+
+            Purchase.CancelPurchasesSameGroupKey(reference.ID, TimeSpan.FromMinutes(1));
+
+            Assert.Equal((int)Constants.EnumPurchaseStatus.CANCELADO, new Purchase(sameProduct.ID).Status);
+            Assert.Equal(0, new Purchase(reference.ID).Status);
+            Assert.Equal(0, new Purchase(otherProduct.ID).Status);
+            Assert.Equal(2, new Purchase(paid.ID).Status);
+        }
+
+        [Fact]
         public void Support_CallsAndInteractions()
         {
             Customer customer = new Customer { Name = Unique("Cliente "), Email = Unique("c") + "@test.example", Password = "" };
