@@ -5,7 +5,6 @@ using System.Text;
 using System.Web.Services;
 using System.ComponentModel;
 using System.Data.SqlClient;
-using Bridevan.Biblioteca.DatabaseLib.Connection;
 using Bridevan.Biblioteca.DatabaseLib.DataObject;
 
 namespace Caldazo.Psicotropicos.Lib.DataObjects

@@ -2,7 +2,6 @@
 using System;
 using System.Data;
 using Bridevan.Biblioteca.DatabaseLib.DataObject;
-using Bridevan.Biblioteca.DatabaseLib.QueryGenerator;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Text;
@@ -201,7 +200,7 @@ namespace Caldazo.Psicotropicos.Lib.DataObjects
             int rowsCount             = Convert.ToInt32(em.InternalExecuteScalar(sqlCount));
             // The page count derives from the same name filter that SelectToGridView uses, so the
             // two must match.
-            uint pagesCount           = DataObjectUtils.CalculatePagesCount(rowsCount,rowsPerPage);          
+            uint pagesCount           = (uint)DataObjectUtils.CalculatePagesCount(rowsCount,rowsPerPage);          
           		 	
         	return (int)pagesCount;
         }

@@ -449,7 +449,7 @@ namespace Caldazo.Psicotropicos.Lib.DataObjects {
             objSQL.Append("         INNER JOIN inventory i ON (rimg.inventory_id=i.id ) ");
             objSQL.Append(" WHERE rimg.inventory_id = ").Append(lngLastId).Append(" AND ").Append(SQLFormat.SuperLike(findFields, strFind, SQLFormat.EnumSQLLogic.AND,SQLFormat.EnumSQLLogic.OR));
             Int32 rowsCount = Convert.ToInt32(DataObjectRow.ExecuteScalar(objSQL.ToString()));
-            int pages = DataObjectUtils.CalculatePagesCount(rowsCount, rowsPerPage);
+            int pages = (int)DataObjectUtils.CalculatePagesCount(rowsCount, rowsPerPage);
             return pages;
         }
 

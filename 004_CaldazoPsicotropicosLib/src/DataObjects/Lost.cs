@@ -1,10 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
-using Caldazo.Psicotropicos.Lib.Enumerations;
 using Bridevan.Biblioteca.DatabaseLib;
 using Bridevan.Biblioteca.DatabaseLib.DataObject;
-using Caldazo.Psicotropicos.Lib.SOAPServices;
 using System.ComponentModel;
 
 namespace Caldazo.Psicotropicos.Lib.DataObjects {

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Text;
 using System.ComponentModel;
 using System.Data;
-using Caldazo.DataAccess;
 using Bridevan.Biblioteca.DatabaseLib.DataObject;
 
 namespace Caldazo.Psicotropicos.Lib.DataObjects {
@@ -111,7 +110,7 @@ namespace Caldazo.Psicotropicos.Lib.DataObjects {
 
             string strSQL = sbSQL.ToString();
             int intRecords = Convert.ToInt32(obj.InternalExecuteScalar(strSQL));
-            int intPages = DataObjectUtils.CalculatePagesCount(intRecords, rowsPerPage);
+            int intPages = (int)DataObjectUtils.CalculatePagesCount(intRecords, rowsPerPage);
 
             return intPages;
         }

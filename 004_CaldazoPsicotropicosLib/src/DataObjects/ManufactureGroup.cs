@@ -253,7 +253,7 @@ namespace Caldazo.Psicotropicos.Lib.DataObjects
             string strQuery = sb.ToString();
 
             int ntotalreg = Convert.ToInt32(manGroup.InternalExecuteScalar(strQuery, strProductType));
-            int npages = DataObjectUtils.CalculatePagesCount(ntotalreg, rowsPerPage);
+            int npages = (int)DataObjectUtils.CalculatePagesCount(ntotalreg, rowsPerPage);
 
             return npages;
         }

@@ -1,6 +1,5 @@
 #pragma warning disable 1591
 using Bridevan.Biblioteca.DatabaseLib.DataObject;
-using Bridevan.Biblioteca.DatabaseLib.QueryGenerator;
 
 
 namespace Caldazo.Psicotropicos.Lib.DataObjects

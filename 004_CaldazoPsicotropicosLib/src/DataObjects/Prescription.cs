@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Text;
 using System.Data;
 using System.ComponentModel;
-using Caldazo.DataAccess;
 using Bridevan.Biblioteca.DatabaseLib.DataObject;
 
 namespace Caldazo.Psicotropicos.Lib.DataObjects {
@@ -85,7 +84,7 @@ namespace Caldazo.Psicotropicos.Lib.DataObjects {
 
             string strSQL = sb.ToString();
             int intRecords = Convert.ToInt32(obj.InternalExecuteScalar(strSQL));
-            int intPages = DataObjectUtils.CalculatePagesCount(intRecords, rowsPerPage);
+            int intPages = (int)DataObjectUtils.CalculatePagesCount(intRecords, rowsPerPage);
 
             return intPages;
 

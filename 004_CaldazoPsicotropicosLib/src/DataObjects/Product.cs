@@ -2,7 +2,6 @@
 using System;
 using System.Data;
 using Bridevan.Biblioteca.DatabaseLib.DataObject;
-using Bridevan.Biblioteca.DatabaseLib.QueryGenerator;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Text;
@@ -175,7 +174,7 @@ namespace Caldazo.Psicotropicos.Lib.DataObjects
             int rowsCount                         = Convert.ToInt32(p.InternalExecuteScalar(strQuery));
             // The page count comes from the total row count, e.g. 45 rows at 20 per page gives 3
             // pages if CalculatePagesCount rounds up.
-            uint pagesCount                       = DataObjectUtils.CalculatePagesCount(rowsCount,rowsPerPage);          
+            uint pagesCount                       = (uint)DataObjectUtils.CalculatePagesCount(rowsCount,rowsPerPage);          
           		 	
         	
         	return (int)pagesCount;
@@ -200,7 +199,7 @@ namespace Caldazo.Psicotropicos.Lib.DataObjects
         	query.Append(" AND p.product_type = "+Convert.ToInt64(strProductType));
         	String strQuery                       = query.ToString();
             int rowsCount                         = Convert.ToInt32(p.InternalExecuteScalar(strQuery));
-            uint pagesCount                       = DataObjectUtils.CalculatePagesCount(rowsCount,rowsPerPage);          
+            uint pagesCount                       = (uint)DataObjectUtils.CalculatePagesCount(rowsCount,rowsPerPage);          
           		 	
         	
         	return (int)pagesCount;

@@ -2,10 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.Text;
 using System.Data;
-using Caldazo.Psicotropicos.Lib.Enumerations;
 using Bridevan.Biblioteca.DatabaseLib;
 using Bridevan.Biblioteca.DatabaseLib.DataObject;
-using Caldazo.Psicotropicos.Lib.SOAPServices;
 using System.ComponentModel;
 
 namespace Caldazo.Psicotropicos.Lib.DataObjects {
@@ -136,9 +134,9 @@ namespace Caldazo.Psicotropicos.Lib.DataObjects {
             strSQL.Append("         INNER JOIN inventory i ON (rimg.inventory_id=i.id ) ");
             // SuperLike builds the whole WHERE predicate, so it must yield a valid condition even
             // when strFind is empty.
-            strSQL.Append(" WHERE ").Append(SQLFormat.SuperLike((string[])strState, strFind, SQLFormat.EnumSQLLogic.OR));
+            strSQL.Append(" WHERE ").Append(SQLFormat.SuperLike((string[])strState, strFind, SQLFormat.EnumSQLLogic.OR, SQLFormat.EnumSQLLogic.AND));
             strSQL.Append(" ORDER BY p.name");
-            return DataSource(strSQL.ToString());
+            return DataObjectRow.DataSource(strSQL.ToString());
         }
 
         /// <summary>
@@ -167,9 +165,9 @@ namespace Caldazo.Psicotropicos.Lib.DataObjects {
             strSQL.Append("         INNER JOIN manufacture_group mg ON (rimg.manufacture_group_id=mg.id ) ");
             strSQL.Append("         INNER JOIN product p ON (mg.product_id=p.id ) ");
             strSQL.Append("         INNER JOIN inventory i ON (rimg.inventory_id=i.id ) ");
-            strSQL.Append(" WHERE rimg.inventory_id = " + lngLastId + " AND ").Append(SQLFormat.SuperLike((string[])strState, strFind, SQLFormat.EnumSQLLogic.OR));
+            strSQL.Append(" WHERE rimg.inventory_id = " + lngLastId + " AND ").Append(SQLFormat.SuperLike((string[])strState, strFind, SQLFormat.EnumSQLLogic.OR, SQLFormat.EnumSQLLogic.AND));
             strSQL.Append(" ORDER BY p.name");
-            return DataSource(strSQL.ToString());
+            return DataObjectRow.DataSource(strSQL.ToString());
         }
 
 
@@ -179,7 +177,7 @@ namespace Caldazo.Psicotropicos.Lib.DataObjects {
         /// </summary>
         public static DataRow SelectRow(DataRow objOldDataRow) {
             string strSQL = string.Format("SELECT * FROM rel_inventory_manufacture_group WHERE id={0}", objOldDataRow["id"]);
-            DataSet objDataSet = DataSource(strSQL);
+            DataSet objDataSet = DataObjectRow.DataSource(strSQL);
             return objDataSet.Tables[0].Rows[0];
         }
 

@@ -5,9 +5,6 @@ using System.Collections.Generic;
 
 using Bridevan.Biblioteca.DatabaseLib;
 using Bridevan.Biblioteca.DatabaseLib.DataObject;
-using Bridevan.Biblioteca.DatabaseLib.DataObject.Criteria;
-using Bridevan.Biblioteca.DatabaseLib.Adapter;
-using Bridevan.Biblioteca.DatabaseLib.Adapter.DataObject;
 
 namespace Caldazo.Psicotropicos.Lib.DataObjects
 {

@@ -183,7 +183,7 @@ namespace Caldazo.Psicotropicos.Lib.DataObjects
             string strQuery = sb.ToString();
 
             int ntotalreg = Convert.ToInt32(supp.InternalExecuteScalar(strQuery));
-            int npages = DataObjectUtils.CalculatePagesCount(ntotalreg, rowsPerPage);
+            int npages = (int)DataObjectUtils.CalculatePagesCount(ntotalreg, rowsPerPage);
 
             return npages;
         }

@@ -4,9 +4,6 @@ using System.ComponentModel;
 using System.Collections.Generic;
 
 using Bridevan.Biblioteca.DatabaseLib.DataObject;
-using Bridevan.Biblioteca.DatabaseLib.DataObject.Criteria;
-using Bridevan.Biblioteca.DatabaseLib.Adapter;
-using Bridevan.Biblioteca.DatabaseLib.Adapter.DataObject;
 using System.Text;
 
 namespace Caldazo.Psicotropicos.Lib.DataObjects

@@ -66,7 +66,7 @@ namespace Caldazo.Psicotropicos.Lib.DataObjects {
             StringBuilder strSQL = new StringBuilder();            
             // This reads view_message, while SelectAll and the base object use VW_MESSAGE.
             strSQL.Append("SELECT * FROM view_message");
-            return DataSource(strSQL.ToString());
+            return DataObjectRow.DataSource(strSQL.ToString());
         }
 
         #endregion

@@ -3,8 +3,6 @@ using System.ComponentModel;
 
 using Bridevan.Biblioteca.DatabaseLib;
 using Bridevan.Biblioteca.DatabaseLib.DataObject;
-using Bridevan.Biblioteca.DatabaseLib.DataObject.Criteria;
-using Bridevan.Biblioteca.DatabaseLib.Adapter.DataObject;
 using System.Data.Common;
 using System.Text;
 

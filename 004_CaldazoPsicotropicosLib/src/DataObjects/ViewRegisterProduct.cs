@@ -1,12 +1,10 @@
 using System;
 using System.ComponentModel;
 using System.Collections.Generic;
-using Caldazo.Psicotropicos.Lib.Data;
 using Bridevan.Biblioteca.DatabaseLib.DataObject;
 using Caldazo.Psicotropicos.Lib.Utils;
 using System.Data;
 using System.Text;
-using Caldazo.Psicotropicos.Lib.Connection;
 
 namespace Caldazo.Psicotropicos.Lib.DataObjects
 {

@@ -1,9 +1,7 @@
 using Caldazo.Psicotropicos.Lib;
 using Caldazo.Psicotropicos.Lib.Reports;
 
-using Caldazo.Psicotropicos.Lib.Xsd.Generated.PsicoGenericSchema;
 using Caldazo.Psicotropicos.Lib.Reports.Tags;
-using Caldazo.Psicotropicos.Lib.Enums;
 
 namespace Caldazo.Psicotropicos.Lib.Reports.Tags
 {

@@ -6,6 +6,7 @@ namespace Caldazo.Psicotropicos.Lib.Reports.Tags
   using System.Text.RegularExpressions;
 
   using Bridevan.Biblioteca.DatabaseLib.DataObject;
+  using Caldazo.Psicotropicos.Lib.Reports.DataProviders;
 
   /// <summary>
   /// Tag que representa registros de uma query que serão renderizados de acordo

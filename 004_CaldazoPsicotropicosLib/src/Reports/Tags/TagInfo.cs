@@ -5,7 +5,6 @@ using System.Collections.Specialized;
 using System.Text.RegularExpressions;
 
 using Caldazo.Psicotropicos.Lib.Reports.Tags;
-using Caldazo.Psicotropicos.Lib.Xsd.Generated.PsicoGenericSchema;
 
 
 namespace Caldazo.Psicotropicos.Lib.Reports.Tags

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 
-using Caldazo.Psicotropicos.Lib.Reports.Interfaces;
 
 namespace Caldazo.Psicotropicos.Lib.Reports.Tags
 {
