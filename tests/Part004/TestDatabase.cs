@@ -2,27 +2,19 @@ using System;
 using System.Diagnostics;
 using System.IO;
 using Bridevan.Biblioteca.DatabaseLib.Factories;
-using FirebirdSql.Data.FirebirdClient;
 
 namespace Tests.Part004
 {
     /// <summary>
     /// Makes a fresh Firebird database from the shipped script (database/psicotropicos.sql beside
     /// the test assembly) and installs it as 001's default factory, with the connection string form
-    /// that AllThingsManager uses (embedded, ServerType=1).
+    /// that AllThingsManager uses (embedded, ServerType=1), without the connection pool: pooled
+    /// embedded connections keep the test run from ending when its AppDomain unloads.
     /// </summary>
     public static class TestDatabase
     {
         public static string Create()
         {
-            if (!mblnHooked)
-            {
-                // Pooled embedded connections left open keep the engine from shutting down, and
-                // the test run then hangs when its AppDomain unloads.
-                AppDomain.CurrentDomain.DomainUnload += delegate { FbConnection.ClearAllPools(); };
-                AppDomain.CurrentDomain.ProcessExit += delegate { FbConnection.ClearAllPools(); };
-                mblnHooked = true;
-            }
             string dir = AppDomain.CurrentDomain.BaseDirectory;
             string path = Path.Combine(Path.GetTempPath(), "psico-" + Guid.NewGuid().ToString("N") + ".fdb");
             string script = Path.Combine(Path.GetTempPath(), "psico-" + Guid.NewGuid().ToString("N") + ".sql");
@@ -39,10 +31,8 @@ namespace Tests.Part004
                     throw new InvalidOperationException("isql-fb failed: " + errors);
             }
             FactoryManager.Instance.InstallFactory("ServerType=1;User=SYSDBA;Password=masterkey;Dialect=3;Database=" + path +
-                ";Connection lifetime=15;Pooling=true; MinPoolSize=0;MaxPoolSize=50;Packet Size=8192;");
+                ";Pooling=false;Packet Size=8192;");
             return path;
         }
-
-        private static bool mblnHooked;
     }
 }

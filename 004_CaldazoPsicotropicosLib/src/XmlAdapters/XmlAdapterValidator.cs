@@ -404,89 +404,90 @@ namespace Caldazo.Psicotropicos.Lib.XmlAdapters
             List<ViewLostChemistry> lostChemistryList = ViewLostChemistry.SelectByMessage(topMessage);
 
             string errorMessage = string.Empty;
+            List<XmlValidationError> lstErrors = new List<XmlValidationError>();
             // Medicine purchases are checked as an invoice plus a medicine line. The date is
             // formatted as yyyy-MM-dd before it is passed.
             foreach (ViewPurchaseMedicine obj in purchaseMedicineList)
             {
                 // Symbols are removed from both CNPJs before trimming. Without this, stored
                 // punctuation would break the digit-only 14-digit pattern.
-                Validate_ct_NotaFiscal(ref errorMessage, obj.TicketSaleNumber.ToString().Trim().ToUpper(), obj.TicketSaleOperationType.ToString(), obj.TicketSaleDate.ToString("yyyy-MM-dd"), Caldazo.Psicotropicos.Lib.Utils.Clean.RemoveSymbols(obj.TicketSaleOriginCNPJ).Trim(), Caldazo.Psicotropicos.Lib.Utils.Clean.RemoveSymbols(obj.TicketSaleDestinyCNPJ).Trim());
+                if (!Validate_ct_NotaFiscal(ref errorMessage, obj.TicketSaleNumber.ToString().Trim().ToUpper(), obj.TicketSaleOperationType.ToString(), obj.TicketSaleDate.ToString("yyyy-MM-dd"), Caldazo.Psicotropicos.Lib.Utils.Clean.RemoveSymbols(obj.TicketSaleOriginCNPJ).Trim(), Caldazo.Psicotropicos.Lib.Utils.Clean.RemoveSymbols(obj.TicketSaleDestinyCNPJ).Trim())) AddValidationError(lstErrors, errorMessage, obj);
                 // The lot is trimmed and upper-cased so the checked value matches what goes to the
                 // report. Upper-casing does not change its length.
-                Validate_ct_Medicamento(ref errorMessage, Caldazo.Psicotropicos.Lib.Utils.Clean.RemoveSymbols(obj.ProductMS).Trim(), obj.ManufactureGroupNumber.Trim().ToUpper(), obj.PurchaseLength.ToString());
+                if (!Validate_ct_Medicamento(ref errorMessage, Caldazo.Psicotropicos.Lib.Utils.Clean.RemoveSymbols(obj.ProductMS).Trim(), obj.ManufactureGroupNumber.Trim().ToUpper(), obj.PurchaseLength.ToString())) AddValidationError(lstErrors, errorMessage, obj);
             }
             foreach (ViewSellMedicine obj in sellMedicineList)
             {
                 // Enum or integer values are converted with ToString, so they must map to the
                 // single digits the pattern allows.
-                Validate_SimpleType(SimpleTypes.st_TipoReceituario, obj.PrescriptionType.ToString(), ref errorMessage);
+                if (!Validate_SimpleType(SimpleTypes.st_TipoReceituario, obj.PrescriptionType.ToString(), ref errorMessage)) AddValidationError(lstErrors, errorMessage, obj);
                 // The prescription number is stripped of symbols after trimming. The 1 to 10 limit
                 // is then applied to the remaining characters.
-                Validate_SimpleType(SimpleTypes.st_Notificacao, XmlAdapter.RemoveSymbols(obj.PrescriptionNumber.Trim()), ref errorMessage);
-                Validate_SimpleType(SimpleTypes.st_TipoUsoMedicamento, obj.UseType.ToString(), ref errorMessage);
-                Validate_ct_Prescritor(ref errorMessage, obj.DoctorName.Trim(), obj.DoctorProfessionalRegister.ToString().Trim(), obj.DoctorProfessionalConcil.Trim(), obj.DoctorProfessionalConcil.Trim());
+                if (!Validate_SimpleType(SimpleTypes.st_Notificacao, XmlAdapter.RemoveSymbols(obj.PrescriptionNumber.Trim()), ref errorMessage)) AddValidationError(lstErrors, errorMessage, obj);
+                if (!Validate_SimpleType(SimpleTypes.st_TipoUsoMedicamento, obj.UseType.ToString(), ref errorMessage)) AddValidationError(lstErrors, errorMessage, obj);
+                if (!Validate_ct_Prescritor(ref errorMessage, obj.DoctorName.Trim(), obj.DoctorProfessionalRegister.ToString().Trim(), obj.DoctorProfessionalConcil.Trim(), obj.DoctorConcilState.Trim())) AddValidationError(lstErrors, errorMessage, obj);
                 // The issuing body is reduced to letters before matching, so a value such as
                 // "SSP-SP" must first become a listed code.
-                Validate_ct_Comprador(ref errorMessage, obj.CustomerName.Trim(), obj.CustomerDocumentType.ToString().Trim(), obj.CustomerDocumentNumber.Trim(), XmlAdapter.TrimToLetters(obj.CustomerDispatcher.Trim()), obj.CustomerDocumentState.Trim());
-                Validate_ct_Medicamento(ref errorMessage, Caldazo.Psicotropicos.Lib.Utils.Clean.RemoveSymbols(obj.ProductMS).Trim(), obj.ManufactureGroupNumber.Trim().ToUpper(), obj.SellLength.ToString());
+                if (!Validate_ct_Comprador(ref errorMessage, obj.CustomerName.Trim(), obj.CustomerDocumentType.ToString().Trim(), obj.CustomerDocumentNumber.Trim(), XmlAdapter.TrimToLetters(obj.CustomerDispatcher.Trim()), obj.CustomerDocumentState.Trim())) AddValidationError(lstErrors, errorMessage, obj);
+                if (!Validate_ct_Medicamento(ref errorMessage, Caldazo.Psicotropicos.Lib.Utils.Clean.RemoveSymbols(obj.ProductMS).Trim(), obj.ManufactureGroupNumber.Trim().ToUpper(), obj.SellLength.ToString())) AddValidationError(lstErrors, errorMessage, obj);
             }
             foreach (ViewTransferMedicine obj in transferMedicineList)
             {
-                Validate_ct_NotaFiscal(ref errorMessage, obj.TicketSaleNumber.ToString().Trim().ToUpper(), obj.TicketSaleOperationType.ToString(), obj.TicketSaleDate.ToString("yyyy-MM-dd"), Caldazo.Psicotropicos.Lib.Utils.Clean.RemoveSymbols(obj.TicketSaleOriginCNPJ).Trim(), Caldazo.Psicotropicos.Lib.Utils.Clean.RemoveSymbols(obj.TicketSaleDestinyCNPJ).Trim());
-                Validate_ct_Medicamento(ref errorMessage, Caldazo.Psicotropicos.Lib.Utils.Clean.RemoveSymbols(obj.ProductMS).Trim(), obj.ManufactureGroupNumber.Trim().ToUpper(), obj.TransferLength.ToString());
+                if (!Validate_ct_NotaFiscal(ref errorMessage, obj.TicketSaleNumber.ToString().Trim().ToUpper(), obj.TicketSaleOperationType.ToString(), obj.TicketSaleDate.ToString("yyyy-MM-dd"), Caldazo.Psicotropicos.Lib.Utils.Clean.RemoveSymbols(obj.TicketSaleOriginCNPJ).Trim(), Caldazo.Psicotropicos.Lib.Utils.Clean.RemoveSymbols(obj.TicketSaleDestinyCNPJ).Trim())) AddValidationError(lstErrors, errorMessage, obj);
+                if (!Validate_ct_Medicamento(ref errorMessage, Caldazo.Psicotropicos.Lib.Utils.Clean.RemoveSymbols(obj.ProductMS).Trim(), obj.ManufactureGroupNumber.Trim().ToUpper(), obj.TransferLength.ToString())) AddValidationError(lstErrors, errorMessage, obj);
             }
             foreach (ViewLostMedicine obj in lostMedicineList)
             {
                 // The loss reason must be a single digit from 1 to 4 when converted to text.
-                Validate_SimpleType(SimpleTypes.st_TipoMotivoPerda, obj.Motive.ToString(), ref errorMessage);
-                Validate_ct_Medicamento(ref errorMessage, Caldazo.Psicotropicos.Lib.Utils.Clean.RemoveSymbols(obj.ProductMS).Trim(), obj.ManufactureGroupNumber.Trim().ToUpper(), obj.LostLength.ToString());
+                if (!Validate_SimpleType(SimpleTypes.st_TipoMotivoPerda, obj.Motive.ToString(), ref errorMessage)) AddValidationError(lstErrors, errorMessage, obj);
+                if (!Validate_ct_Medicamento(ref errorMessage, Caldazo.Psicotropicos.Lib.Utils.Clean.RemoveSymbols(obj.ProductMS).Trim(), obj.ManufactureGroupNumber.Trim().ToUpper(), obj.LostLength.ToString())) AddValidationError(lstErrors, errorMessage, obj);
             }
             foreach (ViewPurchaseChemistry obj in purchaseChemistryList)
             {
-                Validate_ct_NotaFiscal(ref errorMessage, obj.TicketSaleNumber.ToString().Trim().ToUpper(), obj.TicketSaleOperationType.ToString(), obj.TicketSaleDate.ToString("yyyy-MM-dd"), Clean.RemoveSymbols(obj.TicketSaleOriginCNPJ).Trim(), Clean.RemoveSymbols(obj.TicketSaleDestinyCNPJ).Trim());
-                Validate_ct_Insumo(ref errorMessage, Clean.RemoveSymbols(obj.CodeDCB).Trim(), obj.ManufactureGroupNumber.Trim().ToUpper(), Clean.RemoveSymbols(obj.SupplierCNPJ).Trim());
+                if (!Validate_ct_NotaFiscal(ref errorMessage, obj.TicketSaleNumber.ToString().Trim().ToUpper(), obj.TicketSaleOperationType.ToString(), obj.TicketSaleDate.ToString("yyyy-MM-dd"), Clean.RemoveSymbols(obj.TicketSaleOriginCNPJ).Trim(), Clean.RemoveSymbols(obj.TicketSaleDestinyCNPJ).Trim())) AddValidationError(lstErrors, errorMessage, obj);
+                if (!Validate_ct_Insumo(ref errorMessage, Clean.RemoveSymbols(obj.CodeDCB).Trim(), obj.ManufactureGroupNumber.Trim().ToUpper(), Clean.RemoveSymbols(obj.SupplierCNPJ).Trim())) AddValidationError(lstErrors, errorMessage, obj);
                 // FormatDouble must produce a dot separator and 1 to 4 decimals, or every
                 // chemistry quantity fails the pattern.
-                Validate_SimpleType(SimpleTypes.st_QuantidadeInsumo, XmlAdapter.FormatDouble(obj.PurchaseLength), ref errorMessage);
-                Validate_SimpleType(SimpleTypes.st_TipoUnidadeInsumo, obj.PurchaseMeasureType.ToString(), ref errorMessage);
+                if (!Validate_SimpleType(SimpleTypes.st_QuantidadeInsumo, XmlAdapter.FormatDouble(obj.PurchaseLength), ref errorMessage)) AddValidationError(lstErrors, errorMessage, obj);
+                if (!Validate_SimpleType(SimpleTypes.st_TipoUnidadeInsumo, obj.PurchaseMeasureType.ToString(), ref errorMessage)) AddValidationError(lstErrors, errorMessage, obj);
             }
             foreach (ViewSellChemistry obj in sellChemistryList)
             {
                 // Chemistry sales combine prescription, prescriber, buyer, ingredient and two
                 // quantity checks into one record's validation.
-                Validate_SimpleType(SimpleTypes.st_TipoReceituario, obj.PrescriptionType.ToString(), ref errorMessage);
-                Validate_SimpleType(SimpleTypes.st_Notificacao, obj.PrescriptionNumber.ToString().Trim(), ref errorMessage);
-                Validate_SimpleType(SimpleTypes.st_TipoUsoMedicamento, obj.UseType.ToString(), ref errorMessage);
-                Validate_ct_Prescritor(ref errorMessage, obj.DoctorName.Trim(), obj.DoctorProfessionalRegister.ToString().Trim(), obj.DoctorProfessionalConcil.Trim(), obj.DoctorConcilState.Trim());
-                Validate_ct_Comprador(ref errorMessage, obj.CustomerName.Trim(), obj.CustomerDocumentType.ToString(), obj.CustomerDocumentNumber.Trim(), XmlAdapter.TrimToLetters(obj.CustomerDispatcher.Trim()), obj.CustomerDocumentState.Trim());
-                Validate_ct_Insumo(ref errorMessage, Clean.RemoveSymbols(obj.CodeDCB).Trim(), obj.ManufactureGroupNumber.Trim().ToUpper(), Clean.RemoveSymbols(obj.SupplierCNPJ).Trim());
-                Validate_SimpleType(SimpleTypes.st_QuantidadeDeInsumoPorUnidadeFarmacotecnica, XmlAdapter.FormatDouble(obj.SellLength), ref errorMessage);
-                Validate_SimpleType(SimpleTypes.st_TipoUnidadeInsumo, obj.SellMeasureType.ToString(), ref errorMessage);
-                Validate_SimpleType(SimpleTypes.st_TipoUnidadeFarmacotecnica, obj.SellSubMeasureType.ToString(), ref errorMessage);
+                if (!Validate_SimpleType(SimpleTypes.st_TipoReceituario, obj.PrescriptionType.ToString(), ref errorMessage)) AddValidationError(lstErrors, errorMessage, obj);
+                if (!Validate_SimpleType(SimpleTypes.st_Notificacao, obj.PrescriptionNumber.ToString().Trim(), ref errorMessage)) AddValidationError(lstErrors, errorMessage, obj);
+                if (!Validate_SimpleType(SimpleTypes.st_TipoUsoMedicamento, obj.UseType.ToString(), ref errorMessage)) AddValidationError(lstErrors, errorMessage, obj);
+                if (!Validate_ct_Prescritor(ref errorMessage, obj.DoctorName.Trim(), obj.DoctorProfessionalRegister.ToString().Trim(), obj.DoctorProfessionalConcil.Trim(), obj.DoctorConcilState.Trim())) AddValidationError(lstErrors, errorMessage, obj);
+                if (!Validate_ct_Comprador(ref errorMessage, obj.CustomerName.Trim(), obj.CustomerDocumentType.ToString(), obj.CustomerDocumentNumber.Trim(), XmlAdapter.TrimToLetters(obj.CustomerDispatcher.Trim()), obj.CustomerDocumentState.Trim())) AddValidationError(lstErrors, errorMessage, obj);
+                if (!Validate_ct_Insumo(ref errorMessage, Clean.RemoveSymbols(obj.CodeDCB).Trim(), obj.ManufactureGroupNumber.Trim().ToUpper(), Clean.RemoveSymbols(obj.SupplierCNPJ).Trim())) AddValidationError(lstErrors, errorMessage, obj);
+                if (!Validate_SimpleType(SimpleTypes.st_QuantidadeDeInsumoPorUnidadeFarmacotecnica, XmlAdapter.FormatDouble(obj.SellLength), ref errorMessage)) AddValidationError(lstErrors, errorMessage, obj);
+                if (!Validate_SimpleType(SimpleTypes.st_TipoUnidadeInsumo, obj.SellMeasureType.ToString(), ref errorMessage)) AddValidationError(lstErrors, errorMessage, obj);
+                if (!Validate_SimpleType(SimpleTypes.st_TipoUnidadeFarmacotecnica, obj.SellSubMeasureType.ToString(), ref errorMessage)) AddValidationError(lstErrors, errorMessage, obj);
                 // The "0.0" format yields exactly one decimal, which is what the 1 to 4 digit
                 // pattern with one decimal place demands.
-                Validate_SimpleType(SimpleTypes.st_QuantidadeDeUnidadesFarmacotecnicas, XmlAdapter.FormatDouble(obj.SellSubLength, "0.0"), ref errorMessage);
+                if (!Validate_SimpleType(SimpleTypes.st_QuantidadeDeUnidadesFarmacotecnicas, XmlAdapter.FormatDouble(obj.SellSubLength, "0.0"), ref errorMessage)) AddValidationError(lstErrors, errorMessage, obj);
             }
             foreach (ViewTransferChemistry obj in transferChemistryList)
             {
-                Validate_ct_NotaFiscal(ref errorMessage, obj.TicketSaleNumber.ToString().Trim().ToUpper(), obj.TicketSaleOperationType.ToString(), obj.TicketSaleDate.ToString("yyyy-MM-dd"), Clean.RemoveSymbols(obj.TicketSaleOriginCNPJ).Trim(), Clean.RemoveSymbols(obj.TicketSaleDestinyCNPJ).Trim());
-                Validate_ct_Insumo(ref errorMessage, Clean.RemoveSymbols(obj.CodeDCB).Trim(), obj.ManufactureGroupNumber.Trim().ToUpper(), Clean.RemoveSymbols(obj.SupplierCNPJ).Trim());
-                Validate_SimpleType(SimpleTypes.st_QuantidadeInsumo, XmlAdapter.FormatDouble(obj.TransferLength), ref errorMessage);
-                Validate_SimpleType(SimpleTypes.st_TipoUnidadeInsumo, obj.TransferMeasureType.ToString(), ref errorMessage);
+                if (!Validate_ct_NotaFiscal(ref errorMessage, obj.TicketSaleNumber.ToString().Trim().ToUpper(), obj.TicketSaleOperationType.ToString(), obj.TicketSaleDate.ToString("yyyy-MM-dd"), Clean.RemoveSymbols(obj.TicketSaleOriginCNPJ).Trim(), Clean.RemoveSymbols(obj.TicketSaleDestinyCNPJ).Trim())) AddValidationError(lstErrors, errorMessage, obj);
+                if (!Validate_ct_Insumo(ref errorMessage, Clean.RemoveSymbols(obj.CodeDCB).Trim(), obj.ManufactureGroupNumber.Trim().ToUpper(), Clean.RemoveSymbols(obj.SupplierCNPJ).Trim())) AddValidationError(lstErrors, errorMessage, obj);
+                if (!Validate_SimpleType(SimpleTypes.st_QuantidadeInsumo, XmlAdapter.FormatDouble(obj.TransferLength), ref errorMessage)) AddValidationError(lstErrors, errorMessage, obj);
+                if (!Validate_SimpleType(SimpleTypes.st_TipoUnidadeInsumo, obj.TransferMeasureType.ToString(), ref errorMessage)) AddValidationError(lstErrors, errorMessage, obj);
             }
             foreach (ViewLostChemistry obj in lostChemistryList)
             {
-                Validate_SimpleType(SimpleTypes.st_TipoMotivoPerda, obj.Motive.ToString(), ref errorMessage);
+                if (!Validate_SimpleType(SimpleTypes.st_TipoMotivoPerda, obj.Motive.ToString(), ref errorMessage)) AddValidationError(lstErrors, errorMessage, obj);
                 // The DCB code here is not trimmed after symbol removal. Any surrounding space
                 // therefore counts toward the exact five characters.
-                Validate_ct_Insumo(ref errorMessage, Clean.RemoveSymbols(obj.CodeDCB), obj.ManufactureGroupNumber.Trim().ToUpper(), Clean.RemoveSymbols(obj.SupplierCNPJ).Trim());
-                Validate_SimpleType(SimpleTypes.st_QuantidadeInsumo, XmlAdapter.FormatDouble(obj.LostLength), ref errorMessage);
-                Validate_SimpleType(SimpleTypes.st_TipoUnidadeInsumo, obj.LostMeasureType.ToString(), ref errorMessage);
+                if (!Validate_ct_Insumo(ref errorMessage, Clean.RemoveSymbols(obj.CodeDCB), obj.ManufactureGroupNumber.Trim().ToUpper(), Clean.RemoveSymbols(obj.SupplierCNPJ).Trim())) AddValidationError(lstErrors, errorMessage, obj);
+                if (!Validate_SimpleType(SimpleTypes.st_QuantidadeInsumo, XmlAdapter.FormatDouble(obj.LostLength), ref errorMessage)) AddValidationError(lstErrors, errorMessage, obj);
+                if (!Validate_SimpleType(SimpleTypes.st_TipoUnidadeInsumo, obj.LostMeasureType.ToString(), ref errorMessage)) AddValidationError(lstErrors, errorMessage, obj);
                 // The supplier CNPJ is checked again after Validate_ct_Insumo, using the same
                 // cleanup.
-                Validate_SimpleType(SimpleTypes.st_CNPJ, Clean.RemoveSymbols(obj.SupplierCNPJ).Trim(), ref errorMessage);
+                if (!Validate_SimpleType(SimpleTypes.st_CNPJ, Clean.RemoveSymbols(obj.SupplierCNPJ).Trim(), ref errorMessage)) AddValidationError(lstErrors, errorMessage, obj);
             }
-            return null;
+            return lstErrors;
         }
     }
 }
