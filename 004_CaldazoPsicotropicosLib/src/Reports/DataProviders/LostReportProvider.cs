@@ -18,9 +18,8 @@ namespace Caldazo.Psicotropicos.Lib.Reports.DataProviders
     }
 
     /// <summary>
-    /// Expects month, year, product type and operation type. They are passed to Select as the third
-    /// and fourth arguments, whose names are the other way round: the first of them ends up bound
-    /// to operation_type and the second picks the view.
+    /// Expects month, year, product type and operation type. The operation type is bound to
+    /// operation_type and the product type picks the view.
     /// </summary>
     public List<DataObjectRow> GetData(params string[] parameters)
     {
@@ -47,7 +46,7 @@ namespace Caldazo.Psicotropicos.Lib.Reports.DataProviders
         intOperationType = Convert.ToInt32(parameters[3]);
       }
 
-      DataSet lSet = Select(strMonth, strYear, intProductType, intOperationType);
+      DataSet lSet = Select(strMonth, strYear, intOperationType, intProductType);
 
       // Rows are converted in place, so the order of the loop does not affect the result. Each
       // continue only moves on to the next row.

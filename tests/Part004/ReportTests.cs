@@ -1,0 +1,74 @@
+using System;
+using System.Globalization;
+using System.IO;
+using System.Threading;
+using Caldazo.Psicotropicos.Lib.DataObjects;
+using Caldazo.Psicotropicos.Lib.Reports;
+using Xunit;
+
+namespace Tests.Part004
+{
+    /// <summary>Job 4: ReportTransformer fills each shipped template from its provider.</summary>
+    public class ReportTests
+    {
+        private readonly Movements mobjData;
+
+        public ReportTests()
+        {
+            TestDatabase.Create();
+            mobjData = new Movements();
+            // The program runs under the Brazilian culture; the providers format dates and numbers with it.
+            Thread.CurrentThread.CurrentCulture = new CultureInfo("pt-BR");
+        }
+
+        private static string Render(string template)
+        {
+            using (Stream s = typeof(ReportTransformer).Assembly.GetManifestResourceStream("Caldazo.Psicotropicos.Lib.res.Reports." + template + ".irl"))
+            using (StreamReader reader = new StreamReader(s))
+            {
+                string html = ReportTransformer.Instance.GetHTML(reader.ReadToEnd());
+                Assert.DoesNotContain("<$", html);
+                return html;
+            }
+        }
+
+        [Fact]
+        public void EachTemplateIsFilledFromItsProvider()
+        {
+            ReportTransformer.Instance.ReportParameters.Clear();
+            ReportTransformer.Instance.ReportParameters["Store.productType"] = "0";
+            ReportTransformer.Instance.ReportParameters["Store.razaoSocial"] = "Farmácia Central";
+            ReportTransformer.Instance.ReportParameters["Historic.productId"] = mobjData.Medicine.Id.ToString();
+            ReportTransformer.Instance.ReportParameters["Historic.manufactureGroupID"] = "-1";
+            ReportTransformer.Instance.ReportParameters["Lost.Mes"] = "3";
+            ReportTransformer.Instance.ReportParameters["Lost.Exercicio"] = "2024";
+            ReportTransformer.Instance.ReportParameters["Lost.operationType"] = OperationTypes.OP_LOST.ToString();
+            ReportTransformer.Instance.ReportParameters["Cover.razaoSocial"] = "FARMÁCIA CENTRAL";
+            ReportTransformer.Instance.ReportParameters["Cover.employeeId"] = "0";
+
+            mobjData.MedicineLot.ProductLength = 6;
+            mobjData.MedicineLot.Update();
+            string store = Render("Store");
+            Assert.Contains("<td>Diazepam</td><td>Lab</td><td>L01</td>", store);
+            Assert.Contains("Farmácia Central", store);
+
+            string historic = Render("Historic");
+            Assert.Contains("INVENTÁRIO INICIAL", historic);
+            Assert.Contains("COMPRA", historic);
+            Assert.Contains("PERDA", historic);
+
+            ReportTransformer.Instance.ReportParameters["Lost.productType"] = "0";
+            string lostMedicine = Render("Lost_Medicine");
+            Assert.Contains("Avaria", lostMedicine);
+            Assert.Contains("L01", lostMedicine);
+            ReportTransformer.Instance.ReportParameters["Lost.productType"] = "1";
+            string lostChemistry = Render("Lost_Chemistry");
+            Assert.Contains("Vencimento", lostChemistry);
+            Assert.Contains("Q01", lostChemistry);
+
+            string cover = Render("Cover");
+            Assert.Contains("FARMÁCIA CENTRAL", cover);
+            Assert.Contains("<IMG BORDER='0' SRC=", cover);
+        }
+    }
+}
