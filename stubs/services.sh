@@ -1,6 +1,8 @@
 # Starts, on this machine only, the services the tests and the program reach; sourced by test.sh.
 # PostgreSQL: a throw-away cluster in a temporary folder on a free localhost port; the tests read
 # its address from PSICO_PG (an Npgsql connection string without a database).
+# Mail: stubs/smtp_receiver.py on a free localhost port (PSICO_SMTP_PORT), keeping each message
+# as a file in PSICO_SMTP_DIR.
 
 free_port() { python3 -c 'import socket; s=socket.socket(); s.bind(("127.0.0.1", 0)); print(s.getsockname()[1])'; }
 
@@ -15,10 +17,17 @@ start_services() {
     su postgres -c "$pgbin/pg_ctl -D $PG_DIR/data -l $PG_DIR/log -w -o '-p $port -k $PG_DIR -c listen_addresses=127.0.0.1' start" > /dev/null
     export PSICO_PG="Server=127.0.0.1;Port=$port;User Id=postgres;Password=postgres;"
     export PSICO_PG_PORT=$port
+    PSICO_SMTP_PORT=$(free_port)
+    PSICO_SMTP_DIR=$(mktemp -d)
+    python3 "$(dirname "${BASH_SOURCE[0]}")/smtp_receiver.py" "$PSICO_SMTP_PORT" "$PSICO_SMTP_DIR" &
+    SMTP_PID=$!
+    until python3 -c "import socket; socket.create_connection(('127.0.0.1', $PSICO_SMTP_PORT))" 2>/dev/null; do sleep 0.1; done
+    export PSICO_SMTP_PORT PSICO_SMTP_DIR
 }
 
 stop_services() {
     local pgbin
     pgbin=$(ls -d /usr/lib/postgresql/*/bin | sort -V | tail -1)
     [ -n "${PG_DIR:-}" ] && su postgres -c "$pgbin/pg_ctl -D $PG_DIR/data -m fast stop" > /dev/null || true
+    [ -n "${SMTP_PID:-}" ] && kill "$SMTP_PID" 2>/dev/null || true
 }

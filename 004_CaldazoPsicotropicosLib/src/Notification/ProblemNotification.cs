@@ -55,10 +55,14 @@ namespace Caldazo.Psicotropicos.Lib.Notification
       {
         MailMessage message = new MailMessage(from, to);
         // The customer's e-mail goes in the body only; From is always the fixed sender. The file
-        // name is stored but not attached.
+        // goes with the message when a name is given.
         message.Subject = String.Format("Problema do cliente '{0}'", this.mstrName);
         message.Body = String.Format("Problema do cliente '{0}'\n\nEmail:{1}\n\nDescrição:\n{2}", this.mstrName, this.mstrEmail, this.mstrDescription);
-        SmtpClient client = new SmtpClient("smtp.support.example");
+        if (this.mstrFileName != string.Empty)
+        {
+          message.Attachments.Add(new Attachment(this.mstrFileName));
+        }
+        SmtpClient client = new SmtpClient(Properties.Settings.Default.PsicoLib_SupportSmtpHost, Properties.Settings.Default.PsicoLib_SupportSmtpPort);
         NetworkCredential credentials = new NetworkCredential("info@support.example", "<SMTP_PASSWORD>");
         // This must be set before Credentials, because setting UseDefaultCredentials clears the
         // credentials.

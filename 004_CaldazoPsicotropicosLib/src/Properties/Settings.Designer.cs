@@ -43,5 +43,41 @@ namespace Caldazo.Psicotropicos.Lib.Properties {
                 return ((string)(this["PsicoLib_br_gov_anvisa_homologacao_sngpc"]));
             }
         }
+        
+        [global::System.Configuration.ApplicationScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("localhost")]
+        public string PsicoLib_SmtpHost {
+            get {
+                return ((string)(this["PsicoLib_SmtpHost"]));
+            }
+        }
+        
+        [global::System.Configuration.ApplicationScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("25")]
+        public int PsicoLib_SmtpPort {
+            get {
+                return ((int)(this["PsicoLib_SmtpPort"]));
+            }
+        }
+        
+        [global::System.Configuration.ApplicationScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("localhost")]
+        public string PsicoLib_SupportSmtpHost {
+            get {
+                return ((string)(this["PsicoLib_SupportSmtpHost"]));
+            }
+        }
+        
+        [global::System.Configuration.ApplicationScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("25")]
+        public int PsicoLib_SupportSmtpPort {
+            get {
+                return ((int)(this["PsicoLib_SupportSmtpPort"]));
+            }
+        }
     }
 }

@@ -1,0 +1,71 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Threading;
+using Caldazo.Psicotropicos.Lib.Notification;
+using Xunit;
+
+namespace Tests.Part004
+{
+    /// <summary>
+    /// Job 5: NotificationSender runs its idle processes and sends queued mail to the mail
+    /// stand-in (stubs/smtp_receiver.py; services.sh gives its port and folder).
+    /// </summary>
+    public class NotificationTests
+    {
+        private class CountingIdleProcess : IIdleProcess
+        {
+            public int Runs;
+            public void DoProcess() { Interlocked.Increment(ref Runs); }
+        }
+
+        /// <summary>Points one of 004's mail settings at the stand-in.</summary>
+        private static void SetSetting(string name, object value)
+        {
+            Type settings = typeof(EmailNotification).Assembly.GetType("Caldazo.Psicotropicos.Lib.Properties.Settings");
+            object instance = settings.GetProperty("Default").GetValue(null, null);
+            settings.GetProperty("Item", new[] { typeof(string) }).SetValue(instance, value, new object[] { name });
+        }
+
+        [Fact]
+        public void SenderRunsIdleProcessesAndMailsTheQueue()
+        {
+            string folder = Environment.GetEnvironmentVariable("PSICO_SMTP_DIR");
+            int port = Convert.ToInt32(Environment.GetEnvironmentVariable("PSICO_SMTP_PORT"));
+            Assert.NotNull(folder);
+            SetSetting("PsicoLib_SmtpPort", port);
+            SetSetting("PsicoLib_SupportSmtpPort", port);
+            string attachment = Path.GetTempFileName();
+            File.WriteAllText(attachment, "registro de erro");
+
+            NotificationSender sender = NotificationSender.Instance;
+            CountingIdleProcess idle = new CountingIdleProcess();
+            int sent = 0;
+            sender.Sended += delegate { Interlocked.Increment(ref sent); };
+            sender.RegisterIdleProcess("contador", idle);
+            EmailNotification mail = new EmailNotification("farmacia@example.org");
+            mail.Subject = "Aviso";
+            mail.Body = "Mensagem enviada";
+            sender.EnqueueNotification(mail);
+            sender.EnqueueNotification(new ProblemNotification("Farmácia", "farmacia@example.org", "Falha ao enviar", attachment));
+            sender.Start();
+            try
+            {
+                for (int i = 0; i < 100 && (sent < 2 || idle.Runs == 0); i++)
+                    Thread.Sleep(100);
+            }
+            finally
+            {
+                sender.Dispose();
+            }
+            Assert.Equal(2, sent);
+            Assert.True(idle.Runs > 0);
+            Assert.Same(idle, sender.GetIdleProcesss("contador"));
+
+            string[] messages = Directory.GetFiles(folder, "*.eml").Select(File.ReadAllText).ToArray();
+            Assert.Contains(messages, m => m.Contains("X-Envelope-To: <farmacia@example.org>") && m.Contains("Subject: Aviso"));
+            Assert.Contains(messages, m => m.Contains("X-Envelope-To: <suporte@support.example>")
+                && m.Contains(Path.GetFileName(attachment)) && m.Contains(Convert.ToBase64String(System.Text.Encoding.UTF8.GetBytes("registro de erro"))));
+        }
+    }
+}
