@@ -67,5 +67,14 @@ namespace Tests.Part004
             Assert.Contains(messages, m => m.Contains("X-Envelope-To: <suporte@support.example>")
                 && m.Contains(Path.GetFileName(attachment)) && m.Contains(Convert.ToBase64String(System.Text.Encoding.UTF8.GetBytes("registro de erro"))));
         }
+
+        [Fact]
+        public void MessageHashIgnoresLineBreaksAndTabs()
+        {
+            string hash = new XmlNotification("a@b", "x", "<m>\r\n\t<c>1</c>\r\n</m>").Hash;
+            Assert.Equal(new XmlNotification("a@b", "x", "<m><c>1</c></m>").Hash, hash);
+            Assert.Equal(32, hash.Length);
+            Assert.NotEqual(new XmlNotification("a@b", "x", "<m><c>2</c></m>").Hash, hash);
+        }
     }
 }

@@ -70,5 +70,11 @@ namespace Tests.Part004
             Assert.Contains("FARMÁCIA CENTRAL", cover);
             Assert.Contains("<IMG BORDER='0' SRC=", cover);
         }
+
+        [Fact]
+        public void ATagWithoutAHandlerIsRejected()
+        {
+            Assert.Throws<Caldazo.Psicotropicos.Lib.Reports.Tags.ReportTagException>(() => new ReportTransformer().GetHTML("<p><$Chart$ name=\"x\" /></p>"));
+        }
     }
 }
