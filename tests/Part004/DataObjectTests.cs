@@ -62,6 +62,8 @@ namespace Tests.Part004
             ManufactureGroup.Update(g);
             Assert.Equal(7m, new ManufactureGroup(g.Id).ProductLength);
             Assert.Equal(1, Product.SelectToGridView(0, 10, "diaz", Product.PROD_MEDICINE.ToString()).Tables[0].Rows.Count);
+            Assert.Single(Manufacture.SelectWhere("name", "lab", 0, 1));
+            Assert.Single(ManufactureGroup.SelectWhere("number", "l01", 0, 10));
             ManufactureGroup.Delete(g);
             Assert.Empty(ManufactureGroup.SelectAll());
         }

@@ -331,8 +331,8 @@ namespace Caldazo.Psicotropicos.Lib.DataObjects
             StringBuilder strQuery = new StringBuilder();
 
             strQuery.Append("SELECT ");
-            strQuery.Append(SQLFormat.OffSet(offset));
-            strQuery.Append(" ").Append(SQLFormat.Limit(limit));
+            strQuery.Append(SQLFormat.Limit(limit));
+            strQuery.Append(" ").Append(SQLFormat.OffSet(offset));
             strQuery.Append("* FROM ManufactureGroup WHERE ");
             strQuery.Append(SQLFormat.SuperLike(strField, strFindExpression));
 
