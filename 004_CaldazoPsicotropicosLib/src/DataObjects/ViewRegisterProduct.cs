@@ -151,7 +151,7 @@ namespace Caldazo.Psicotropicos.Lib.DataObjects
 
         public override DataObject CreateNew()
         {
-            return new ViewMedicine();
+            return new ViewRegisterProduct();
         }
         #endregion
 
