@@ -15,13 +15,6 @@ ln -sf "$fbclient" "$out/libfbembed.so"
 source stubs/services.sh
 start_services
 trap stop_services EXIT
-# The tests' .config file holds the mail settings 005 reads, pointed at the mail stand-in.
-python3 - "$out/Tests.dll.config" <<'PY'
-import os, re, sys
-text = re.sub(r"<appSettings>.*?</appSettings>", "", open(sys.argv[1]).read(), flags=re.S)
-settings = '<appSettings><add key="SmtpHost" value="127.0.0.1" /><add key="SmtpPort" value="%s" /></appSettings>' % os.environ["PSICO_SMTP_PORT"]
-open(sys.argv[1], "w").write(text.replace("<configuration>", "<configuration>" + settings, 1))
-PY
 runner=$(find "${NUGET_PACKAGES:-$HOME/.nuget/packages}/xunit.runner.console/2.9.3" -name xunit.console.exe -path '*net48*' | head -1)
 status=0
 xvfb-run -a mono "$runner" "$out/Tests.dll" -parallel none -xml "$out/results.xml" "$@" || status=$?

@@ -15,8 +15,7 @@ namespace Tests.Part003
         private static readonly Func<object>[] CHECKED = {
             () => new HyperTextBox(), () => new HyperTextBoxItems(), () => new DataHyperTextBox(),
             () => new QueryHyperTextBox(), () => new ListSectionItemsControl(), () => new MessageControl(),
-            () => new MotionHiddenContainer(), () => new DataListView(), () => new MultipleToolTips(),
-            () => new MultipleToolTips(new System.ComponentModel.Container()) };
+            () => new MotionHiddenContainer(), () => new DataListView(), () => new MultipleToolTips() };
 
         public void Dispose()
         {

@@ -9,8 +9,7 @@ using Xunit;
 namespace Tests.Part005
 {
     /// <summary>
-    /// EmailSender's notices reach the mail stand-in with their recipient and links (test.sh points
-    /// the SmtpHost and SmtpPort settings of the tests' .config file at the stand-in).
+    /// EmailSender's notices reach the mail stand-in with their recipient and links.
     /// </summary>
     [Collection("Part005 database")]
     public class EmailSenderTests
@@ -20,6 +19,11 @@ namespace Tests.Part005
         public EmailSenderTests(ErpDatabase db)
         {
             db.Install();
+            // The mail settings point at the stand-in's port, as the program's .config file would.
+            Type settings = typeof(EmailSender).Assembly.GetType("SoftwareERP.Lib.Properties.Settings");
+            object instance = settings.GetProperty("Default").GetValue(null, null);
+            settings.GetProperty("Item", new[] { typeof(string) }).SetValue(instance, "127.0.0.1", new object[] { "SmtpHost" });
+            settings.GetProperty("Item", new[] { typeof(string) }).SetValue(instance, Convert.ToInt32(Environment.GetEnvironmentVariable("PSICO_SMTP_PORT")), new object[] { "SmtpPort" });
         }
 
         /// <summary>The last message the stand-in kept for the address, its base64 body decoded.</summary>

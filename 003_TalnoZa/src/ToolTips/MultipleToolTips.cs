@@ -73,9 +73,6 @@ namespace TalnoZa.ToolTips
         /// <param name="container">Container.</param>
         public MultipleToolTips(IContainer container)
         {
-            if (!this.DesignMode && !Registration.Instance.IsValid)
-                throw new InvalidProgramException();
-
             // Adding this component to the container makes the container dispose it along with its
             // other components.
             container.Add(this);

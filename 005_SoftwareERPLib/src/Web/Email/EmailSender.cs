@@ -42,7 +42,7 @@ namespace SoftwareERP.Lib.Web.Email
 				oMail.Body =strBody;
 				oMail.Bcc.Add("copy@company.example");
 
-				SmtpClient mySmtp = new SmtpClient (System.Configuration.ConfigurationManager.AppSettings["SmtpHost"] ?? "localhost", Convert.ToInt32(System.Configuration.ConfigurationManager.AppSettings["SmtpPort"] ?? "25"));
+				SmtpClient mySmtp = new SmtpClient (Properties.Settings.Default.SmtpHost, Properties.Settings.Default.SmtpPort);
 				System.Net.NetworkCredential myCredential = new System.Net.NetworkCredential("info@company.example","SMTP_PASSWORD");
 				mySmtp.UseDefaultCredentials=false;
 				mySmtp.Credentials = (System.Net.ICredentialsByHost)myCredential;
