@@ -3,6 +3,8 @@
 # its address from PSICO_PG (an Npgsql connection string without a database).
 # Mail: stubs/smtp_receiver.py on a free localhost port (PSICO_SMTP_PORT), keeping each message
 # as a file in PSICO_SMTP_DIR.
+# Health agency: stubs/anvisa_server.py (web pages and SOAP service) on a free localhost port
+# (PSICO_ANVISA_PORT), with the accounts and inventories of stubs/anvisa_data.json.
 
 free_port() { python3 -c 'import socket; s=socket.socket(); s.bind(("127.0.0.1", 0)); print(s.getsockname()[1])'; }
 
@@ -23,6 +25,11 @@ start_services() {
     SMTP_PID=$!
     until python3 -c "import socket; socket.create_connection(('127.0.0.1', $PSICO_SMTP_PORT))" 2>/dev/null; do sleep 0.1; done
     export PSICO_SMTP_PORT PSICO_SMTP_DIR
+    PSICO_ANVISA_PORT=$(free_port)
+    python3 "$(dirname "${BASH_SOURCE[0]}")/anvisa_server.py" "$PSICO_ANVISA_PORT" &
+    ANVISA_PID=$!
+    until python3 -c "import socket; socket.create_connection(('127.0.0.1', $PSICO_ANVISA_PORT))" 2>/dev/null; do sleep 0.1; done
+    export PSICO_ANVISA_PORT
 }
 
 stop_services() {
@@ -30,4 +37,5 @@ stop_services() {
     pgbin=$(ls -d /usr/lib/postgresql/*/bin | sort -V | tail -1)
     [ -n "${PG_DIR:-}" ] && su postgres -c "$pgbin/pg_ctl -D $PG_DIR/data -m fast stop" > /dev/null || true
     [ -n "${SMTP_PID:-}" ] && kill "$SMTP_PID" 2>/dev/null || true
+    [ -n "${ANVISA_PID:-}" ] && kill "$ANVISA_PID" 2>/dev/null || true
 }

@@ -27,7 +27,7 @@ namespace Caldazo.Psicotropicos.Lib.Properties {
         [global::System.Configuration.ApplicationScopedSettingAttribute()]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
         [global::System.Configuration.SpecialSettingAttribute(global::System.Configuration.SpecialSetting.WebServiceUrl)]
-        [global::System.Configuration.DefaultSettingValueAttribute("http://sngpc.anvisa.gov.br/webservice/sngpc.asmx")]
+        [global::System.Configuration.DefaultSettingValueAttribute("http://localhost:8090/webservice/sngpc.asmx")]
         public string PsicoLib_br_gov_anvisa_sngpc_sngpc {
             get {
                 return ((string)(this["PsicoLib_br_gov_anvisa_sngpc_sngpc"]));
@@ -37,7 +37,7 @@ namespace Caldazo.Psicotropicos.Lib.Properties {
         [global::System.Configuration.ApplicationScopedSettingAttribute()]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
         [global::System.Configuration.SpecialSettingAttribute(global::System.Configuration.SpecialSetting.WebServiceUrl)]
-        [global::System.Configuration.DefaultSettingValueAttribute("http://homologacao.anvisa.gov.br/sngpc/webservice/sngpc.asmx")]
+        [global::System.Configuration.DefaultSettingValueAttribute("http://localhost:8090/sngpc/webservice/sngpc.asmx")]
         public string PsicoLib_br_gov_anvisa_homologacao_sngpc {
             get {
                 return ((string)(this["PsicoLib_br_gov_anvisa_homologacao_sngpc"]));
