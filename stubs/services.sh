@@ -23,6 +23,13 @@ start_services() {
     SMTP_PID=$!
     until python3 -c "import socket; socket.create_connection(('127.0.0.1', $PSICO_SMTP_PORT))" 2>/dev/null; do sleep 0.1; done
     export PSICO_SMTP_PORT PSICO_SMTP_DIR
+    # Licence server (always refuses): stubs/licence_server.py, requests kept in PSICO_LICENCE_DIR.
+    PSICO_LICENCE_PORT=$(free_port)
+    PSICO_LICENCE_DIR=$(mktemp -d)
+    python3 "$(dirname "${BASH_SOURCE[0]}")/licence_server.py" "$PSICO_LICENCE_PORT" "$PSICO_LICENCE_DIR" &
+    LICENCE_PID=$!
+    until python3 -c "import socket; socket.create_connection(('127.0.0.1', $PSICO_LICENCE_PORT))" 2>/dev/null; do sleep 0.1; done
+    export PSICO_LICENCE_PORT PSICO_LICENCE_DIR
 }
 
 stop_services() {
@@ -30,4 +37,5 @@ stop_services() {
     pgbin=$(ls -d /usr/lib/postgresql/*/bin | sort -V | tail -1)
     [ -n "${PG_DIR:-}" ] && su postgres -c "$pgbin/pg_ctl -D $PG_DIR/data -m fast stop" > /dev/null || true
     [ -n "${SMTP_PID:-}" ] && kill "$SMTP_PID" 2>/dev/null || true
+    [ -n "${LICENCE_PID:-}" ] && kill "$LICENCE_PID" 2>/dev/null || true
 }

@@ -14,5 +14,14 @@ namespace WinApp.Properties {
             }
         }
         
+        
+        [global::System.Configuration.ApplicationScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("http://localhost:8091/registro")]
+        public string WinApp_Registro_Servidor {
+            get {
+                return ((string)(this["WinApp_Registro_Servidor"]));
+            }
+        }
     }
 }

@@ -8,7 +8,6 @@ using System.Drawing;
 using TalnoZa;
 using TalnoZa.Messages;
 
-using Caldazo.Psicotropicos.Lib.UI;
 using Caldazo.Psicotropicos.Lib.Maintenance;
 
 using WinApp.Singleton;

@@ -1,6 +1,5 @@
 namespace WinApp.Security
 {
-    using SoftwareERPLib.Livro;
 
     interface ILoginProvider
     {
