@@ -6,9 +6,22 @@ using Caldazo.Psicotropicos.Lib.DataObjects;
 using TalnoZa;
 using System.Text.RegularExpressions;
 using Bridevan.Biblioteca.DatabaseLib.DataObject;
+using Bridevan.Biblioteca.DatabaseLib.Updater;
 
 namespace WinApp.Data {
 	class DatabaseUpdates {
+		/// <summary>
+		/// Corrige os dados na partida: cada passo corre uma vez só, na ordem da sua versão.
+		/// </summary>
+		public static void Run() {
+			DatabaseUpdates updates = new DatabaseUpdates();
+			DatabaseUpdater.Instance.AddMethod(1, updates.UpdateTylexError);
+			DatabaseUpdater.Instance.AddMethod(2, updates.UpdateInventoryError);
+			DatabaseUpdater.Instance.AddMethod(3, updates.UpdateTopMessages);
+			DatabaseUpdater.Instance.AddMethod(4, updates.UpdateMessageHash);
+			DatabaseUpdater.Instance.AddMethod(5, updates.UpdateTopMessageValidationError);
+		}
+
 		private void UpdateChemistryData() {
 			DatabaseUpdatesForm dForm = new DatabaseUpdatesForm();
 			dForm.ShowDialog();

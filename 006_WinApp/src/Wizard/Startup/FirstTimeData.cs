@@ -3,7 +3,6 @@ using System.Windows.Forms;
 using Caldazo.Psicotropicos.Wizard;
 using Caldazo.Psicotropicos.Lib.br.gov.anvisa.sngpc;
 using System.ComponentModel;
-using Caldazo.Psicotropicos.Security;
 
 namespace WinApp.Wizard.Startup
 {

@@ -3,7 +3,6 @@ using System;
 using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
-using PsicoLib;
 using TalnoZa;
 using Caldazo.Psicotropicos.Wizard;
 #endregion
@@ -46,9 +45,9 @@ namespace WinApp.Wizard.Startup
             bool lblnValue = false;
 
             lblnValue = htbConfirmPassword.TextLength > 0;
-            lblnValue = htbPassword.TextLength > 0;
-            lblnValue = htbCPF.TextLength > 0;
-            lblnValue = htbEmail.TextLength > 0;
+            lblnValue &= htbPassword.TextLength > 0;
+            lblnValue &= htbCPF.TextLength > 0;
+            lblnValue &= htbEmail.TextLength > 0;
 
             Context.HasForward = lblnValue;
         }
@@ -89,6 +88,10 @@ namespace WinApp.Wizard.Startup
 
         public override void Forward()
         {
+            if (!ValidateFields())
+            {
+                return;
+            }
             FirstTimeData.Email = htbEmail.Text;
             FirstTimeData.Password = htbPassword.Text;
             FirstTimeData.CPF = htbCPF.Text;
