@@ -39,12 +39,12 @@ namespace WinApp
 			StringBuilder strMutexName = new StringBuilder();
             strMutexName.Append("atom_").Append(this.mstrKey);
 
-			// The mutex is requested as initially owned. Whether this call created it is not used;
-			// exclusivity is decided by AcquireAtom.
+			// The mutex is not requested as initially owned (that would hold it twice, and Dispose
+			// releases once); whether this call created it is not used: exclusivity is decided by AcquireAtom.
 			bool blnMutexCreated = false;
 			// The mutex name is "atom_" plus the key. For example, the key "app" gives "atom_app".
 			// Every copy using the same key competes for the same named mutex.
-			this.mobjMutex = new Mutex(true, strMutexName.ToString(), out blnMutexCreated);
+			this.mobjMutex = new Mutex(false, strMutexName.ToString(), out blnMutexCreated);
 			
 			// Procurando semáforo de inicialização 
 			this.AcquireAtom(); 
