@@ -55,13 +55,7 @@ namespace WinApp
         /// </summary>
         internal static void Start()
         {
-            // O primeiro acesso restaura um backup marcado para restauração, antes de o banco ser aberto.
-            BackupIdleProcess backup = BackupIdleProcess.Instance;
-
-            AllThingsManager.Instance.InitializeDatabase();
-            DatabaseUpdates.Run();
-
-            NotificationSender.Instance.RegisterIdleProcess("Backup", backup);
+            OpenData();
 
             if (!ValidacaoDigita.Instance.ValidacaoAutomatica())
             {
@@ -74,6 +68,29 @@ namespace WinApp
             }
 
             Application.Run(new FrmMain());
+        }
+
+        /// <summary>
+        /// Os dados: o backup pendente é restaurado antes de o banco ser aberto; depois as correções
+        /// dos dados, e o backup periódico passa a correr com as notificações.
+        /// </summary>
+        internal static void OpenData()
+        {
+            // O primeiro acesso restaura um backup marcado para restauração.
+            BackupIdleProcess backup = BackupIdleProcess.Instance;
+
+            AllThingsManager.Instance.InitializeDatabase();
+            DatabaseUpdates.Run();
+
+            NotificationSender.Instance.RegisterIdleProcess("Backup", backup);
+        }
+
+        /// <summary>
+        /// Manutenção › Verificar Atualizações: true quando uma atualização vai ser instalada.
+        /// </summary>
+        public static bool VerifyUpdate()
+        {
+            return WinApp.Update.UpdateVerifier.VerifyUpdate();
         }
 
         /// <summary>
