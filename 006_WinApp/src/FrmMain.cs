@@ -14,6 +14,7 @@ using WinApp.IdleProcesses;
 using System.Collections.Generic;
 using WinApp.Notifications;
 using WinApp.Registro;
+using UpdateClient.Proxy;
 
 
 namespace WinApp
