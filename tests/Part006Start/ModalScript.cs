@@ -29,7 +29,16 @@ namespace Tests.Part006Start
                     return;
                 Form top = open[open.Count - 1];
                 if (queue.Count > 0 && DateTime.Now < limit)
-                    queue.Dequeue()(top);
+                {
+                    try
+                    {
+                        queue.Peek()(top);
+                        queue.Dequeue();
+                    }
+                    catch (NotYet)
+                    {
+                    }
+                }
                 else
                     top.Close();
             };
@@ -44,6 +53,16 @@ namespace Tests.Part006Start
                 timer.Dispose();
             }
             return seen;
+        }
+
+        private class NotYet : Exception
+        {
+        }
+
+        /// <summary>A step that waits (tick after tick) until the condition holds.</summary>
+        public static Action<Form> Until(Func<Form, bool> condition)
+        {
+            return f => { if (!condition(f)) throw new NotYet(); };
         }
 
         public static T Find<T>(Control parent, string name) where T : Control
