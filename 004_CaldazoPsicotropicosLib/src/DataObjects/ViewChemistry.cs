@@ -17,6 +17,11 @@ namespace Caldazo.Psicotropicos.Lib.DataObjects
     [DataObject]
     public class ViewChemistry : PsicoDataObject
     {
+        /// <summary>
+        /// Movement kinds of OPERATION_TYPE (the codes of <see cref="OperationTypes"/>).
+        /// </summary>
+        public enum OperationType { Purchase = OperationTypes.OP_PURCHASE, Sell = OperationTypes.OP_SELL, Transfer = OperationTypes.OP_TRANSFER, Lost = OperationTypes.OP_LOST }
+
         public ViewChemistry()
             : base("VW_CHEMISTRY")
         {

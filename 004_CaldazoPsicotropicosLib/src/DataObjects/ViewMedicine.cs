@@ -15,6 +15,11 @@ namespace Caldazo.Psicotropicos.Lib.DataObjects
   public class ViewMedicine : PsicoDataObject
   {
     /// <summary>
+    /// Movement kinds of OPERATION_TYPE (the codes of <see cref="OperationTypes"/>).
+    /// </summary>
+    public enum OperationType { Purchase = OperationTypes.OP_PURCHASE, Sell = OperationTypes.OP_SELL, Transfer = OperationTypes.OP_TRANSFER, Lost = OperationTypes.OP_LOST }
+
+    /// <summary>
     /// Inicializa uma nova instância da classe <see cref="ViewMedicine" />.
     /// </summary>
     public ViewMedicine()
