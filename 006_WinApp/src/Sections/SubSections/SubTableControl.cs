@@ -7,8 +7,6 @@ using System.Drawing;
 using System.Windows.Forms;
 using TalnoZa.ListView;
 
-using Caldazo.Psicotropicos.Lib.UI;
-using Caldazo.Psicotropicos.Lib.UI.Views;
 
 using WinApp.Sections.Reports;
 
