@@ -11,5 +11,6 @@ export FIREBIRD_LOCK=${FIREBIRD_LOCK:-$(mktemp -d)}
 pids=()
 trap 'kill "${pids[@]}" 2>/dev/null || true' EXIT
 python3 stubs/licence_server.py 8091 "$(mktemp -d)" & pids+=($!)
+python3 stubs/anvisa_server.py 8090 & pids+=($!)
 cd 006_WinApp/bin/Debug/net48
 if [ -n "${DISPLAY:-}" ]; then mono WinApp.exe "$@"; else xvfb-run -a mono WinApp.exe "$@"; fi

@@ -73,7 +73,7 @@ namespace WinApp.Anvisa
              // Getting the inventory date of the WebSite
             DateTime inventoryWebSiteDate = mobjWebAnvisa.GetLastValidMovimentationDate();           
 
-            ManufactureGroup[] groups = ManufactureGroup.SelectAll();
+            ManufactureGroup[] groups = ManufactureGroup.SelectAll().ToArray();
             foreach (ManufactureGroup group in groups)
             {
                 // The product is loaded here but not used in the check below.
@@ -172,7 +172,7 @@ namespace WinApp.Anvisa
             {
                 // Operation types are compared as the string form of the enum's integer value, so
                 // a stored value such as "01" would not match.
-                if (medicine.Operation_Type == ((int)CaldazoSync.OppType.ENTRY).ToString())
+                if (medicine.Operation_Type == OperationTypes.OP_PURCHASE.ToString())
                 {
                     if (!inputList.Contains(medicine.ManufactureGroupID))
                     {
@@ -187,7 +187,7 @@ namespace WinApp.Anvisa
 
             foreach (Caldazo.Psicotropicos.Lib.DataObjects.ViewChemistry chemistry in chemistryList)
             {
-                if (chemistry.Operation_Type == ((int)CaldazoSync.OppType.ENTRY).ToString())
+                if (chemistry.Operation_Type == OperationTypes.OP_PURCHASE.ToString())
                 {
                     if (!inputList.Contains(chemistry.ManufactureGroupID))
                     {
@@ -374,7 +374,7 @@ namespace WinApp.Anvisa
 
                 // Returns every local group, not only the ones just synchronised, using whatever
                 // ANVISA length each has stored.
-                ManufactureGroup[] localManufactureGroups = ManufactureGroup.SelectAll();
+                ManufactureGroup[] localManufactureGroups = ManufactureGroup.SelectAll().ToArray();
                 foreach (ManufactureGroup group in localManufactureGroups)
                 {
                     Product product = new Product(group.ProductId);

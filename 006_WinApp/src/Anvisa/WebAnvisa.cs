@@ -10,6 +10,7 @@ using System.Threading;
 using System.Web;
 using WinApp.Progress;
 using System.Web.Services.Protocols;
+using SoftwareErp.Lib.Web;
 
 namespace WinApp.Anvisa
 {
@@ -181,6 +182,12 @@ namespace WinApp.Anvisa
 		#endregion
 
 		#region Private Methods
+		private static Uri ToSettingsHost(Uri uri)
+		{
+			string url = uri.AbsoluteUri.Replace("http://sngpc.anvisa.gov.br/", Properties.Settings.Default.WinApp_Anvisa_Sngpc);
+			return new Uri(url.Replace("http://www7.anvisa.gov.br/datavisa/", Properties.Settings.Default.WinApp_Anvisa_Datavisa));
+		}
+
 		private void SleepRandomized(int fixedMiliseconds, int varMiliseconds)
 		{
 			Random rnd = new Random();
@@ -192,7 +199,7 @@ namespace WinApp.Anvisa
 			DateTime dtBegin = DateTime.Now;
 			for(int i = 0; i< maxRetries ; i++)
 			{
-				Uri uriAux = new Uri(uri.AbsoluteUri);
+				Uri uriAux = ToSettingsHost(uri);
 				try
 				{
 					string cookie = "";
@@ -224,7 +231,7 @@ namespace WinApp.Anvisa
 			DateTime dtBegin = DateTime.Now;
 			for(int i = 0; i< MAX_RETRIES ; i++)
 			{
-				Uri uriAux = new Uri(uri.AbsoluteUri);
+				Uri uriAux = ToSettingsHost(uri);
 				try
 				{
 					string cookie = "";

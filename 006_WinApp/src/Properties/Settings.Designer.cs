@@ -23,5 +23,23 @@ namespace WinApp.Properties {
                 return ((string)(this["WinApp_Registro_Servidor"]));
             }
         }
+        
+        [global::System.Configuration.ApplicationScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("http://localhost:8090/")]
+        public string WinApp_Anvisa_Sngpc {
+            get {
+                return ((string)(this["WinApp_Anvisa_Sngpc"]));
+            }
+        }
+        
+        [global::System.Configuration.ApplicationScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("http://localhost:8090/datavisa/")]
+        public string WinApp_Anvisa_Datavisa {
+            get {
+                return ((string)(this["WinApp_Anvisa_Datavisa"]));
+            }
+        }
     }
 }
