@@ -1,5 +1,4 @@
 using System.Windows.Forms;
-using DatabaseLib;
 
 namespace WinApp.Sections.Suggestions
 {
