@@ -3,7 +3,6 @@ using System.Data;
 using System.ComponentModel;
 using System.Windows.Forms;
 using TalnoZa.Data;
-using TalnoZa.Data.Table;
 using WinApp.Sections.Inputs;
 using Caldazo.Psicotropicos.Lib.DataObjects;
 using Bridevan.Biblioteca.DatabaseLib.DataObject;

@@ -3,8 +3,6 @@ using System.Windows.Forms;
 using WinApp.Sections.Inputs;
 using System.Data.SqlClient;
 using System.Data;
-using Caldazo.Psicotropicos.Lib.BusinessLogic;
-using RensaNex.SpiritUserControl;
 using WinApp.Sections.Filters;
 using Bridevan.Biblioteca.DatabaseLib;
 using Caldazo.Psicotropicos.Lib.DataObjects;

@@ -6,7 +6,6 @@ using System.Windows.Forms;
 using Bridevan.Biblioteca.DatabaseLib.DataObject;
 using Bridevan.Biblioteca.DatabaseLib;
 using Caldazo.Psicotropicos.Lib.DataObjects;
-using Caldazo.Psicotropicos.Lib.DataObjects.DataCollection;
 using Caldazo.Psicotropicos.Lib;
 using System.Windows.Forms.Design;
 using TalnoZa;

@@ -3,7 +3,6 @@ using System.Drawing;
 using System.Windows.Forms;
 using Bridevan.Biblioteca.DatabaseLib.DataObject;
 using Caldazo.Psicotropicos.Lib.DataObjects;
-using Caldazo.Psicotropicos.Lib.DataObjects.Classes;
 
 namespace WinApp.Sections.Inputs
 {

@@ -3,12 +3,9 @@ namespace WinApp.Sections.SubSections
     using System.ComponentModel;
     using System.Windows.Forms;
 
-    using DatabaseLib.DataObject;
-    using Bridevan.Framework.Patterns;
     using SoftwareERPLib;
     using Caldazo.Psicotropicos.Lib.DataObjects;
     using WinApp.Sections.Inputs;
-    using Psicoclass.Reportes;
 
     public partial class EmployeeSubTableControl 
     {

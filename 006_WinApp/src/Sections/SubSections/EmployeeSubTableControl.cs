@@ -6,16 +6,11 @@ namespace WinApp.Sections.SubSections
     using System.ComponentModel;
     using System.Text;
 
-    using DatabaseLib.DataObject;
-    using Bridevan.Framework.Patterns;
     using SoftwareERPLib;
     using Caldazo.Psicotropicos.Lib.DataObjects;
     using WinApp.Sections.Inputs;
-    using Psicoclass.Reportes;
     using Bridevan.Biblioteca.DatabaseLib.DataObject;
-    using Bridevan.Biblioteca.PsicoLib.Depositophone;
     using System.Data.OleDb;
-    using Bridevan.Biblioteca.DatabaseLib.DataObject.SqlClient;
 
     public partial class EmployeeSubTableControl : SubTableControl
     {
@@ -49,7 +44,7 @@ namespace WinApp.Sections.SubSections
             if (!string.IsNullOrEmpty(filter))
             {
                 sql.Append("AND ");
-                sql.Append(SQLFormat.SuperLike("NAME",filter, SQLFormat.EnumSQLLogic.AND_Logic));
+                sql.Append(SQLFormat.SuperLike("NAME",filter, SQLFormat.EnumSQLLogic.AND));
             }
 
             //Executa

@@ -27,8 +27,8 @@ public class ManufactureSubTableControl : SubTableControl
 
     protected override DataRow[] OnRemoveRecord(DataRow[] rows)
     {
-        // Returns null, where the supplier panel returns an empty array when nothing is removed.
-        return null;
+        // Nothing is removed here, so no row leaves the grid.
+        return new DataRow[0];
     }
 
     #region Component Designer generated code
