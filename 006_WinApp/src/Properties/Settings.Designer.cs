@@ -14,5 +14,32 @@ namespace WinApp.Properties {
             }
         }
         
+        
+        [global::System.Configuration.ApplicationScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("http://localhost:8091/registro")]
+        public string WinApp_Registro_Servidor {
+            get {
+                return ((string)(this["WinApp_Registro_Servidor"]));
+            }
+        }
+        
+        [global::System.Configuration.ApplicationScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("http://localhost:8090/")]
+        public string WinApp_Anvisa_Sngpc {
+            get {
+                return ((string)(this["WinApp_Anvisa_Sngpc"]));
+            }
+        }
+        
+        [global::System.Configuration.ApplicationScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("http://localhost:8090/datavisa/")]
+        public string WinApp_Anvisa_Datavisa {
+            get {
+                return ((string)(this["WinApp_Anvisa_Datavisa"]));
+            }
+        }
     }
 }
