@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Globalization;
+using System.Linq;
 using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
@@ -101,7 +102,7 @@ namespace Tests.Part006
             timer.Interval = 50;
             timer.Tick += delegate
             {
-                foreach (Form f in Application.OpenForms)
+                foreach (Form f in new List<Form>(Application.OpenForms.Cast<Form>()))
                 {
                     if (!f.Modal || !f.Visible || seen.Contains(f))
                         continue;

@@ -95,7 +95,7 @@ namespace WinApp.Sections
             // 
             // imageListIcon
             // 
-            this.imageListIcon.ImageStream = (ImageListStreamer)resources.GetObject("imageListIcon.ImageStream");
+            this.imageListIcon.Images.AddStrip((Image)resources.GetObject("imageListIcon.ImageStream"));
             this.imageListIcon.TransparentColor = Color.Transparent;
             this.imageListIcon.Images.SetKeyName(0, "mgroup-16.png");
             this.imageListIcon.Images.SetKeyName(1, "chemistry-16.png");

@@ -4,7 +4,6 @@ using System.Drawing;
 using System.Data;
 using System.Windows.Forms;
 using System.Data.OleDb;
-using Bridevan.Biblioteca.DatabaseLib.Functions;
 using Caldazo.Psicotropicos.Lib.DataObjects;
 
 namespace WinApp.Sections.Inputs
