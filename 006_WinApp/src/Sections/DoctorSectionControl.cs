@@ -3,8 +3,6 @@ using System.Windows.Forms;
 using WinApp.Sections.Inputs;
 using System.Data.SqlClient;
 using System.Data;
-using Caldazo.Psicotropicos.Lib.BusinessLogic;
-using RensaNex.SpiritUserControl;
 using WinApp.Sections.Filters;
 using Bridevan.Biblioteca.DatabaseLib;
 using Caldazo.Psicotropicos.Lib.DataObjects;
@@ -158,7 +156,7 @@ namespace WinApp.Sections
             // 
             // imageListIcon
             // 
-            this.imageListIcon.ImageStream = ((System.Windows.Forms.ImageListStreamer)(resources.GetObject("imageListIcon.ImageStream")));
+            this.imageListIcon.Images.AddStrip((System.Drawing.Image)(resources.GetObject("imageListIcon.ImageStream")));
             this.imageListIcon.TransparentColor = System.Drawing.Color.Transparent;
             this.imageListIcon.Images.SetKeyName(0, "doctor-16.png");
             // 
