@@ -14,7 +14,6 @@ using WinApp.Sections.Filters;
 using WinApp.Sections.Inputs;
 using WinApp.IdleProcesses;
 
-using Constants;
 
 namespace WinApp.Sections
 {
@@ -290,9 +289,9 @@ namespace WinApp.Sections
                 long _RelPurManuID = Convert.ToInt64(dataRow["id"]);
                 RelPurchaseManufactureGroup objRelPurManu = new RelPurchaseManufactureGroup(_RelPurManuID);
                 ManufactureGroup objManu = new ManufactureGroup(objRelPurManu.ManufactureGroupId);
-                Sell objPurchase = new Sell(objRelPurManu.PurchaseId);
+                Purchase objPurchase = new Purchase(objRelPurManu.PurchaseId);
 
-                if (Inventory.CanUpdateStore(objPurchase.SellDate) && (objManu.ProductLength < objRelPurManu.ProductLength))
+                if (Inventory.CanUpdateStore(objPurchase.PurchaseDate) && (objManu.ProductLength < objRelPurManu.ProductLength))
                 {
                     MessageBox.Show(this, string.Format("Não será possível apagar essa venda, pois o estoque ficaria negativo "), Application.ProductName, MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
                     return false;
@@ -300,7 +299,7 @@ namespace WinApp.Sections
 
                 if (MessageBox.Show(this, string.Format("Você deseja remover a venda ?"), Application.ProductName, MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes)
                 {
-                    if (Inventory.CanUpdateStore(objPurchase.SellDate))
+                    if (Inventory.CanUpdateStore(objPurchase.PurchaseDate))
                     {
                         objManu.ProductLength -= objRelPurManu.ProductLength;
                         objManu.Update();
@@ -436,7 +435,7 @@ namespace WinApp.Sections
             EnumMovimentation objMovimentation = (EnumMovimentation)dataRow["OPERATION_TYPE"];
             if (objMovimentation == EnumMovimentation.Lost)
             {
-                item.SubItems[2].Text = Constants.LOST_MOTIVES_CONST.GetNameByValue(Convert.ToInt32(dataRow["OPERATION"]));
+                item.SubItems[2].Text = Constants.LOST_MOTIVES_CONST.GetNameByValue(Convert.ToInt32(dataRow["MOTIVE"]));
             }
             DateTime objMovimentationDate = (DateTime) dataRow["OPERATION_DATE"];
             if (objMovimentationDate > DateTime.MinValue && objMovimentationDate <= this.mdtInventoryDate)

@@ -4,7 +4,6 @@ using System.Data;
 
 using Caldazo.Psicotropicos.Lib.DataObjects;
 using Caldazo.Psicotropicos.Lib.Notification;
-using Constants;
 
 
 namespace WinApp.Sections
@@ -419,10 +418,10 @@ namespace WinApp.Sections
             EnumMovimentation objMovimentationType = (EnumMovimentation)dataRow["OPERATION_TYPE"];
             if (objMovimentationType == EnumMovimentation.Lost)
             {
-                // For losses the OPERATION column holds a numeric motive code, so the history cell
+                // For losses the MOTIVE column holds a numeric motive code, so the history cell
                 // (sub-item 2: icon field, date, history) is replaced by the motive name.
-                item.SubItems[2].Text = LOST_MOTIVES_CONST.GetNameByValue(
-                    System.Convert.ToInt32(dataRow["OPERATION"]));
+                item.SubItems[2].Text = Constants.LOST_MOTIVES_CONST.GetNameByValue(
+                    System.Convert.ToInt32(dataRow["MOTIVE"]));
             }
 
             // OPERATION_DATE is cast directly, so a DBNull here throws. MinValue is excluded so

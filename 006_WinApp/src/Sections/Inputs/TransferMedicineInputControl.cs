@@ -4,7 +4,6 @@ namespace WinApp.Sections.Inputs
 	using System.Drawing;
 	using System.ComponentModel;
 	using System.Windows.Forms;
-	using Bridevan.Biblioteca.DatabaseLib.Data;
 	using Bridevan.Biblioteca.DatabaseLib.DataObject;
 	using Caldazo.Psicotropicos.Lib;
 	using TalnoZa;
