@@ -589,7 +589,7 @@ namespace WinApp.Sections
             // 
             // imageListIcon
             // 
-            this.imageListIcon.ImageStream = ((System.Windows.Forms.ImageListStreamer)(resources.GetObject("imageListIcon.ImageStream")));
+            this.imageListIcon.Images.AddStrip((System.Drawing.Image)(resources.GetObject("imageListIcon.ImageStream")));
             this.imageListIcon.TransparentColor = System.Drawing.Color.Transparent;
             this.imageListIcon.Images.SetKeyName(0, "movimentation-16-yellow.png");
             this.imageListIcon.Images.SetKeyName(1, "movimentation-16-green.png");

@@ -564,8 +564,9 @@ namespace WinApp.Sections.Inputs
 
                 if (GetStockLength(decLength, SubLength) > decAvailable)
                 {
-                    ShowMessage(MessageTypes.Error, string.Format("A quantidade disponível no lote é apenas {0}", decAvailable));
+                    // The focus goes first: entering the box shows the plain stock message.
                     htbLength.Focus();
+                    ShowMessage(MessageTypes.Error, string.Format("A quantidade disponível no lote é apenas {0}", decAvailable));
                     return false;
                 }
 
