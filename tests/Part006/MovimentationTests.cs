@@ -166,14 +166,32 @@ namespace Tests.Part006
         {
             return date.ToString("dd/MM/yy");
         }
+
+        /// <summary>Answers Yes to the next modal question box.</summary>
+        private static void AnswerYes()
+        {
+            System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer();
+            timer.Interval = 100;
+            timer.Tick += delegate
+            {
+                foreach (Form form in Application.OpenForms.Cast<Form>().ToList())
+                    if (form.Modal)
+                    {
+                        timer.Stop();
+                        form.DialogResult = DialogResult.Yes;
+                    }
+            };
+            timer.Start();
+        }
         #endregion
 
-        private void Purchase(TableSectionControl section, string ticket, string length, DateTime date)
+        private PurchaseMedicineInputControl Purchase(TableSectionControl section, string ticket, string length, DateTime date)
         {
             PurchaseMedicineInputControl purchase = Input<PurchaseMedicineInputControl>(section);
             Fill(purchase, "htbTicketSaleNumber", ticket, "htbTicketSaleDate", Date(date), "htbSupplier", "Distribuidora",
                 "htbProduct", "Diazepam - Lab", "htbManufactureGroupNumber", "L01", "htbLength", length, "htbPurchaseDate", Date(date));
             Assert.True(Confirm(purchase), Message(purchase));
+            return purchase;
         }
 
         [Fact]
@@ -264,6 +282,66 @@ namespace Tests.Part006
             Assert.Equal(78m, Stock(mobjChemicalLot.Id));
             Assert.Equal(4, Table(section).Items.Count);
             Assert.Equal(1, RelLostManufactureGroup.SelectAll()[0].MeasureType);
+        }
+
+        [Fact]
+        public void MovementsAreFilteredByTextAndDatesAndADeletedOneGivesItsStockBack()
+        {
+            TableSectionControl section = Section(new MovimentationSectionControl());
+            Purchase(section, "555", "5", Day);
+            Purchase(section, "556", "3", Day.AddDays(3));
+            Assert.Equal(18m, Stock(mobjLot.Id));
+            Control filter = (Control)Member(section, "mobjFilter");
+            MotionHiddenContainer container = (MotionHiddenContainer)Member(section, "mhcFilter");
+            bool opened = false;
+            container.ExpansionTerminated += delegate { opened = true; };
+            container.Expanded = true;
+            for (int i = 0; i < 200 && !opened; i++)
+            {
+                Application.DoEvents();
+                Thread.Sleep(10);
+            }
+
+            Fill(filter, "txtFilter", "555");
+            section.RefreshTable();
+            Assert.Equal("555", Assert.Single(Table(section).Items.Cast<ListViewItem>()).SubItems[3].Text);
+
+            Fill(filter, "txtFilter", "", "htbStartDate", Day.AddDays(1).ToString("dd/MM/yyyy"));
+            section.RefreshTable();
+            Assert.Equal("556", Assert.Single(Table(section).Items.Cast<ListViewItem>()).SubItems[3].Text);
+
+            Table(section).Items[0].Selected = true;
+            AnswerYes();
+            Call(section, "tlbtRemove_Click", null, EventArgs.Empty);
+            Assert.Empty(Table(section).Items);
+            Assert.Equal(15m, Stock(mobjLot.Id));
+            Assert.Single(RelPurchaseManufactureGroup.SelectAll());
+        }
+
+        [Fact]
+        public void AMovementBeforeTheInventoryKeepsTheStockWithAWarningAndAFutureDateIsRefused()
+        {
+            Inventory inventory = new Inventory();
+            inventory.InventoryDate = Day.AddDays(10);
+            inventory.Confirmed = 0;
+            Inventory.Insert(inventory);
+            inventory.Confirm(Day.AddDays(10));
+            TableSectionControl section = Section(new MovimentationSectionControl());
+
+            PurchaseMedicineInputControl purchase = Purchase(section, "555", "5", Day);
+            Assert.Equal(10m, Stock(mobjLot.Id));
+            ListViewItem row = Assert.Single(Table(section).Items.Cast<ListViewItem>());
+            Assert.Equal(System.Drawing.Color.Silver, row.BackColor);
+            Fill(purchase, "htbPurchaseDate", Date(Day));
+            Call(purchase, "htbPurchaseDate_Leave", null, EventArgs.Empty);
+            Assert.StartsWith("Atenção, lançamentos com datas retroativas ao inventário", Message(purchase));
+
+            Fill(purchase, "htbTicketSaleNumber", "557", "htbTicketSaleDate", Date(DateTime.Today), "htbSupplier", "Distribuidora",
+                "htbProduct", "Diazepam - Lab", "htbManufactureGroupNumber", "L01", "htbLength", "5", "htbPurchaseDate", Date(DateTime.Today.AddDays(5)));
+            Assert.False(Confirm(purchase));
+            Assert.Equal("A data da movimentação não pode ser posterior à data de hoje.", Message(purchase));
+            Assert.Equal(10m, Stock(mobjLot.Id));
+            Assert.Single(RelPurchaseManufactureGroup.SelectAll());
         }
     }
 }

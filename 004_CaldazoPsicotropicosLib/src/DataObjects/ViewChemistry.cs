@@ -103,7 +103,7 @@ namespace Caldazo.Psicotropicos.Lib.DataObjects
             strSQL.Append(" * FROM VW_CHEMISTRY ");
             // The text filter is ANDed with an inclusive date range. An endDate at midnight leaves
             // out later movements on that same day.
-            strSQL.Append(" WHERE ").Append(SQLFormat.SuperLike(cols, strFind, SQLFormat.EnumSQLLogic.AND, SQLFormat.EnumSQLLogic.OR)).Append(" AND ");
+            strSQL.Append(" WHERE ").Append(SQLFormat.SuperLike(cols, strFind, SQLFormat.EnumSQLLogic.OR, SQLFormat.EnumSQLLogic.AND)).Append(" AND ");
             strSQL.Append("( OPERATION_DATE >= ? ) AND ( OPERATION_DATE <= ? )");
             strSQL.Append(" ORDER BY OPERATION_DATE DESC");            
             
@@ -123,7 +123,7 @@ namespace Caldazo.Psicotropicos.Lib.DataObjects
             strSQL.Append(SQLFormat.Limit(length));
             strSQL.Append(SQLFormat.OffSet(offset));
             strSQL.Append(" * FROM VW_CHEMISTRY ");
-            strSQL.Append(" WHERE ").Append(SQLFormat.SuperLike(cols, strFind, SQLFormat.EnumSQLLogic.AND, SQLFormat.EnumSQLLogic.OR)).Append(" AND ");
+            strSQL.Append(" WHERE ").Append(SQLFormat.SuperLike(cols, strFind, SQLFormat.EnumSQLLogic.OR, SQLFormat.EnumSQLLogic.AND)).Append(" AND ");
             strSQL.Append("( OPERATION_DATE >= ? ) AND ( OPERATION_DATE <= ? )");
             // ID DESC breaks ties between rows with the same date, so paging keeps a fixed order.
             strSQL.Append(" ORDER BY OPERATION_DATE DESC, ID DESC");
@@ -145,7 +145,7 @@ namespace Caldazo.Psicotropicos.Lib.DataObjects
             string[] cols = { "top_message_id", "OPERATION", "PRODUCT_NAME", "DOCUMENT_NUMBER" };
 
             strSQL.Append(" SELECT COUNT(ID) FROM VW_CHEMISTRY ");            
-            strSQL.Append(" WHERE ").Append(SQLFormat.SuperLike(cols, filter, SQLFormat.EnumSQLLogic.AND, SQLFormat.EnumSQLLogic.OR)).Append(" AND ");
+            strSQL.Append(" WHERE ").Append(SQLFormat.SuperLike(cols, filter, SQLFormat.EnumSQLLogic.OR, SQLFormat.EnumSQLLogic.AND)).Append(" AND ");
             strSQL.Append("( OPERATION_DATE >= ? ) AND ( OPERATION_DATE <= ? )");
 
             string sqlString = strSQL.ToString();

@@ -204,7 +204,7 @@ namespace Caldazo.Psicotropicos.Lib.DataObjects
       sqlSB.Append(" SELECT ");
       sqlSB.Append(" * FROM VW_MEDICINE ");
       sqlSB.Append(" WHERE ").Append(SQLFormat.SuperLike(fields,
-        strFind, SQLFormat.EnumSQLLogic.And, SQLFormat.EnumSQLLogic.Or)).
+        strFind, SQLFormat.EnumSQLLogic.Or, SQLFormat.EnumSQLLogic.And)).
         Append(" AND ");
       // Both ends of the range are inclusive. A date-only endDate at midnight therefore leaves out
       // later times on that day, if the column stores a time.
@@ -246,7 +246,7 @@ namespace Caldazo.Psicotropicos.Lib.DataObjects
       sqlSB.Append(SQLFormat.OffSet(offset));
       sqlSB.Append(" * FROM VW_MEDICINE ");
       sqlSB.Append(" WHERE ").Append(SQLFormat.SuperLike(fields,
-        strFind, SQLFormat.EnumSQLLogic.And, SQLFormat.EnumSQLLogic.Or)).
+        strFind, SQLFormat.EnumSQLLogic.Or, SQLFormat.EnumSQLLogic.And)).
         Append(" AND ");
       sqlSB.Append("( OPERATION_DATE >= ? ) AND ( OPERATION_DATE <= ? )");
       sqlSB.Append(" ORDER BY OPERATION_DATE DESC, ID DESC");
@@ -359,7 +359,7 @@ namespace Caldazo.Psicotropicos.Lib.DataObjects
       // Monta a SQL Query.
       stringSQL.Append(" SELECT COUNT(ID) FROM VW_MEDICINE ");
       stringSQL.Append(" WHERE ").Append(SQLFormat.SuperLike(fields,
-        filter, SQLFormat.EnumSQLLogic.And, SQLFormat.EnumSQLLogic.Or)).
+        filter, SQLFormat.EnumSQLLogic.Or, SQLFormat.EnumSQLLogic.And)).
         Append(" AND ");
       stringSQL.Append("( OPERATION_DATE >= ? ) AND ( OPERATION_DATE <= ? )");
 
