@@ -176,14 +176,14 @@ namespace WinApp.Anvisa
 				}
 
 				// seleciona o fornecedor
-				System.Collections.Generic.List<Supplier> suppliers = Supplier.SelectByCnpj( WebAnvisa.ToRegMs( chem.Suppliers[ 0 ].Cnpj ) );
+				System.Collections.Generic.List<Supplier> suppliers = Supplier.SelectByCnpj( WebAnvisa.ToCnpj( CleanDots( chem.Suppliers[ 0 ].Cnpj ) ) );
 				Supplier supplier = null;
 				if( suppliers.Count == 0 )
 				{
 					supplier = new Supplier();
 					supplier.Name = chem.Suppliers[ 0 ].Name;
 					string cleanCnpj = CleanDots( chem.Suppliers[ 0 ].Cnpj );
-					supplier.CNPJ = WebAnvisa.ToRegMs( cleanCnpj );
+					supplier.CNPJ = WebAnvisa.ToCnpj( cleanCnpj );
 					( ( DataObject ) supplier ).Insert();
 				}
 				else
