@@ -1,10 +1,7 @@
-using Constants;
 using Caldazo.Psicotropicos.Lib.DataObjects;
 using TalnoZa;
 using Bridevan.Biblioteca.DatabaseLib.DataObject;
-using Bridevan.Biblioteca.DatabaseLib.Database;
 using System;
-using WinApp.Sections.Lists;
 
 namespace WinApp.Sections.Inputs
 {

@@ -2,7 +2,6 @@ using Caldazo.Psicotropicos.Lib.DataObjects;
 using TalnoZa;
 using TalnoZa.Data.TextBox;
 using Bridevan.Biblioteca.DatabaseLib.DataObject;
-using Bridevan.Biblioteca.DatabaseLib.Database;
 using System;
 
 namespace WinApp.Sections.Inputs

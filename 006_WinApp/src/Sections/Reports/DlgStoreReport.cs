@@ -3,11 +3,7 @@ using System.Data;
 using System.Windows.Forms;
 using TalnoZa.Data.TextBox;
 using Bridevan.Biblioteca.DatabaseLib.DataObject;
-using Bridevan.Biblioteca.DatabaseLib.Filter;
-using Bridevan.Biblioteca.Wizard.DataObjectGUI;
 using Caldazo.Psicotropicos.Lib;
-using Caldazo.Psicotropicos.Lib.BO;
-using Caldazo.Psicotropicos.Lib.Better;
 using Caldazo.Psicotropicos.Lib.Reports;
 using Caldazo.Psicotropicos.Lib.DataObjects;
 
