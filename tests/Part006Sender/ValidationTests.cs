@@ -96,6 +96,12 @@ namespace Tests.Part006Sender
                 Assert.Equal(new DateTime(2024, 2, 4), refused.SendDate);
                 Assert.Contains("já foi aceito em outro arquivo", System.Text.Encoding.UTF8.GetString(refused.ValidationResponse));
 
+                // the refused file's errors, as the sender section lists them
+                ValidationErrorControl errorsControl = new ValidationErrorControl();
+                errorsControl.Row = TopMessage.SelectAllToGridView().Tables[0].Select("ID = " + refused.Id)[0];
+                Assert.Equal(1, errorsControl.ErrorsCount);
+                Assert.Contains(AllText(errorsControl), t => t.Contains("já foi aceito em outro arquivo"));
+
                 // the notices the main window shows for them
                 using (PopupAccepted popup = new PopupAccepted())
                 {
@@ -116,6 +122,30 @@ namespace Tests.Part006Sender
                 Assert.True(jumped);
                 Assert.True(notAccepted.IsDisposed);
             }
+        }
+
+        [Fact]
+        public void ValidationErrorsGetTheSuggestionThatMatches()
+        {
+            Tests.Part003.TalnoZaSupport.Register();
+            Tests.Part006Start.StartDatabase.Create();
+            WinApp.Sections.Suggestions.SuggestionsManager.Instance.RegisterSuggestion(new WinApp.Sections.Suggestions.Suggestions.InsumoQuantidadeVendida());
+            TopMessage message = SenderSupport.SentMessage("B5D537D80E951354781E0C5B8F5DFA24", new DateTime(2024, 1, 20), new DateTime(2024, 2, 2));
+            message.Validated = true;
+            message.ValidationResponse = System.Text.Encoding.UTF8.GetBytes("CPF do transmissor inválido.\r\nA quantidade vendida do insumo Diazepam é maior que o estoque do lote Q1.");
+            message.Update();
+
+            ValidationErrorControl control = new ValidationErrorControl();
+            control.Row = TopMessage.SelectAllToGridView().Tables[0].Rows[0];
+
+            Assert.Equal(2, control.ErrorsCount);
+            string[] shown = AllText(control).Where(t => t.Length > 0).ToArray();
+            Assert.Equal(3, shown.Length);
+            Assert.StartsWith("CPF do transmissor", shown[0]);
+            Assert.StartsWith("A quantidade vendida do insumo", shown[1]);
+            Assert.StartsWith("Sugestão:", shown[2]);
+            control.Row = null;
+            Assert.Equal(0, control.ErrorsCount);
         }
 
         private static IEnumerable<string> AllText(Control parent)
