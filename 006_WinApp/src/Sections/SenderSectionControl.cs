@@ -1111,7 +1111,7 @@ namespace WinApp.Sections
             // 
             // imageListIcon
             // 
-            this.imageListIcon.ImageStream = ((System.Windows.Forms.ImageListStreamer)(resources.GetObject ("imageListIcon.ImageStream")));
+            this.imageListIcon.Images.AddStrip ((System.Drawing.Image)(resources.GetObject ("imageListIcon.ImageStream")));
             this.imageListIcon.TransparentColor = System.Drawing.Color.Transparent;
             this.imageListIcon.Images.SetKeyName (0, "accepted-16.png");
             this.imageListIcon.Images.SetKeyName (1, "waiting-16.png");
