@@ -3,6 +3,8 @@
 # its address from PSICO_PG (an Npgsql connection string without a database).
 # Mail: stubs/smtp_receiver.py on a free localhost port (PSICO_SMTP_PORT), keeping each message
 # as a file in PSICO_SMTP_DIR.
+# Maker's services: stubs/maker_services.py on a free localhost port (PSICO_MAKER_PORT): update
+# packages from PSICO_MAKER_PACKAGES, mails kept in PSICO_MAKER_DIR/mail.
 
 free_port() { python3 -c 'import socket; s=socket.socket(); s.bind(("127.0.0.1", 0)); print(s.getsockname()[1])'; }
 
@@ -23,6 +25,13 @@ start_services() {
     SMTP_PID=$!
     until python3 -c "import socket; socket.create_connection(('127.0.0.1', $PSICO_SMTP_PORT))" 2>/dev/null; do sleep 0.1; done
     export PSICO_SMTP_PORT PSICO_SMTP_DIR
+    PSICO_MAKER_PORT=$(free_port)
+    PSICO_MAKER_PACKAGES=${PSICO_MAKER_PACKAGES:-$(mktemp -d)}
+    PSICO_MAKER_DIR=$(mktemp -d)
+    python3 "$(dirname "${BASH_SOURCE[0]}")/maker_services.py" "$PSICO_MAKER_PORT" "$PSICO_MAKER_PACKAGES" "$PSICO_MAKER_DIR" &
+    MAKER_PID=$!
+    until python3 -c "import socket; socket.create_connection(('127.0.0.1', $PSICO_MAKER_PORT))" 2>/dev/null; do sleep 0.1; done
+    export PSICO_MAKER_PORT PSICO_MAKER_PACKAGES PSICO_MAKER_DIR
 }
 
 stop_services() {
@@ -30,4 +39,5 @@ stop_services() {
     pgbin=$(ls -d /usr/lib/postgresql/*/bin | sort -V | tail -1)
     [ -n "${PG_DIR:-}" ] && su postgres -c "$pgbin/pg_ctl -D $PG_DIR/data -m fast stop" > /dev/null || true
     [ -n "${SMTP_PID:-}" ] && kill "$SMTP_PID" 2>/dev/null || true
+    [ -n "${MAKER_PID:-}" ] && kill "$MAKER_PID" 2>/dev/null || true
 }
