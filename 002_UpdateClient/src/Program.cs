@@ -6,18 +6,20 @@ namespace UpdateClient
 	static class Program
 	{
 		/// <summary>
-		/// updateclient.exe PACOTE.zip PASTA_DE_INSTALACAO
+		/// updateclient.exe PACOTE.zip PASTA_DE_INSTALACAO [ARQUIVO_IGNORADO...]
 		/// (a pasta vai como caminho completo: o Mono com MONO_IOMAP só troca '\\' por '/' em caminhos completos)
 		/// </summary>
 		static int Main(string[] args)
 		{
-			if (args.Length != 2)
+			if (args.Length < 2)
 			{
-				Console.Error.WriteLine("Uso: updateclient.exe PACOTE.zip PASTA_DE_INSTALACAO");
+				Console.Error.WriteLine("Uso: updateclient.exe PACOTE.zip PASTA_DE_INSTALACAO [ARQUIVO_IGNORADO...]");
 				return 1;
 			}
 
-			PackDeployer deployer = new PackDeployer(new SoftwarePack(args[0]), Path.GetFullPath(args[1]), new string[0]);
+			string[] ignoreFiles = new string[args.Length - 2];
+			Array.Copy(args, 2, ignoreFiles, 0, ignoreFiles.Length);
+			PackDeployer deployer = new PackDeployer(new SoftwarePack(args[0]), Path.GetFullPath(args[1]), ignoreFiles);
 			deployer.OnTrace += new PackDeployer.TraceHandler(Console.WriteLine);
 			deployer.StartDeploy();
 			while (!deployer.WaitOne(200))

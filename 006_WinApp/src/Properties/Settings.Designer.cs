@@ -14,5 +14,25 @@ namespace WinApp.Properties {
             }
         }
         
+        
+        [global::System.Configuration.ApplicationScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [global::System.Configuration.SpecialSettingAttribute(global::System.Configuration.SpecialSetting.WebServiceUrl)]
+        [global::System.Configuration.DefaultSettingValueAttribute("http://localhost/webupdate/updater.asmx")]
+        public string WinApp_Update_Updater {
+            get {
+                return ((string)(this["WinApp_Update_Updater"]));
+            }
+        }
+        
+        [global::System.Configuration.ApplicationScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [global::System.Configuration.SpecialSettingAttribute(global::System.Configuration.SpecialSetting.WebServiceUrl)]
+        [global::System.Configuration.DefaultSettingValueAttribute("http://localhost/webupdate/psicotropicos.asmx")]
+        public string WinApp_PsicoWebService_Psicotropicos {
+            get {
+                return ((string)(this["WinApp_PsicoWebService_Psicotropicos"]));
+            }
+        }
     }
 }
