@@ -60,7 +60,7 @@ namespace WinApp.Update
                     arguments.AppendFormat(" \"{0}\"", ignoreFile);
                 }
 
-                ProcessStartInfo startInfo = new ProcessStartInfo(AppDomain.CurrentDomain.BaseDirectory + UPDATE_CLIENT_EXE_NAME, arguments.ToString());
+                ProcessStartInfo startInfo = new ProcessStartInfo(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, UPDATE_CLIENT_EXE_NAME), arguments.ToString());
                 startInfo.UseShellExecute = false;
                 Process.Start(startInfo);
                 return true;
