@@ -5,6 +5,8 @@
 # as a file in PSICO_SMTP_DIR.
 # Maker's services: stubs/maker_services.py on a free localhost port (PSICO_MAKER_PORT): update
 # packages from PSICO_MAKER_PACKAGES, mails kept in PSICO_MAKER_DIR/mail.
+# Health agency: stubs/anvisa_server.py (web pages and SOAP service) on a free localhost port
+# (PSICO_ANVISA_PORT), with the accounts and inventories of stubs/anvisa_data.json.
 
 free_port() { python3 -c 'import socket; s=socket.socket(); s.bind(("127.0.0.1", 0)); print(s.getsockname()[1])'; }
 
@@ -32,6 +34,18 @@ start_services() {
     MAKER_PID=$!
     until python3 -c "import socket; socket.create_connection(('127.0.0.1', $PSICO_MAKER_PORT))" 2>/dev/null; do sleep 0.1; done
     export PSICO_MAKER_PORT PSICO_MAKER_PACKAGES PSICO_MAKER_DIR
+    PSICO_ANVISA_PORT=$(free_port)
+    python3 "$(dirname "${BASH_SOURCE[0]}")/anvisa_server.py" "$PSICO_ANVISA_PORT" &
+    ANVISA_PID=$!
+    until python3 -c "import socket; socket.create_connection(('127.0.0.1', $PSICO_ANVISA_PORT))" 2>/dev/null; do sleep 0.1; done
+    export PSICO_ANVISA_PORT
+    # Licence server (always refuses): stubs/licence_server.py, requests kept in PSICO_LICENCE_DIR.
+    PSICO_LICENCE_PORT=$(free_port)
+    PSICO_LICENCE_DIR=$(mktemp -d)
+    python3 "$(dirname "${BASH_SOURCE[0]}")/licence_server.py" "$PSICO_LICENCE_PORT" "$PSICO_LICENCE_DIR" &
+    LICENCE_PID=$!
+    until python3 -c "import socket; socket.create_connection(('127.0.0.1', $PSICO_LICENCE_PORT))" 2>/dev/null; do sleep 0.1; done
+    export PSICO_LICENCE_PORT PSICO_LICENCE_DIR
 }
 
 stop_services() {
@@ -40,4 +54,6 @@ stop_services() {
     [ -n "${PG_DIR:-}" ] && su postgres -c "$pgbin/pg_ctl -D $PG_DIR/data -m fast stop" > /dev/null || true
     [ -n "${SMTP_PID:-}" ] && kill "$SMTP_PID" 2>/dev/null || true
     [ -n "${MAKER_PID:-}" ] && kill "$MAKER_PID" 2>/dev/null || true
+    [ -n "${ANVISA_PID:-}" ] && kill "$ANVISA_PID" 2>/dev/null || true
+    [ -n "${LICENCE_PID:-}" ] && kill "$LICENCE_PID" 2>/dev/null || true
 }

@@ -22,6 +22,10 @@ namespace WinApp.Properties {
         public string WinApp_Update_Updater {
             get {
                 return ((string)(this["WinApp_Update_Updater"]));
+        [global::System.Configuration.DefaultSettingValueAttribute("http://localhost:8091/registro")]
+        public string WinApp_Registro_Servidor {
+            get {
+                return ((string)(this["WinApp_Registro_Servidor"]));
             }
         }
         
@@ -32,6 +36,19 @@ namespace WinApp.Properties {
         public string WinApp_PsicoWebService_Psicotropicos {
             get {
                 return ((string)(this["WinApp_PsicoWebService_Psicotropicos"]));
+        [global::System.Configuration.DefaultSettingValueAttribute("http://localhost:8090/")]
+        public string WinApp_Anvisa_Sngpc {
+            get {
+                return ((string)(this["WinApp_Anvisa_Sngpc"]));
+            }
+        }
+        
+        [global::System.Configuration.ApplicationScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("http://localhost:8090/datavisa/")]
+        public string WinApp_Anvisa_Datavisa {
+            get {
+                return ((string)(this["WinApp_Anvisa_Datavisa"]));
             }
         }
     }
