@@ -12,5 +12,7 @@ pids=()
 trap 'kill "${pids[@]}" 2>/dev/null || true' EXIT
 python3 stubs/licence_server.py 8091 "$(mktemp -d)" & pids+=($!)
 python3 stubs/anvisa_server.py 8090 & pids+=($!)
+# The maker's services: update packages from PSICO_MAKER_PACKAGES (<app>/<version>.zip), mails kept.
+python3 stubs/maker_services.py 8092 "${PSICO_MAKER_PACKAGES:-$(mktemp -d)}" "$(mktemp -d)" & pids+=($!)
 cd 006_WinApp/bin/Debug/net48
 if [ -n "${DISPLAY:-}" ]; then mono WinApp.exe "$@"; else xvfb-run -a mono WinApp.exe "$@"; fi

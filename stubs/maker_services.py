@@ -6,7 +6,8 @@
   a folder of packages: PACKAGES/<appNamespace>/<version>.zip are the packages, a file
   <version>.unconditional beside one marks it as an update that is installed without asking,
   PACKAGES/<appNamespace>/ignore.txt lists (one a line) the files the update client leaves alone.
-  infoKey is the caller's own version. GET /packages/<appNamespace>/<version>.zip downloads one.
+  infoKey is the caller's own version. GET /packages/<appNamespace>/<version>.zip downloads one;
+  GET / answers 200 (a page to check the connection against).
 - the catalogue service (SOAP, WinApp.PsicoWebService.Psicotropicos): GetMedicineCount,
   GetChemistryCount, GetMedicineList / GetChemistryList(start, count, flags), UpdateMedicineList /
   UpdateChemistryList(DataSet, collaboratorID), FindDoctorByName(name), FindDoctorByCRM(crm, uf),
@@ -198,6 +199,8 @@ class Handler(BaseHTTPRequestHandler):
         self.wfile.write(data)
 
     def do_GET(self):
+        if self.path == "/":
+            return self.send(200, "maker services stand-in", "text/plain")
         m = re.match(r"^/packages/([^/]+)/([^/]+\.zip)$", self.path)
         path = m and os.path.join(PACKAGES, os.path.basename(m.group(1)), os.path.basename(m.group(2)))
         if not path or not os.path.isfile(path):

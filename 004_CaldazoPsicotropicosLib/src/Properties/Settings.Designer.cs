@@ -15,7 +15,7 @@ namespace Caldazo.Psicotropicos.Lib.Properties {
         }
         
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [global::System.Configuration.DefaultSettingValueAttribute("http://updates.example/webupdate/maintenance.asmx")]
+        [global::System.Configuration.DefaultSettingValueAttribute("http://localhost:8092/webupdate/maintenance.asmx")]
         [global::System.Configuration.ApplicationScopedSettingAttribute()]
         [global::System.Configuration.SpecialSettingAttribute(global::System.Configuration.SpecialSetting.WebServiceUrl)]
         public string PsicoLib_Maintenance_Maintenance {

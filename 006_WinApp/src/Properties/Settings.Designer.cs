@@ -14,14 +14,8 @@ namespace WinApp.Properties {
             }
         }
         
-        
         [global::System.Configuration.ApplicationScopedSettingAttribute()]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [global::System.Configuration.SpecialSettingAttribute(global::System.Configuration.SpecialSetting.WebServiceUrl)]
-        [global::System.Configuration.DefaultSettingValueAttribute("http://localhost/webupdate/updater.asmx")]
-        public string WinApp_Update_Updater {
-            get {
-                return ((string)(this["WinApp_Update_Updater"]));
         [global::System.Configuration.DefaultSettingValueAttribute("http://localhost:8091/registro")]
         public string WinApp_Registro_Servidor {
             get {
@@ -31,11 +25,6 @@ namespace WinApp.Properties {
         
         [global::System.Configuration.ApplicationScopedSettingAttribute()]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [global::System.Configuration.SpecialSettingAttribute(global::System.Configuration.SpecialSetting.WebServiceUrl)]
-        [global::System.Configuration.DefaultSettingValueAttribute("http://localhost/webupdate/psicotropicos.asmx")]
-        public string WinApp_PsicoWebService_Psicotropicos {
-            get {
-                return ((string)(this["WinApp_PsicoWebService_Psicotropicos"]));
         [global::System.Configuration.DefaultSettingValueAttribute("http://localhost:8090/")]
         public string WinApp_Anvisa_Sngpc {
             get {
@@ -49,6 +38,26 @@ namespace WinApp.Properties {
         public string WinApp_Anvisa_Datavisa {
             get {
                 return ((string)(this["WinApp_Anvisa_Datavisa"]));
+            }
+        }
+        
+        [global::System.Configuration.ApplicationScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [global::System.Configuration.SpecialSettingAttribute(global::System.Configuration.SpecialSetting.WebServiceUrl)]
+        [global::System.Configuration.DefaultSettingValueAttribute("http://localhost:8092/webupdate/updater.asmx")]
+        public string WinApp_Update_Updater {
+            get {
+                return ((string)(this["WinApp_Update_Updater"]));
+            }
+        }
+        
+        [global::System.Configuration.ApplicationScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [global::System.Configuration.SpecialSettingAttribute(global::System.Configuration.SpecialSetting.WebServiceUrl)]
+        [global::System.Configuration.DefaultSettingValueAttribute("http://localhost:8092/webupdate/psicotropicos.asmx")]
+        public string WinApp_PsicoWebService_Psicotropicos {
+            get {
+                return ((string)(this["WinApp_PsicoWebService_Psicotropicos"]));
             }
         }
     }
