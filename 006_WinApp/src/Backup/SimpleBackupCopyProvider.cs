@@ -152,7 +152,7 @@ namespace WinApp.Backup
 
 		private string GetFileNameFromFilePath(string filePath)
 		{
-			int index = filePath.LastIndexOf("\\");
+			int index = filePath.LastIndexOfAny(new char[] { '\\', '/' });
 			string fileName = filePath.Substring(index + 1);
 			return fileName;
 		}

@@ -95,12 +95,12 @@ namespace WinApp.IdleProcesses
             }
 
             /// <summary>
-            /// Returns everything after the last backslash; with no backslash, LastIndexOf gives -1
-            /// and the whole string comes back. Forward slashes are not treated as separators.
+            /// Returns everything after the last backslash or slash; with neither, LastIndexOfAny
+            /// gives -1 and the whole string comes back.
             /// </summary>
             public static string GetFileNameFromFilePath(string filePath)
             {                
-                int index = filePath.LastIndexOf("\\");
+                int index = filePath.LastIndexOfAny(new char[] { '\\', '/' });
                 String file = filePath.Substring(index + 1);
 
                 return file;
