@@ -140,6 +140,23 @@ namespace Tests.Part006
         }
 
         [Fact]
+        public void SystemMessagesListWhatWasShown()
+        {
+            string text = "Pasta de backup inválida " + Guid.NewGuid().ToString("N");
+            using (MakerSupport.BoxCloser boxes = new MakerSupport.BoxCloser())
+            {
+                WinApp.Messages.MessageProvider.Instance.ShowMessage(WinApp.Messages.MessageIcon.Error, text);
+                using (WinApp.Messages.DlgUserMessages dlg = new WinApp.Messages.DlgUserMessages())
+                {
+                    dlg.Show();
+                    ListViewItem first = Find<ListView>(dlg, "lvwMessages").Items[0];
+                    Assert.Equal("Erro", first.SubItems[1].Text);
+                    Assert.Equal(text, first.SubItems[2].Text);
+                }
+            }
+        }
+
+        [Fact]
         public void AboutOpens()
         {
             using (WinApp.DlgAbout dlg = new WinApp.DlgAbout())
