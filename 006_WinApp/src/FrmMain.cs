@@ -105,6 +105,9 @@ namespace WinApp
         public FrmMain()
         {
             InitializeComponent();
+            // Manutenção: the catalogue updates, after Verificar Atualizações.
+            atualizaçõesToolStripMenuItem.DropDownItems.Insert(atualizaçõesToolStripMenuItem.DropDownItems.IndexOf(itemSoftwareUpdate) + 1, new ToolStripMenuItem("Atualizar Base de &Medicamentos", null, menuItemUpdateMedicine_Click));
+            atualizaçõesToolStripMenuItem.DropDownItems.Insert(atualizaçõesToolStripMenuItem.DropDownItems.IndexOf(itemSoftwareUpdate) + 1, new ToolStripMenuItem("Atualizar Base de &Princípios Ativos", null, menuItemUpdateChemistry_Click));
             
             //Inicializando as Imagens
             InitializeImages();
