@@ -122,7 +122,6 @@ namespace Tests.Part006
             string mailDir = Environment.GetEnvironmentVariable("PSICO_SMTP_DIR");
             MakerSupport.SetSetting(typeof(Caldazo.Psicotropicos.Lib.Notification.ProblemNotification).Assembly,
                 "Caldazo.Psicotropicos.Lib.Properties.Settings", "PsicoLib_SupportSmtpPort", int.Parse(Environment.GetEnvironmentVariable("PSICO_SMTP_PORT")));
-            int before = Directory.GetFiles(mailDir).Length;
             string customer = "Farmacia " + Guid.NewGuid().ToString("N");
             using (MakerSupport.BoxCloser boxes = new MakerSupport.BoxCloser())
             using (WinApp.Data.SendDatabaseForm form = new WinApp.Data.SendDatabaseForm())
@@ -135,7 +134,9 @@ namespace Tests.Part006
                 form.Controls.OfType<Button>().Single(b => b.Text == "&Enviar").PerformClick();
                 Assert.Equal(DialogResult.OK, form.DialogResult);
             }
-            string mail = Directory.GetFiles(mailDir).Select(File.ReadAllText).Skip(before).Single(m => m.Contains(customer));
+            Func<string[]> mails = () => Directory.GetFiles(mailDir).Select(File.ReadAllText).Where(m => m.Contains(customer)).ToArray();
+            Assert.True(MakerSupport.PumpUntil(() => mails().Length > 0, 10));
+            string mail = mails().Single();
             Assert.Contains("PSICOTROPICOS2.FDB", mail);
         }
 
