@@ -192,7 +192,7 @@ namespace WinApp.Sections
 			this.UpdateRow(objOldDataRow, objNewDataRow);
 		
 			// Definindo o editor de edição
-			switch((EnumProductType)objOldDataRow["PRODUCT_TYPE"]) 
+			switch((EnumProductType)Convert.ToInt32(objOldDataRow["PRODUCT_TYPE"])) 
 			{
 				case EnumProductType.Medicine:
 				this.mobjMedicineEditControl.InputDataRow = objNewDataRow;
@@ -209,7 +209,7 @@ namespace WinApp.Sections
 			if (dataRow != null) 
 			{
 				// Selecioanando o editor apropriado de acordo com o tipo de registro
-				switch((EnumProductType)dataRow["PRODUCT_TYPE"]) 
+				switch((EnumProductType)Convert.ToInt32(dataRow["PRODUCT_TYPE"])) 
 				{
 					case EnumProductType.Medicine:
 						this.EditControl = this.mobjMedicineEditControl;
@@ -262,7 +262,7 @@ namespace WinApp.Sections
 		/// CODE_DCB. This relies on the column order set in ConfigGridHeaders.
 		/// </summary>
 		protected override void OnItemFill(ListViewItem item, DataRow dataRow) {
-			EnumProductType type = (EnumProductType)dataRow["PRODUCT_TYPE"];
+			EnumProductType type = (EnumProductType)Convert.ToInt32(dataRow["PRODUCT_TYPE"]);
 		
 			if  (type == EnumProductType.Chemistry) 
 				item.SubItems[2].Text = dataRow["CODE_DCB"].ToString();

@@ -85,7 +85,7 @@ namespace WinApp.Sections
 
             // The edit control is picked from the old row's type; a type with no case leaves both
             // edit controls unchanged.
-            switch ((EnumProductType)objOldDataRow["PRODUCT_TYPE"])
+            switch ((EnumProductType)Convert.ToInt32(objOldDataRow["PRODUCT_TYPE"]))
             {
                 case EnumProductType.Medicine      : mobjMedicineEditControl.InputDataRow = objNewDataRow      ;break ;
                 case EnumProductType.Chemistry     : mobjChemistryEditControl.InputDataRow = objNewDataRow     ;break ;
@@ -96,7 +96,7 @@ namespace WinApp.Sections
         {
             if (dataRow != null)
             {
-                switch ((EnumProductType)dataRow["PRODUCT_TYPE"])
+                switch ((EnumProductType)Convert.ToInt32(dataRow["PRODUCT_TYPE"]))
                 {
                     case EnumProductType.Medicine: EditControl = mobjMedicineEditControl; break;
                     case EnumProductType.Chemistry: EditControl = mobjChemistryEditControl; break;
@@ -150,7 +150,7 @@ namespace WinApp.Sections
 
         protected override void OnItemFill(ListViewItem item, DataRow dataRow)
         {
-            switch ((EnumProductType)dataRow["PRODUCT_TYPE"])
+            switch ((EnumProductType)Convert.ToInt32(dataRow["PRODUCT_TYPE"]))
             {
                 // Chemistry rows show CODE_DCB in the third column in place of the value filled
                 // for medicines.

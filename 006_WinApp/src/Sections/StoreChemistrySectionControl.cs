@@ -119,7 +119,7 @@ namespace WinApp.Sections {
 					
 			UpdateRow(objOldDataRow, objDataRow);
 			
-			switch ((EnumProductType) objOldDataRow["PRODUCT_TYPE"])
+			switch ((EnumProductType)Convert.ToInt32(objOldDataRow["PRODUCT_TYPE"]))
 			{
 				case EnumProductType.Medicine:
 					break;
@@ -130,7 +130,7 @@ namespace WinApp.Sections {
 
 		protected override void OnRowSelectionChanged(DataRow dataRow) {
 			if ( dataRow != null ) {
-				switch ((EnumProductType) dataRow["PRODUCT_TYPE"])
+				switch ((EnumProductType)Convert.ToInt32(dataRow["PRODUCT_TYPE"]))
 				{
                     case EnumProductType.Medicine:
                         break;
@@ -161,7 +161,7 @@ namespace WinApp.Sections {
 		}
 		
 		protected override void OnItemFill(ListViewItem item, DataRow dataRow) {
-            EnumProductType enuType = (EnumProductType)dataRow["PRODUCT_TYPE"];
+            EnumProductType enuType = (EnumProductType)Convert.ToInt32(dataRow["PRODUCT_TYPE"]);
 
 			if( enuType == EnumProductType.Chemistry ) {
                 // The sub-item indexes are tied to the column order set in ConfigGridHeaders.

@@ -233,7 +233,7 @@ namespace WinApp.Sections
 			DataRow objNewDataRow = Product.SelectRow(objOldDataRow);
 			UpdateRow(objOldDataRow, objNewDataRow);
 
-            switch ((EnumProductType)objOldDataRow["PRODUCT_TYPE"])
+            switch ((EnumProductType)Convert.ToInt32(objOldDataRow["PRODUCT_TYPE"]))
             {
                 case EnumProductType.Medicine:
                     break;
@@ -250,7 +250,7 @@ namespace WinApp.Sections
 		{
 			if (dataRow != null)
 			{
-			    switch ((EnumProductType)dataRow["PRODUCT_TYPE"])
+			    switch ((EnumProductType)Convert.ToInt32(dataRow["PRODUCT_TYPE"]))
                 {
                     case EnumProductType.Medicine:
                         break;
@@ -278,7 +278,7 @@ namespace WinApp.Sections
 		/// </summary>
 		protected override void OnItemFill(ListViewItem item, DataRow dataRow)
 		{
-			EnumProductType enmType = (EnumProductType) dataRow["PRODUCT_TYPE"];
+			EnumProductType enmType = (EnumProductType)Convert.ToInt32(dataRow["PRODUCT_TYPE"]);
 			if (enmType == EnumProductType.Chemistry)
 			    item.SubItems[2].Text = dataRow["CODE_DCB"].ToString();
 			
