@@ -96,6 +96,39 @@ namespace Tests.Part006Sections
         }
 
         [Fact]
+        public void AMedicineIsFilledFromTheAgencysRegister()
+        {
+            // The register's product search at the agency stand-in of stubs/services.sh.
+            Type settings = typeof(ProductSectionControl).Assembly.GetType("WinApp.Properties.Settings");
+            object instance = settings.GetProperty("Default").GetValue(null, null);
+            settings.GetProperty("Item", new[] { typeof(string) }).SetValue(instance,
+                "http://127.0.0.1:" + Environment.GetEnvironmentVariable("PSICO_ANVISA_PORT") + "/datavisa/", new object[] { "WinApp_Anvisa_Datavisa" });
+            ProductSectionControl section = new ProductSectionControl();
+            using (Form form = Host(section))
+            {
+                ProductInputControl input = InsertInput<ProductInputControl>(section);
+                System.Reflection.MethodInfo link = typeof(ProductInputControl).GetMethod("lnkGetMedicineInfo_LinkClicked_1",
+                    System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic);
+                var seen = Tests.Part006Start.ModalScript.Run(() => link.Invoke(input, new object[] { input, null }),
+                    f =>
+                    {
+                        Tests.Part006Start.ModalScript.Find<MaskedTextBox>(f, "txtRegisterMs").Text = "1057304560027";
+                        Tests.Part006Start.ModalScript.Find<Button>(f, "btSearch").PerformClick();
+                    },
+                    Tests.Part006Start.ModalScript.Until(f => Tests.Part006Start.ModalScript.Find<Button>(f, "btOk").Enabled),
+                    f => Tests.Part006Start.ModalScript.Find<Button>(f, "btOk").PerformClick());
+                Assert.IsType<WinApp.Anvisa.DlgMedicineData>(seen.Single());
+
+                Assert.StartsWith("Diazepam Alfa", Box<HyperTextBox>(input, "htbName").Text);
+                Assert.Equal("Laboratorio Alfa S.A.", Box<HyperTextBox>(input, "htbManufacture").Text);
+                Assert.Equal("Diazepam", Box<HyperTextBox>(input, "htbCodeDCB").Text);
+                Confirm(input);
+                Assert.Null(Message(input));
+                Assert.Equal(1, Count("PRODUCT_TYPE = 0 AND NAME STARTING WITH 'Diazepam Alfa' AND CODE_DCB = '02345'"));
+            }
+        }
+
+        [Fact]
         public void MedicinesAreSearchedAndPaged()
         {
             for (int i = 0; i < 101; i++)
