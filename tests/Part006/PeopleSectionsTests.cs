@@ -95,6 +95,9 @@ namespace Tests.Part006
                 Assert.Empty(Doctor.SelectAll());
                 Type(add, "htbRegister", "12345");
                 Assert.True(Confirm(add));
+                // The same council, register and state are registered once.
+                Type(add, "htbName", "Outra"); Type(add, "htbConcil", "CRM"); Type(add, "htbRegister", "12345"); Type(add, "htbState", "SP");
+                Assert.False(Confirm(add));
                 Type(add, "htbName", "Bruno Lima"); Type(add, "htbConcil", "CRO"); Type(add, "htbRegister", "777"); Type(add, "htbState", "RJ");
                 Assert.True(Confirm(add));
 
@@ -315,6 +318,15 @@ namespace Tests.Part006
                 Assert.True(RelDrugstoreEmployee.HaveRelation(drugstoreId, employeeId));
                 ListView list = (ListView)Named(pharmacists, "dlvTable");
                 Assert.Equal("123.456.789-09", list.Items[0].SubItems["CPF"].Text);
+
+                // A pharmacist linked to a drugstore is not removed from the pharmacists.
+                EmployeeSectionControl others = new EmployeeSectionControl();
+                using (Host(others))
+                {
+                    Select(Table(others), 0);
+                    Remove(others);
+                    Assert.Single(Employee.SelectAll());
+                }
 
                 list.Items[0].Selected = true;
                 WithModal(() => Call(pharmacists, "btRemove_Click", pharmacists, EventArgs.Empty), DialogResult.Yes);
