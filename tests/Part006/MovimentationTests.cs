@@ -343,5 +343,24 @@ namespace Tests.Part006
             Assert.Equal(10m, Stock(mobjLot.Id));
             Assert.Single(RelPurchaseManufactureGroup.SelectAll());
         }
+
+        [Fact]
+        public void EditingASaleOnTheSameLotCountsItsOwnQuantityAsAvailable()
+        {
+            TableSectionControl section = Section(new MovimentationSectionControl());
+            SellMedicineInputControl sell = Input<SellMedicineInputControl>(section);
+            Fill(sell, "htbCustomer", "João", "htbDoctor", "Silva - CRM 12345/SP", "htbPrescriptionNumber", "A100",
+                "htbPrescriptionDate", Date(Day), "htbPrescriptionType", "Notificação Azul", "htbUseType", "Humano",
+                "htbProduct", "Diazepam - Lab", "htbManufactureGroupNumber", "L01", "htbLength", "4", "htbSellDate", Date(Day));
+            Assert.True(Confirm(sell), Message(sell));
+
+            Table(section).Items[0].Selected = true;
+            SellMedicineInputControl edit = (SellMedicineInputControl)Member(section, "mobjSellEditControl");
+            Assert.Equal("4", ((Control)Member(edit, "htbLength")).Text);
+            Fill(edit, "htbLength", "10");
+            Assert.True(Confirm(edit), Message(edit));
+            Assert.Equal(0m, Stock(mobjLot.Id));
+            Assert.Equal(10m, Assert.Single(RelSellManufactureGroup.SelectAll()).ProductLength);
+        }
     }
 }
