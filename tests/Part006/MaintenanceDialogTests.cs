@@ -67,6 +67,28 @@ namespace Tests.Part006
         }
 
         [Fact]
+        public void DamagedBackupIsNotScheduledForRestore()
+        {
+            string folder = Path.Combine(Path.GetTempPath(), "backup-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(folder);
+            string damaged = Path.Combine(folder, "Backup_danificado.ibk");
+            File.WriteAllText(damaged, "não é um zip");
+            SimpleBackupCopyProvider.Instance.Properties.RestoreOnNextExecution = false;
+            using (MakerSupport.BoxCloser boxes = new MakerSupport.BoxCloser())
+            using (WinApp.Backup.GUI.DlgBackupConfiguration dlg = new WinApp.Backup.GUI.DlgBackupConfiguration())
+            {
+                dlg.Show();
+                Find<TextBox>(dlg, "txtBackupDir").Text = folder;
+                Find<Button>(dlg, "btnBackupNow").Focus();
+                Find<ListBox>(dlg, "lstBackups").SelectedItem = damaged;
+                Find<Button>(dlg, "btnRestore").PerformClick();
+                Assert.Contains("não é um backup válido", boxes.Texts.ToString());
+            }
+            Assert.False(SimpleBackupCopyProvider.Instance.Properties.RestoreOnNextExecution);
+            Directory.Delete(folder, true);
+        }
+
+        [Fact]
         public void PeriodicBackupKeepsFiveCopiesPerWeekday()
         {
             string source = DatabaseFile();

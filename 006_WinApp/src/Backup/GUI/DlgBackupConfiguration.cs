@@ -174,7 +174,17 @@ namespace WinApp.Backup.GUI
 				return;
 			}
 
-			if (SimpleBackupCopyProvider.Instance.Restore(fileName))
+			bool scheduled;
+			try
+			{
+				scheduled = SimpleBackupCopyProvider.Instance.Restore(fileName);
+			}
+			catch (Exception)
+			{
+				// A file that is not a zip at all fails to open.
+				scheduled = false;
+			}
+			if (scheduled)
 				MessageBox.Show(this, "O backup '" + fileName + "' será restaurado na próxima vez que o programa for iniciado.", this.Text, MessageBoxButtons.OK, MessageBoxIcon.Information);
 			else
 				MessageBox.Show(this, "O arquivo '" + fileName + "' não é um backup válido.", this.Text, MessageBoxButtons.OK, MessageBoxIcon.Error);
