@@ -8,7 +8,6 @@ namespace WinApp.Sections {
 
 	using Caldazo.Psicotropicos.Lib.DataObjects;
 	using TalnoZa;
-	using TalnoZa.Extenders;
 
 	using WinApp.Sections.Filters;
 	using WinApp.Sections.SubSections;
@@ -120,7 +119,7 @@ namespace WinApp.Sections {
 					
 			UpdateRow(objOldDataRow, objDataRow);
 			
-			switch ((EnumProductType) objOldDataRow["PRODUCT_TYPE"])
+			switch ((EnumProductType)Convert.ToInt32(objOldDataRow["PRODUCT_TYPE"]))
 			{
 				case EnumProductType.Medicine:
 					break;
@@ -131,7 +130,7 @@ namespace WinApp.Sections {
 
 		protected override void OnRowSelectionChanged(DataRow dataRow) {
 			if ( dataRow != null ) {
-				switch ((EnumProductType) dataRow["PRODUCT_TYPE"])
+				switch ((EnumProductType)Convert.ToInt32(dataRow["PRODUCT_TYPE"]))
 				{
                     case EnumProductType.Medicine:
                         break;
@@ -162,7 +161,7 @@ namespace WinApp.Sections {
 		}
 		
 		protected override void OnItemFill(ListViewItem item, DataRow dataRow) {
-            EnumProductType enuType = (EnumProductType)dataRow["PRODUCT_TYPE"];
+            EnumProductType enuType = (EnumProductType)Convert.ToInt32(dataRow["PRODUCT_TYPE"]);
 
 			if( enuType == EnumProductType.Chemistry ) {
                 // The sub-item indexes are tied to the column order set in ConfigGridHeaders.
@@ -297,7 +296,7 @@ namespace WinApp.Sections {
 			// 
 			// imageListIcon
 			// 
-			this.imageListIcon.ImageStream = ((System.Windows.Forms.ImageListStreamer)(resources.GetObject("imageListIcon.ImageStream")));
+			this.imageListIcon.Images.AddStrip((System.Drawing.Image)(resources.GetObject("imageListIcon.ImageStream")));
 			this.imageListIcon.TransparentColor = System.Drawing.Color.Transparent;
 			this.imageListIcon.Images.SetKeyName(0, "medicine-16.png");
 			this.imageListIcon.Images.SetKeyName(1, "chemistry-16.png");
