@@ -67,6 +67,28 @@ namespace Tests.Part006
         }
 
         [Fact]
+        public void DamagedBackupIsNotScheduledForRestore()
+        {
+            string folder = Path.Combine(Path.GetTempPath(), "backup-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(folder);
+            string damaged = Path.Combine(folder, "Backup_danificado.ibk");
+            File.WriteAllText(damaged, "não é um zip");
+            SimpleBackupCopyProvider.Instance.Properties.RestoreOnNextExecution = false;
+            using (MakerSupport.BoxCloser boxes = new MakerSupport.BoxCloser())
+            using (WinApp.Backup.GUI.DlgBackupConfiguration dlg = new WinApp.Backup.GUI.DlgBackupConfiguration())
+            {
+                dlg.Show();
+                Find<TextBox>(dlg, "txtBackupDir").Text = folder;
+                Find<Button>(dlg, "btnBackupNow").Focus();
+                Find<ListBox>(dlg, "lstBackups").SelectedItem = damaged;
+                Find<Button>(dlg, "btnRestore").PerformClick();
+                Assert.Contains("não é um backup válido", boxes.Texts.ToString());
+            }
+            Assert.False(SimpleBackupCopyProvider.Instance.Properties.RestoreOnNextExecution);
+            Directory.Delete(folder, true);
+        }
+
+        [Fact]
         public void PeriodicBackupKeepsFiveCopiesPerWeekday()
         {
             string source = DatabaseFile();
@@ -122,7 +144,6 @@ namespace Tests.Part006
             string mailDir = Environment.GetEnvironmentVariable("PSICO_SMTP_DIR");
             MakerSupport.SetSetting(typeof(Caldazo.Psicotropicos.Lib.Notification.ProblemNotification).Assembly,
                 "Caldazo.Psicotropicos.Lib.Properties.Settings", "PsicoLib_SupportSmtpPort", int.Parse(Environment.GetEnvironmentVariable("PSICO_SMTP_PORT")));
-            int before = Directory.GetFiles(mailDir).Length;
             string customer = "Farmacia " + Guid.NewGuid().ToString("N");
             using (MakerSupport.BoxCloser boxes = new MakerSupport.BoxCloser())
             using (WinApp.Data.SendDatabaseForm form = new WinApp.Data.SendDatabaseForm())
@@ -135,7 +156,9 @@ namespace Tests.Part006
                 form.Controls.OfType<Button>().Single(b => b.Text == "&Enviar").PerformClick();
                 Assert.Equal(DialogResult.OK, form.DialogResult);
             }
-            string mail = Directory.GetFiles(mailDir).Select(File.ReadAllText).Skip(before).Single(m => m.Contains(customer));
+            Func<string[]> mails = () => Directory.GetFiles(mailDir).Select(File.ReadAllText).Where(m => m.Contains(customer)).ToArray();
+            Assert.True(MakerSupport.PumpUntil(() => mails().Length > 0, 10));
+            string mail = mails().Single();
             Assert.Contains("PSICOTROPICOS2.FDB", mail);
         }
 
