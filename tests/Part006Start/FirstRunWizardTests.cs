@@ -1,0 +1,84 @@
+using System;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using Caldazo.Psicotropicos.Lib.DataObjects;
+using Caldazo.Psicotropicos.Wizard;
+using TalnoZa;
+using WinApp;
+using WinApp.Singleton;
+using WinApp.Wizard.Startup;
+using Xunit;
+
+namespace Tests.Part006Start
+{
+    public class FirstRunWizardTests
+    {
+        private static void Click(Form wizard, string button)
+        {
+            ModalScript.Find<Button>(wizard, button).PerformClick();
+        }
+
+        private static Func<Form, bool> On<TPage>()
+        {
+            return f => ((DlgSimpleWizard)f).CurrentPage is TPage;
+        }
+
+        [Fact]
+        public void WizardChecksTheAgencyAccountAndSavesTheCompanyAndPharmacist()
+        {
+            Tests.Part003.TalnoZaSupport.Register();
+            StartDatabase.Create();
+            Type lib = typeof(Sender).Assembly.GetType("Caldazo.Psicotropicos.Lib.Properties.Settings");
+            lib.GetProperty("Item", new[] { typeof(string) }).SetValue(lib.GetProperty("Default").GetValue(null, null),
+                "http://127.0.0.1:" + Environment.GetEnvironmentVariable("PSICO_ANVISA_PORT") + "/webservice/sngpc.asmx", new object[] { "PsicoLib_br_gov_anvisa_sngpc_sngpc" });
+            bool forwardWithEmptyField = true;
+            DialogResult result = DialogResult.None;
+            using (Tests.Part006Inventory.AnvisaStandIn.Use())
+            {
+                ModalScript.Run(() => result = new FirstTimeData().ShowWizard(),
+                    ModalScript.Until(On<WelcomePage>()),
+                    w => Click(w, "btForward"),
+                    ModalScript.Until(On<LoginPage>()),
+                    w =>
+                    {
+                        ModalScript.Find<HyperTextBox>(w, "htbCPF").Text = "12345678909";
+                        ModalScript.Find<HyperTextBox>(w, "htbEmail").Text = "farmacia@example.org";
+                        ModalScript.Find<HyperTextBox>(w, "htbPassword").Text = "senha123";
+                        forwardWithEmptyField = ModalScript.Find<Button>(w, "btForward").Enabled;
+                        ModalScript.Find<HyperTextBox>(w, "htbConfirmPassword").Text = "senha123";
+                        ModalScript.Find<CheckBox>(w, "chkUseLogin").Checked = true;
+                        Click(w, "btForward");
+                    },
+                    ModalScript.Until(On<EnterpriseSelectionPage>()),
+                    w =>
+                    {
+                        // The stand-in's company page (sngpc_frmDadosEmpresa) lists no "Responsável
+                        // Técnico" and "CRF" rows, which the agency's page has: put them in here.
+                        WinApp.Anvisa.WebAnvisa.EnterpriseStruct company = ((DlgSimpleWizard)w).CurrentPage.FirstTimeData.Enterprises[0];
+                        company.TechResponseName = "Ana Souza";
+                        company.Crf = "12345";
+                        company.CrfUf = "sp";
+                        Click(w, "btForward");
+                    },
+                    ModalScript.Until(On<OperationModePage>()),
+                    w => { ModalScript.Find<ComboBox>(w, "cmbOperationType").SelectedIndex = 1; Click(w, "btForward"); },
+                    ModalScript.Until(On<DataConfirmationPage>()),
+                    w => Click(w, "btFinish"));
+            }
+
+            Assert.False(forwardWithEmptyField);
+            Assert.Equal(DialogResult.OK, result);
+            Drugstore drugstore = Drugstore.SelectById(1)[0];
+            Assert.Equal("Farmacia Central Ltda", drugstore.Name);
+            Employee pharmacist = Employee.SelectByCpf(CurrentDrugstore.Instance.EmployeeCPF)[0];
+            Assert.Equal("Ana Souza", pharmacist.Name);
+            Assert.Equal("São Paulo", pharmacist.Region);
+            // the program's drugstore (the process-wide CurrentDrugstore, saved through its Sender)
+            Assert.True(CurrentDrugstore.Instance.IsFormFilled);
+            Assert.True(CurrentDrugstore.Instance.IsLoginUsed);
+            Assert.Equal("farmacia@example.org", CurrentDrugstore.Instance.EmployeeEmail);
+            Assert.Equal(1, CurrentDrugstore.Instance.Type);
+        }
+    }
+}
