@@ -103,6 +103,10 @@ namespace Tests.Part006
 
                 ListView table = Table(section);
                 Assert.Equal(new[] { "Ana Souza", "Bruno Lima" }, table.Items.Cast<ListViewItem>().Select(i => i.SubItems["NAME"].Text));
+                // The search text may stand in any of the searched columns.
+                Filter(section, "lima");
+                Assert.Equal(new[] { "Bruno Lima" }, table.Items.Cast<ListViewItem>().Select(i => i.SubItems["NAME"].Text));
+                Filter(section, "");
 
                 Select(table, 1);
                 DoctorInputControl edit = (DoctorInputControl)section.EditControl;

@@ -109,7 +109,7 @@ namespace Caldazo.Psicotropicos.Lib.DataObjects
             strSQL.Append(SQLFormat.Limit(length));
             strSQL.Append(SQLFormat.OffSet(offset));
             strSQL.Append(" * FROM customer ");
-            strSQL.Append(" WHERE ").Append(SQLFormat.SuperLike(cols, strFind,SQLFormat.EnumSQLLogic.AND,SQLFormat.EnumSQLLogic.OR));
+            strSQL.Append(" WHERE ").Append(SQLFormat.SuperLike(cols, strFind,SQLFormat.EnumSQLLogic.OR,SQLFormat.EnumSQLLogic.AND));
             strSQL.Append(" ORDER BY name");
             
             return DataObjectRow.DataSource(strSQL.ToString());
@@ -121,7 +121,7 @@ namespace Caldazo.Psicotropicos.Lib.DataObjects
             StringBuilder strSQL = new StringBuilder();
             string[] cols = { "Name", "Document_Number" };
             strSQL.Append("SELECT COUNT(id) FROM customer ");
-            strSQL.Append(" WHERE ").Append(SQLFormat.SuperLike(cols, filter, SQLFormat.EnumSQLLogic.AND, SQLFormat.EnumSQLLogic.OR));
+            strSQL.Append(" WHERE ").Append(SQLFormat.SuperLike(cols, filter, SQLFormat.EnumSQLLogic.OR, SQLFormat.EnumSQLLogic.AND));
             
             string sqlString = strSQL.ToString();
             // The count uses the same columns and filter as SelectToGridView, so the page count

@@ -142,8 +142,8 @@ namespace Caldazo.Psicotropicos.Lib.DataObjects
             strQueryCreator.Append(" * FROM doctor WHERE ").Append(
                 SQLFormat.SuperLike(fields,
                     strFind,
-                    SQLFormat.EnumSQLLogic.AND,
-                    SQLFormat.EnumSQLLogic.OR));
+                    SQLFormat.EnumSQLLogic.OR,
+                    SQLFormat.EnumSQLLogic.AND));
             strQueryCreator.Append(" order by name");
             return DataObjectRow.DataSource(strQueryCreator.ToString());
         }
@@ -160,8 +160,8 @@ namespace Caldazo.Psicotropicos.Lib.DataObjects
             strQueryCreator.Append("SELECT COUNT(id) FROM doctor WHERE ")
                 .Append(SQLFormat.SuperLike(fields,
                         filter,
-                        SQLFormat.EnumSQLLogic.AND,
-                        SQLFormat.EnumSQLLogic.OR));
+                        SQLFormat.EnumSQLLogic.OR,
+                        SQLFormat.EnumSQLLogic.AND));
 
             string strQuery = strQueryCreator.ToString();
             int TotalNumberOfRows = Convert.ToInt32(d.InternalExecuteScalar(strQuery));

@@ -222,8 +222,8 @@ namespace Caldazo.Psicotropicos.Lib.DataObjects
             strQuerry.Append(" FROM manufacture_group mg");
             strQuerry.Append(" LEFT JOIN product p ON (mg.product_id = p.id)");
             strQuerry.Append(" LEFT JOIN manufacture m ON (p.manufacture_id = m.id)");
-            strQuerry.Append(" WHERE ").Append(SQLFormat.SuperLike(strFields, strFind, SQLFormat.EnumSQLLogic.AndLogic
-                , SQLFormat.EnumSQLLogic.OrLogic));
+            strQuerry.Append(" WHERE ").Append(SQLFormat.SuperLike(strFields, strFind, SQLFormat.EnumSQLLogic.OrLogic
+                , SQLFormat.EnumSQLLogic.AndLogic));
             strQuerry.Append(" AND p.product_type = ?");
 
             string strSQL = strQuerry.ToString();
@@ -246,8 +246,8 @@ namespace Caldazo.Psicotropicos.Lib.DataObjects
             sb.Append("SELECT COUNT(mg.id) FROM manufacture_group mg");
             sb.Append(" LEFT JOIN product p ON (mg.product_id = p.id)");
             sb.Append(" LEFT JOIN manufacture m ON (p.manufacture_id = m.id)");
-            sb.Append(" WHERE ").Append(SQLFormat.SuperLike(strFields, filter, SQLFormat.EnumSQLLogic.AndLogic
-                , SQLFormat.EnumSQLLogic.OrLogic));
+            sb.Append(" WHERE ").Append(SQLFormat.SuperLike(strFields, filter, SQLFormat.EnumSQLLogic.OrLogic
+                , SQLFormat.EnumSQLLogic.AndLogic));
             sb.Append(" AND p.product_type = ?");
 
             string strQuery = sb.ToString();
