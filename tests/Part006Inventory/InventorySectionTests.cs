@@ -1,0 +1,92 @@
+using System;
+using System.Linq;
+using System.Windows.Forms;
+using Caldazo.Psicotropicos.Lib.DataObjects;
+using Tests.Part003;
+using Tests.Part004;
+using Tests.Part006Start;
+using WinApp.Sections;
+using Xunit;
+
+namespace Tests.Part006Inventory
+{
+    /// <summary>
+    /// Job 1: the open initial inventory in its section (lines of a medicine lot and a chemical
+    /// lot; one removed), confirmed: each lot's stock is its counted quantity plus the movements
+    /// after the inventory date (tests/Part004/Movements: medicine +10 -2 -1 -1, chemical
+    /// +100.5 -1.5 -2 -0.5), and the inventory date is the current one; then reopened as
+    /// FrmMain's menu does.
+    /// </summary>
+    public class InventorySectionTests
+    {
+        private static RelInventoryManufactureGroup Line(Inventory inventory, long lotId, decimal length, int measureType)
+        {
+            RelInventoryManufactureGroup line = new RelInventoryManufactureGroup();
+            line.InventoryId = inventory.Id; line.ManufactureGroupId = lotId; line.ProductLength = length; line.MeasureType = measureType;
+            line.Insert();
+            return line;
+        }
+
+        [Fact]
+        public void ConfirmedInventorySetsTheStockAndReopens()
+        {
+            TalnoZaSupport.Register();
+            TestDatabase.Create();
+            Movements data = new Movements();
+            Inventory inventory = new Inventory();
+            inventory.InventoryDate = new DateTime(2024, 3, 1); inventory.Confirmed = 0;
+            inventory.Insert();
+            ManufactureGroup extraLot = new ManufactureGroup();
+            extraLot.Number = "L02"; extraLot.ProductId = data.Medicine.Id; extraLot.ProductLength = 0;
+            extraLot.Insert();
+            Line(inventory, data.MedicineLot.Id, 20, 0);
+            Line(inventory, data.ChemicalLot.Id, 50, 1);
+            Line(inventory, extraLot.Id, 5, 0);
+
+            using (Form host = new Form())
+            using (InventorySectionControl section = new InventorySectionControl())
+            {
+                section.Dock = DockStyle.Fill;
+                host.Controls.Add(section);
+                ListView table = ModalScript.Find<ListView>(section, "dlvTable");
+                Assert.Equal(3, table.Items.Count);
+                Exception failure = null;
+                ModalScript.Run(() => host.ShowDialog(),
+                    f =>
+                    {
+                        try
+                        {
+                            table.Items.Cast<ListViewItem>().Single(i => i.SubItems.Cast<ListViewItem.ListViewSubItem>().Any(s => s.Text == "L02")).Selected = true;
+                            ToolStripItem remove = section.tlbToolbar.Items["tlbtRemove"];
+                            f.BeginInvoke((MethodInvoker)(() => remove.PerformClick()));
+                        }
+                        catch (Exception ex)
+                        {
+                            failure = ex;
+                        }
+                    },
+                    // the question "remove the lot?": answered yes
+                    ModalScript.Until(f => f != host || failure != null),
+                    f => { if (f != host) f.DialogResult = DialogResult.Yes; },
+                    ModalScript.Until(f => f == host && table.Items.Count == 2 || failure != null));
+                Assert.Null(failure);
+                Assert.Equal(2, RelInventoryManufactureGroup.SelectInventory(inventory.Id).Count);
+
+                section.ConfirmInventory();
+                Assert.False(Inventory.HasOpenInventory());
+                Assert.Equal(new DateTime(2024, 3, 1), Inventory.GetCurrentInventoryDate());
+                Assert.Equal(26m, new ManufactureGroup(data.MedicineLot.Id).ProductLength);
+                Assert.Equal(146.5m, new ManufactureGroup(data.ChemicalLot.Id).ProductLength);
+                Assert.Equal(0m, new ManufactureGroup(extraLot.Id).ProductLength);
+                Assert.Equal(0, table.Items.Count);
+
+                Inventory confirmed = new Inventory(Inventory.SelectInventoryConfirmed());
+                confirmed.Confirmed = 0;
+                confirmed.Update();
+                section.RefreshTable();
+                Assert.True(Inventory.HasOpenInventory());
+                Assert.Equal(2, table.Items.Count);
+            }
+        }
+    }
+}
