@@ -79,6 +79,15 @@ namespace Tests.Part006Start
             Assert.True(CurrentDrugstore.Instance.IsLoginUsed);
             Assert.Equal("farmacia@example.org", CurrentDrugstore.Instance.EmployeeEmail);
             Assert.Equal(1, CurrentDrugstore.Instance.Type);
+
+            // the main window then lists the sections of that role
+            using (FrmMain main = new FrmMain())
+            {
+                typeof(FrmMain).GetMethod("UpdateSections", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(main, null);
+                ListSectionItemsControl list = ModalScript.Find<ListSectionItemsControl>(main, "lsiSections");
+                Assert.Equal("Movimentação", ((ListSectionItem)list.Items[list.Items.Count - 13]).Title);
+                Assert.Equal("Relatórios", ((ListSectionItem)list.Items[list.Items.Count - 1]).Title);
+            }
         }
     }
 }

@@ -1,7 +1,7 @@
 using System.Windows.Forms;
 using TalnoZa;
 using TalnoZa.Messages;
-using WinApp.Security;
+using WinApp;
 using WinApp.Singleton;
 using Xunit;
 
@@ -9,15 +9,6 @@ namespace Tests.Part006Start
 {
     public class LoginTests
     {
-        private static bool Login()
-        {
-            using (DlgLogin dlg = new DlgLogin())
-            {
-                dlg.LoginProvider = new LoginInfoProvider(CurrentDrugstore.Instance);
-                return dlg.ShowDialog() == DialogResult.OK;
-            }
-        }
-
         [Fact]
         public void WrongPasswordIsRefusedWithItsMessageAndTheRightOneEnters()
         {
@@ -28,7 +19,7 @@ namespace Tests.Part006Start
 
             string message = null;
             bool entered = false;
-            var seen = ModalScript.Run(() => entered = Login(),
+            var seen = ModalScript.Run(() => entered = Program.Login(),
                 dlg =>
                 {
                     ModalScript.Find<HyperTextBox>(dlg, "htbEmail").Text = "RT@farmacia.test";
@@ -47,7 +38,7 @@ namespace Tests.Part006Start
             Assert.Single(seen);
 
             // Cancelar leaves the program.
-            ModalScript.Run(() => entered = Login(), dlg => ModalScript.Find<Button>(dlg, "btCancel").PerformClick());
+            ModalScript.Run(() => entered = Program.Login(), dlg => ModalScript.Find<Button>(dlg, "btCancel").PerformClick());
             Assert.False(entered);
         }
     }

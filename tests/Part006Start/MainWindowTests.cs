@@ -1,0 +1,50 @@
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using TalnoZa;
+using WinApp;
+using WinApp.Singleton;
+using Xunit;
+
+namespace Tests.Part006Start
+{
+    public class MainWindowTests
+    {
+        private static readonly string[][] SECTIONS =
+        {
+            new[] { "Movimentações de Medicamentos", "Movimentações de Insumos", "Envio das Movimentações", "Estoque Atual de Medicamentos",
+                    "Estoque Atual de Insumos", "Médicos", "Clientes", "Fabricantes", "Medicamentos", "Insumos", "Lotes Medicamentos",
+                    "Lotes Insumos", "Fornecedores", "Notas Fiscais", "Farmácias", "Relatórios" },
+            new[] { "Movimentação", "Envio das Movimentações", "Estoque Atual", "Médicos", "Clientes", "Fabricantes", "Medicamentos",
+                    "Princípios Ativos", "Lotes", "Fornecedores", "Notas Fiscais", "Farmácias", "Relatórios" },
+            new[] { "Movimentação", "Envio das Movimentações", "Estoque Atual", "Médicos", "Clientes", "Fabricantes", "Insumos",
+                    "Lotes", "Fornecedores", "Notas Fiscais", "Farmácias", "Relatórios" },
+        };
+
+        [Fact]
+        public void EachRoleListsItsSectionsInOrderAndFunctionKeysSelectThem()
+        {
+            Tests.Part003.TalnoZaSupport.Register();
+            StartDatabase.Create();
+            int role = CurrentDrugstore.Instance.Type;
+            using (FrmMain main = new FrmMain())
+            {
+                ListSectionItemsControl list = ModalScript.Find<ListSectionItemsControl>(main, "lsiSections");
+                MethodInfo updateSections = typeof(FrmMain).GetMethod("UpdateSections", BindingFlags.NonPublic | BindingFlags.Instance);
+                for (int type = 0; type < 3; type++)
+                {
+                    CurrentDrugstore.Instance.Type = type;
+                    updateSections.Invoke(main, null);
+                    Assert.Equal(SECTIONS[type], list.Items.Cast<ListSectionItem>().Select(i => i.Title).ToArray());
+                    Assert.Equal(new[] { "F2", "F3", "F4" }, list.Items.Cast<ListSectionItem>().Take(3).Select(i => i.SubTitle).ToArray());
+                }
+                main.SolveShortcut(main, new KeyEventArgs(Keys.F5));
+                Assert.Equal(3, list.SelectedIndex);
+                main.SolveShortcut(main, new KeyEventArgs(Keys.F12));
+                Assert.Equal(10, list.SelectedIndex);
+                Assert.Equal("Farmácias", ((ListSectionItem)list.Items[list.SelectedIndex]).Title);
+            }
+            CurrentDrugstore.Instance.Type = role;
+        }
+    }
+}
