@@ -161,8 +161,9 @@ def receive(acc, xml, hash_hex, sent=None):
                         kind == "I" and substance(item["substance"])["dcb"].lower() == (code or "").lower()):
                     item["stock"] = item.get("stock", item["qty"]) + qty
                     break
-    return "Arquivo recebido com sucesso. Hash: %s. %s" % (
-        receipt["hash"], "Arquivo validado e aceito." if not errors else "Arquivo com erros: " + " ".join(errors))
+    # The sender reads the hash at the end of the answer.
+    return "Arquivo recebido com sucesso. %s Hash: %s" % (
+        "Arquivo validado e aceito." if not errors else "Arquivo com erros: " + " ".join(errors), receipt["hash"])
 
 
 def product(co_apres):
