@@ -16,6 +16,8 @@ source stubs/services.sh
 start_services
 trap stop_services EXIT
 runner=$(find "${NUGET_PACKAGES:-$HOME/.nuget/packages}/xunit.runner.console/2.9.3" -name xunit.console.exe -path '*net48*' | head -1)
+# A home of its own: the Mono registry and user settings the program keeps there start empty.
+export HOME=$(mktemp -d)
 status=0
 xvfb-run -a mono "$runner" "$out/Tests.dll" -parallel none -xml "$out/results.xml" "$@" || status=$?
 python3 - "$out/results.xml" <<'PY'
