@@ -445,6 +445,11 @@ class Handler(BaseHTTPRequestHandler):
         parts = urlsplit(self.path)
         q.update({k: v[0] for k, v in parse_qs(parts.query, keep_blank_values=True, encoding="latin-1").items()})
         path = parts.path
+        if path == "/reset":
+            # Tests start each case from the data file's state.
+            with LOCK:
+                load(DATA)
+            return self.reply(page("ok"))
         with LOCK:
             sid, sess, new = self.session()
             text = datavisa(path, q) if "/datavisa/" in path else None
@@ -496,5 +501,6 @@ def load(path):
 
 
 if __name__ == "__main__":
-    load(sys.argv[2] if len(sys.argv) > 2 else os.path.join(os.path.dirname(os.path.abspath(__file__)), "anvisa_data.json"))
+    DATA = sys.argv[2] if len(sys.argv) > 2 else os.path.join(os.path.dirname(os.path.abspath(__file__)), "anvisa_data.json")
+    load(DATA)
     ThreadingHTTPServer(("127.0.0.1", int(sys.argv[1])), Handler).serve_forever()

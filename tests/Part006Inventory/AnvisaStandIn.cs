@@ -15,6 +15,7 @@ namespace Tests.Part006Inventory
             string port = Environment.GetEnvironmentVariable("PSICO_ANVISA_PORT");
             if (port == null)
                 throw new InvalidOperationException("PSICO_ANVISA_PORT is not set (stubs/services.sh)");
+            new System.Net.WebClient().DownloadString("http://127.0.0.1:" + port + "/reset");
             WinApp.Properties.Settings.Default["WinApp_Anvisa_Sngpc"] = "http://127.0.0.1:" + port + "/";
             WinApp.Properties.Settings.Default["WinApp_Anvisa_Datavisa"] = "http://127.0.0.1:" + port + "/datavisa/";
             return new Culture(new CultureInfo("pt-BR"));

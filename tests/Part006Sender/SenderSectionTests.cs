@@ -1,4 +1,3 @@
-#if SENDER_SECTION
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -18,11 +17,7 @@ namespace Tests.Part006Sender
 {
     /// <summary>
     /// Jobs 1 and 2 of the sender issue, through the sender section (Envio das Movimentações)
-    /// against the agency stand-in. Compiled with the symbol SENDER_SECTION, once
-    /// SenderSectionControl is in the build (it needs Program and MovimentationDetailsControl).
-    /// Run with a stand-in Program and w9's MovimentationDetailsControl, both pass when the stand-in's
-    /// EnviaArquivoSNGPC answer ends with the hash (TopMessage.ExtractHashFromResponse reads it at the
-    /// end) and NetBackupProvider finds the database beside the program (Path.Combine).
+    /// against the agency stand-in.
     /// </summary>
     public class SenderSectionTests
     {
@@ -91,7 +86,11 @@ namespace Tests.Part006Sender
         [Fact]
         public void SendsAPeriodToTheAgency()
         {
+            // The notification thread runs once per sender: this test gets a sender of its own.
+            typeof(NotificationSender).GetField("mobjInstance", BindingFlags.Static | BindingFlags.NonPublic)
+                .SetValue(null, Activator.CreateInstance(typeof(NotificationSender), true));
             using (SenderSupport.Setup())
+            try
             {
                 SenderSectionControl section = Section();
                 string response = null;
@@ -112,6 +111,10 @@ namespace Tests.Part006Sender
                 Assert.Equal(new XmlNotification(SenderSupport.Email, SenderSupport.Password, Encoding.UTF8.GetString(sent.XMLFile)).Hash, sent.Hash);
                 Assert.Equal(ValidationUtils.MessageStates.Sended, ValidationUtils.GetMessageState(sent));
                 Assert.NotEmpty(ViewSellMedicine.SelectByMessage(sent));
+            }
+            finally
+            {
+                NotificationSender.Instance.Dispose();
             }
         }
 
@@ -148,4 +151,3 @@ namespace Tests.Part006Sender
         }
     }
 }
-#endif

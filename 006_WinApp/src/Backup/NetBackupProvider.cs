@@ -12,7 +12,7 @@ namespace WinApp.Backup
 	{
 		public void SendRequiredNetBackup()
 		{
-			string dbFile = AppDomain.CurrentDomain.BaseDirectory + "PSICOTROPICOS2.FDB";
+			string dbFile = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "PSICOTROPICOS2.FDB");
 			string dir = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "NetBackup");
 			Directory.CreateDirectory(dir);
 			File.Copy(dbFile, Path.Combine(dir, "Backup_" + DateTime.Now.ToString("yyyy_MM_dd_HH_mm_ss_fff") + ".fdb"), true);
