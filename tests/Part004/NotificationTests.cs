@@ -38,6 +38,10 @@ namespace Tests.Part004
             string attachment = Path.GetTempFileName();
             File.WriteAllText(attachment, "registro de erro");
 
+            // The notification thread runs once per sender, and the main window's tests start the
+            // program's own: this test gets a sender of its own.
+            typeof(NotificationSender).GetField("mobjInstance", System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic)
+                .SetValue(null, Activator.CreateInstance(typeof(NotificationSender), true));
             NotificationSender sender = NotificationSender.Instance;
             CountingIdleProcess idle = new CountingIdleProcess();
             int sent = 0;
