@@ -1,18 +1,21 @@
 using System;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using Caldazo.Psicotropicos.Lib.DataObjects;
 using Tests.Part003;
 using Tests.Part004;
 using Tests.Part006Start;
 using WinApp.Sections;
+using WinApp.Sections.Inputs;
 using Xunit;
 
 namespace Tests.Part006Inventory
 {
     /// <summary>
     /// Job 1: the open initial inventory in its section (lines of a medicine lot and a chemical
-    /// lot; one removed), confirmed: each lot's stock is its counted quantity plus the movements
+    /// lot added through the section's input controls, the medicine line edited, a third line
+    /// removed), confirmed: each lot's stock is its counted quantity plus the movements
     /// after the inventory date (tests/Part004/Movements: medicine +10 -2 -1 -1, chemical
     /// +100.5 -1.5 -2 -0.5), and the inventory date is the current one; then reopened as
     /// FrmMain's menu does.
@@ -27,6 +30,23 @@ namespace Tests.Part006Inventory
             return line;
         }
 
+        /// <summary>The section's insert input of the given tab (0 medicine, 1 chemical), as its tab button selects it.</summary>
+        private static InputControl Insert(InventorySectionControl section, int tab)
+        {
+            typeof(TableSectionControl).GetProperty("TabSelected", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(section, tab, null);
+            Control container = (Control)typeof(TableSectionControl).GetField("mobjInputContainer", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(section);
+            return container.Controls[0].Controls.OfType<InputControl>().Single();
+        }
+
+        /// <summary>Types each box's text, in order, in the input, and confirms it.</summary>
+        private static void Enter(InputControl input, params string[] namesAndTexts)
+        {
+            for (int i = 0; i < namesAndTexts.Length; i += 2)
+                input.Controls.Find(namesAndTexts[i], true).Single().Text = namesAndTexts[i + 1];
+            bool confirmed = (bool)input.GetType().GetMethod("OnConfirmClicked", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(input, null);
+            Assert.True(confirmed, input.Controls.Find("msgCtrl", true).OfType<TalnoZa.Messages.MessageControl>().Single().Message);
+        }
+
         [Fact]
         public void ConfirmedInventorySetsTheStockAndReopens()
         {
@@ -39,8 +59,6 @@ namespace Tests.Part006Inventory
             ManufactureGroup extraLot = new ManufactureGroup();
             extraLot.Number = "L02"; extraLot.ProductId = data.Medicine.Id; extraLot.ProductLength = 0;
             extraLot.Insert();
-            Line(inventory, data.MedicineLot.Id, 20, 0);
-            Line(inventory, data.ChemicalLot.Id, 50, 1);
             Line(inventory, extraLot.Id, 5, 0);
 
             using (Form host = new Form())
@@ -49,6 +67,11 @@ namespace Tests.Part006Inventory
                 section.Dock = DockStyle.Fill;
                 host.Controls.Add(section);
                 ListView table = ModalScript.Find<ListView>(section, "dlvTable");
+                // the medicine's ingredient (the chemical's DCB code) is picked, as no chemical has its code yet
+                Enter(Insert(section, 0), "htbProduct", "Diazepam - Lab",
+                    "htbCodeDCB", "Fenobarbital", "htbManufactureGroupNumber", "L01", "htbLength", "15");
+                Enter(Insert(section, 1), "htbProduct", "Fenobarbital - 03456",
+                    "htbSupplier", "Distribuidora - 22.222.222/0001-22", "htbMeasureType", "Miligrama", "htbManufactureGroup", "Q01", "htbLength", "50");
                 Assert.Equal(3, table.Items.Count);
                 Exception failure = null;
                 ModalScript.Run(() => host.ShowDialog(),
@@ -56,6 +79,8 @@ namespace Tests.Part006Inventory
                     {
                         try
                         {
+                            table.Items.Cast<ListViewItem>().Single(i => i.SubItems[1].Text == "L01").Selected = true;
+                            Enter(section.EditControl, "htbLength", "20");
                             table.Items.Cast<ListViewItem>().Single(i => i.SubItems.Cast<ListViewItem.ListViewSubItem>().Any(s => s.Text == "L02")).Selected = true;
                             ToolStripItem remove = section.tlbToolbar.Items["tlbtRemove"];
                             f.BeginInvoke((MethodInvoker)(() => remove.PerformClick()));
