@@ -10,12 +10,12 @@ export FIREBIRD_LOCK=$(mktemp -d)
 dotnet build Psicotropicos.sln -nologo -v q
 out=tests/bin/Debug/net48
 # Embedded Firebird: the driver loads "fbembed", the system's client library serves it.
-fbclient=$(ldconfig -p | awk '/libfbclient\.so\.2 /{print $NF; exit}')
+fbclient=$(ldconfig -p | awk '/libfbclient\.so\.2 / && !found {print $NF; found=1}')
 ln -sf "$fbclient" "$out/libfbembed.so"
 source stubs/services.sh
 start_services
 trap stop_services EXIT
-runner=$(find "${NUGET_PACKAGES:-$HOME/.nuget/packages}/xunit.runner.console/2.9.3" -name xunit.console.exe -path '*net48*' | head -1)
+runner=$(find "${NUGET_PACKAGES:-$HOME/.nuget/packages}/xunit.runner.console/2.9.3" -name xunit.console.exe -path '*net48*' -print -quit)
 # A home of its own: the Mono registry and user settings the program keeps there start empty.
 export HOME=$(mktemp -d)
 status=0
