@@ -166,9 +166,18 @@ namespace Tests.Part006
         public void SystemMessagesListWhatWasShown()
         {
             string text = "Pasta de backup inválida " + Guid.NewGuid().ToString("N");
+            using (Form main = new Form())
             using (MakerSupport.BoxCloser boxes = new MakerSupport.BoxCloser())
             {
+                main.Show();
                 WinApp.Messages.MessageProvider.Instance.ShowMessage(WinApp.Messages.MessageIcon.Error, text);
+                // shown on the window's thread: a box left queued would open in a later test
+                for (int i = 0; i < 100 && !boxes.Texts.ToString().Contains(text); i++)
+                {
+                    Application.DoEvents();
+                    System.Threading.Thread.Sleep(50);
+                }
+                Assert.Contains(text, boxes.Texts.ToString());
                 using (WinApp.Messages.DlgUserMessages dlg = new WinApp.Messages.DlgUserMessages())
                 {
                     dlg.Show();

@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using System.Reflection;
 using System.Text;
 using System.Threading;
@@ -58,16 +59,14 @@ namespace Tests.Part006
                 timer.Interval = 100;
                 timer.Tick += delegate
                 {
-                    foreach (Form form in Application.OpenForms)
-                    {
-                        if (form.GetType().Name != "MessageBoxForm")
-                            continue;
-                        foreach (FieldInfo field in form.GetType().GetFields(BindingFlags.Instance | BindingFlags.NonPublic))
-                            if (field.FieldType == typeof(string))
-                                Texts.Append(field.GetValue(form)).Append('\n');
-                        form.Close();
-                        break;
-                    }
+                    // The newest box first: a box opened over another one holds the older one's loop.
+                    Form form = Application.OpenForms.Cast<Form>().LastOrDefault(f => f.GetType().Name == "MessageBoxForm");
+                    if (form == null)
+                        return;
+                    foreach (FieldInfo field in form.GetType().GetFields(BindingFlags.Instance | BindingFlags.NonPublic))
+                        if (field.FieldType == typeof(string))
+                            Texts.Append(field.GetValue(form)).Append('\n');
+                    form.Close();
                 };
                 timer.Start();
             }
