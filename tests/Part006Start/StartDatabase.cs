@@ -20,6 +20,9 @@ namespace Tests.Part006Start
                 if (sql.Length > 0 && !sql.StartsWith("COMMIT", StringComparison.OrdinalIgnoreCase))
                     DataObjectRow.ExecuteNonQuery(sql);
             }
+            // The program reads its drugstore once, after the database opens: a fresh one here.
+            typeof(WinApp.Singleton.CurrentDrugstore).GetField("mobjSingleton", System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic)
+                .SetValue(null, Activator.CreateInstance(typeof(WinApp.Singleton.CurrentDrugstore), true));
             return path;
         }
     }
