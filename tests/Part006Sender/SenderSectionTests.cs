@@ -92,8 +92,13 @@ namespace Tests.Part006Sender
             using (SenderSupport.Setup())
             try
             {
+                // A send the agency takes copies the database of the program's folder aside (NetBackupProvider).
+                string database = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "PSICOTROPICOS2.FDB");
+                if (!File.Exists(database))
+                    File.WriteAllText(database, "banco de dados");
                 SenderSectionControl section = Section();
                 string response = null;
+                DlgSendMessage.SendingStates state = DlgSendMessage.SendingStates.Sending;
                 ModalScript.Run(() => Click(section, "lnkSendMessage"),
                     Answer(DialogResult.Yes),                       // send the last movements?
                     Period(new DateTime(2024, 2, 1), new DateTime(2024, 2, 7)),   // after the agency's last period
@@ -101,9 +106,10 @@ namespace Tests.Part006Sender
                     ModalScript.Until(f => f is DlgSendMessage),
                     f => StartNotifications(),                      // the queued file goes now
                     ModalScript.Until(f => ((DlgSendMessage)f).CloseEnabled),
-                    f => { Assert.Equal(DlgSendMessage.SendingStates.Sucess, ((DlgSendMessage)f).SendingState); response = ((DlgSendMessage)f).Response; f.Close(); });
+                    f => { state = ((DlgSendMessage)f).SendingState; response = ((DlgSendMessage)f).Response; f.Close(); });
 
                 Assert.Contains("Arquivo recebido com sucesso", response);
+                Assert.Equal(DlgSendMessage.SendingStates.Sucess, state);
                 TopMessage sent = TopMessage.SelectAll().Single();
                 Assert.Equal(new DateTime(2024, 2, 1), sent.StartDate);
                 Assert.Equal(new DateTime(2024, 2, 7), sent.EndDate);
