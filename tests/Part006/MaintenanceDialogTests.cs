@@ -172,11 +172,7 @@ namespace Tests.Part006
                 main.Show();
                 WinApp.Messages.MessageProvider.Instance.ShowMessage(WinApp.Messages.MessageIcon.Error, text);
                 // shown on the window's thread: a box left queued would open in a later test
-                for (int i = 0; i < 100 && !boxes.Texts.ToString().Contains(text); i++)
-                {
-                    Application.DoEvents();
-                    System.Threading.Thread.Sleep(50);
-                }
+                MakerSupport.PumpUntil(() => boxes.Texts.ToString().Contains(text), 5);
                 Assert.Contains(text, boxes.Texts.ToString());
                 using (WinApp.Messages.DlgUserMessages dlg = new WinApp.Messages.DlgUserMessages())
                 {

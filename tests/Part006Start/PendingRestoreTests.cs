@@ -19,9 +19,7 @@ namespace Tests.Part006Start
         [Fact]
         public void APendingBackupReplacesTheDatabaseAtStart()
         {
-            string root = AppDomain.CurrentDomain.BaseDirectory;
-            while (!File.Exists(Path.Combine(root, "start.sh")))
-                root = Path.GetDirectoryName(root.TrimEnd('/'));
+            string root = StartTests.Root();
             string work = Path.Combine(Path.GetTempPath(), "restore_" + Guid.NewGuid().ToString("N"));
             string program = Path.Combine(work, "program");
             Directory.CreateDirectory(program);

@@ -11,12 +11,19 @@ namespace Tests.Part006Start
         /// README's start command (start.sh): nothing makes the controls' key, so the start stops
         /// where the main window first builds one of them, with the exception they throw.
         /// </summary>
-        [Fact]
-        public void TheStartStopsAtTheRegistrationOfTheControls()
+        /// <summary>The checkout's root folder (the one holding start.sh), above the tests' folder.</summary>
+        internal static string Root()
         {
             string root = AppDomain.CurrentDomain.BaseDirectory;
             while (!File.Exists(Path.Combine(root, "start.sh")))
                 root = Path.GetDirectoryName(root.TrimEnd('/'));
+            return root;
+        }
+
+        [Fact]
+        public void TheStartStopsAtTheRegistrationOfTheControls()
+        {
+            string root = Root();
             ProcessStartInfo info = new ProcessStartInfo("bash", "start.sh");
             info.WorkingDirectory = root;
             info.UseShellExecute = false;
