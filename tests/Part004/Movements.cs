@@ -18,6 +18,22 @@ namespace Tests.Part004
         public ManufactureGroupChemistry ChemicalLot = new ManufactureGroupChemistry();
         public TopMessage Message = new TopMessage();
 
+        /// <summary>A prescription (number A100) of a doctor for a customer, both new, on that day.</summary>
+        public static Prescription APrescription(DateTime day)
+        {
+            Customer customer = new Customer();
+            customer.Name = "João"; customer.DocumentType = 1; customer.DocumentNumber = "1234567"; customer.Dispatcher = "SSP"; customer.DocumentState = "SP";
+            customer.Insert();
+            Doctor doctor = new Doctor();
+            doctor.Name = "Dr. Silva"; doctor.ProfessionalRegister = 12345; doctor.ProfessionalConcil = "CRM"; doctor.ConcilState = "SP"; doctor.Register = "";
+            doctor.Insert();
+            Prescription prescription = new Prescription();
+            prescription.DoctorId = doctor.Id; prescription.CustomerId = customer.Id; prescription.PrescriptionType = 2;
+            prescription.PrescriptionDate = day; prescription.Number = "A100"; prescription.UseType = 1;
+            prescription.Insert();
+            return prescription;
+        }
+
         public Movements()
         {
             Drugstore.Name = "Farmácia Central"; Drugstore.CNPJ = "11.111.111/0001-11"; Drugstore.Licence = "L1"; Drugstore.Region = "SP";
@@ -51,18 +67,9 @@ namespace Tests.Part004
             rpc.PurchaseId = purchase.Id; rpc.ManufactureGroupId = ChemicalLot.Id; rpc.ProductLength = 100.5m; rpc.MeasureType = 1;
             rpc.Insert();
 
-            Customer customer = new Customer();
-            customer.Name = "João"; customer.DocumentType = 1; customer.DocumentNumber = "1234567"; customer.Dispatcher = "SSP"; customer.DocumentState = "SP";
-            customer.Insert();
-            Doctor doctor = new Doctor();
-            doctor.Name = "Dr. Silva"; doctor.ProfessionalRegister = 12345; doctor.ProfessionalConcil = "CRM"; doctor.ConcilState = "SP"; doctor.Register = "";
-            doctor.Insert();
-            Prescription prescription = new Prescription();
-            prescription.DoctorId = doctor.Id; prescription.CustomerId = customer.Id; prescription.PrescriptionType = 2;
-            prescription.PrescriptionDate = Day; prescription.Number = "A100"; prescription.UseType = 1;
-            prescription.Insert();
+            Prescription prescription = APrescription(Day);
             Sell sell = new Sell();
-            sell.CustomerId = customer.Id; sell.SellDate = Day;
+            sell.CustomerId = prescription.CustomerId; sell.SellDate = Day;
             sell.Insert();
             RelSellManufactureGroup rsm = new RelSellManufactureGroup();
             rsm.SellId = sell.Id; rsm.PrescriptionId = prescription.Id; rsm.ManufactureGroupId = MedicineLot.Id; rsm.ProductLength = 2;
