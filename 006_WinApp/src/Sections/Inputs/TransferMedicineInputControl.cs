@@ -26,11 +26,11 @@ namespace WinApp.Sections.Inputs
         private System.Windows.Forms.Label label13;
         private TalnoZa.HyperTextBox htbLength;
         private TalnoZa.HyperTextBox htbTransferDate;
-        private TalnoZa.Data.TextBox.DataHyperTextBox htbProduct;
-        private System.Windows.Forms.Label label15;
+        protected TalnoZa.Data.TextBox.DataHyperTextBox htbProduct;
+        protected System.Windows.Forms.Label label15;
         private System.Windows.Forms.Label label14;
         private System.Windows.Forms.Label label16;
-        private TalnoZa.Data.TextBox.QueryHyperTextBox htbManufactureGroupNumber;
+        protected TalnoZa.Data.TextBox.QueryHyperTextBox htbManufactureGroupNumber;
 
         Caldazo.Psicotropicos.Lib.DataObjects.RelTransferManufactureGroup mobjRelTransferManufactureGroup;
 
@@ -379,6 +379,41 @@ namespace WinApp.Sections.Inputs
         }
 
         #endregion
+
+        #region Hooks
+
+        /// <summary>
+        /// Lê a transferência com os dados do produto (medicamento aqui).
+        /// </summary>
+        protected virtual DataObjectRow SelectRelTransferManufactureGroup(long lngId)
+        {
+            return Caldazo.Psicotropicos.Lib.DataObjects.RelTransferManufactureGroup.Select(lngId);
+        }
+
+        /// <summary>
+        /// Número do lote da transferência carregada (aqui, lido da própria linha).
+        /// </summary>
+        protected virtual string GetManufactureGroupNumber(DataObjectRow dataObjectRow, Caldazo.Psicotropicos.Lib.DataObjects.RelTransferManufactureGroup objRelTransferManufactureGroup)
+        {
+            return dataObjectRow["manufacturegroup_number"].ToString();
+        }
+
+        /// <summary>
+        /// Ajusta a unidade do relacionamento antes de gravá-lo (medicamento não tem nenhuma).
+        /// </summary>
+        protected virtual void SetMeasureType(Caldazo.Psicotropicos.Lib.DataObjects.RelTransferManufactureGroup objRelTransferManufactureGroup, long lngManufactureGroupID)
+        {
+        }
+
+        /// <summary>
+        /// Nome completo do produto do lote (medicamento aqui).
+        /// </summary>
+        protected virtual string GetProductFullName(long lngManufactureGroupID)
+        {
+            return Caldazo.Psicotropicos.Lib.DataObjects.ViewProdMedicineManufacture.GetFromManufactureGroup(lngManufactureGroupID).FullName;
+        }
+
+        #endregion
         
         #region Protected Methods
 
@@ -449,10 +484,10 @@ namespace WinApp.Sections.Inputs
             // quantity, even after the fields change.
             mobjRelTransferManufactureGroup = new Caldazo.Psicotropicos.Lib.DataObjects.RelTransferManufactureGroup(Convert.ToInt64(this.InputDataRow["id"]));
 
-            DataObjectRow dataObjectRowRelTransferManufactureGroup = Caldazo.Psicotropicos.Lib.DataObjects.RelTransferManufactureGroup.Select(Convert.ToInt64(this.InputDataRow["id"]));
+            DataObjectRow dataObjectRowRelTransferManufactureGroup = SelectRelTransferManufactureGroup(Convert.ToInt64(this.InputDataRow["id"]));
             
             //atualiza o query do htbManuFactureGroupNumber
-            string strManufactureGrouprNmber = dataObjectRowRelTransferManufactureGroup["manufacturegroup_number"].ToString();
+            string strManufactureGrouprNmber = GetManufactureGroupNumber(dataObjectRowRelTransferManufactureGroup, mobjRelTransferManufactureGroup);
             // The saved lot number is added to the filter so the lot still appears even when its
             // stock is now zero. Single quotes are doubled to keep the number a valid SQL literal.
             this.htbManufactureGroupNumber.QuerySQL = string.Format("select m.id,m.number from manufacture_group m where (m.prod_length>0 or m.number='{0}') and m.product_id={1}", strManufactureGrouprNmber.Replace("'", "''"), dataObjectRowRelTransferManufactureGroup["product_id"]);
@@ -463,7 +498,7 @@ namespace WinApp.Sections.Inputs
             htbTicketSaleDestiny.Text = dataObjectRowRelTransferManufactureGroup["ticketsale_destiny"].ToString();;
             htbLength.Text = dataObjectRowRelTransferManufactureGroup["product_length"].ToString();
             htbTransferDate.Text = ((DateTime)dataObjectRowRelTransferManufactureGroup["transfer_date"]).ToString("dd/MM/yy");
-            htbManufactureGroupNumber.Text = dataObjectRowRelTransferManufactureGroup["manufacturegroup_number"].ToString();;
+            htbManufactureGroupNumber.Text = strManufactureGrouprNmber;
             htbProduct.Text = dataObjectRowRelTransferManufactureGroup["full_name"].ToString();;
 
             this.HideMessage();
@@ -506,6 +541,7 @@ namespace WinApp.Sections.Inputs
             objRelTransferManufactureGroup.ManufactureGroupId = lngManufactureGroupID;
             objRelTransferManufactureGroup.TransferId = lngTransferID;
             objRelTransferManufactureGroup.ProductLength = Convert.ToDecimal(htbLength.Text);
+            SetMeasureType(objRelTransferManufactureGroup, lngManufactureGroupID);
             objRelTransferManufactureGroup.Insert();
         }
 
@@ -514,6 +550,7 @@ namespace WinApp.Sections.Inputs
             mobjRelTransferManufactureGroup.ManufactureGroupId = lngManufactureGroupID;
             mobjRelTransferManufactureGroup.TransferId = lngTransferID;
             mobjRelTransferManufactureGroup.ProductLength = Convert.ToDecimal(htbLength.Text);
+            SetMeasureType(mobjRelTransferManufactureGroup, lngManufactureGroupID);
             mobjRelTransferManufactureGroup.Update();
         }
 
@@ -759,9 +796,7 @@ namespace WinApp.Sections.Inputs
             // chosen, it is cleared and opened again.
             if (htbManufactureGroupNumber.SelectedValue != null)
             {
-                Caldazo.Psicotropicos.Lib.DataObjects.ViewProdMedicineManufacture obj
-                    = Caldazo.Psicotropicos.Lib.DataObjects.ViewProdMedicineManufacture.GetFromManufactureGroup(Convert.ToInt64(htbManufactureGroupNumber.SelectedValue));
-                htbProduct.Text = obj.FullName;
+                htbProduct.Text = GetProductFullName(Convert.ToInt64(htbManufactureGroupNumber.SelectedValue));
                 htbProduct.ReadOnly = true;
             }
             else
