@@ -17,13 +17,13 @@ namespace WinApp.Sections.Inputs
         private System.Windows.Forms.Label label8;
         private System.Windows.Forms.Label label7;
         private System.Windows.Forms.Label label6;
-        private System.Windows.Forms.Label label5;
+        protected System.Windows.Forms.Label label5;
         private TalnoZa.HyperTextBox htbLostDate;
         private System.Windows.Forms.Label label13;
         private TalnoZa.HyperTextBox htbLength;
         private System.Windows.Forms.Label label14;
-        private TalnoZa.Data.TextBox.DataHyperTextBox htbProduct;
-        private System.Windows.Forms.Label label15;
+        protected TalnoZa.Data.TextBox.DataHyperTextBox htbProduct;
+        protected System.Windows.Forms.Label label15;
         private System.Windows.Forms.Label label16;
         private System.Windows.Forms.Label label1;
         private TalnoZa.HyperTextBox htbMotive;

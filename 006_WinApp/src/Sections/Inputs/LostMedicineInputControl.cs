@@ -32,6 +32,33 @@ namespace WinApp.Sections.Inputs
 
         #endregion
 
+        #region Pontos de variação
+
+        /// <summary>
+        /// Lê a perda com o lote e o produto; varia com o tipo de produto da tela.
+        /// </summary>
+        protected virtual DataObjectRow SelectLost(long lngLostId)
+        {
+            return RelLostManufactureGroup.Select(lngLostId);
+        }
+
+        /// <summary>
+        /// Nome completo do produto do lote; varia com a view de produtos da tela.
+        /// </summary>
+        protected virtual string GetProductFullName(long lngManufactureGroupId)
+        {
+            return ViewProdMedicineManufacture.GetFromManufactureGroup(lngManufactureGroupId).FullName;
+        }
+
+        /// <summary>
+        /// Preenche a unidade de medida da ligação do lote com a perda; medicamentos não a usam.
+        /// </summary>
+        protected virtual void SetMeasureType(RelLostManufactureGroup objRelLostManufactureGroup, long lngManufactureGroupID)
+        {
+        }
+
+        #endregion
+
         /// <summary>
         /// Inicializa os componentes da tela e seus respectivos valores default.
         /// </summary>
@@ -74,7 +101,7 @@ namespace WinApp.Sections.Inputs
             mobjRelLostManufactureGroup = new RelLostManufactureGroup(Convert.ToInt64(InputDataRow["id"]));
 
             StringBuilder litags = new StringBuilder();
-            DataObjectRow objDataObjectRow = RelLostManufactureGroup.Select(Convert.ToInt64(InputDataRow["id"]));
+            DataObjectRow objDataObjectRow = SelectLost(Convert.ToInt64(InputDataRow["id"]));
 
             string number = objDataObjectRow["manufacture_group_number"].ToString();
 
@@ -113,9 +140,7 @@ namespace WinApp.Sections.Inputs
             {
                 // Only reached with a selected batch, so the product shown always follows that
                 // batch and is locked against editing.
-                ViewProdMedicineManufacture objMed = ViewProdMedicineManufacture.GetFromManufactureGroup(Convert.ToInt64(htbManufactureGroupNumber.SelectedValue));
-
-                htbProduct.Text = objMed.FullName;
+                htbProduct.Text = GetProductFullName(Convert.ToInt64(htbManufactureGroupNumber.SelectedValue));
                 htbProduct.ReadOnly = true;
             }
             else
@@ -303,6 +328,7 @@ namespace WinApp.Sections.Inputs
             objRelLostManufactureGroup.ManufactureGroupId = lngManufactureGroupID;
             objRelLostManufactureGroup.LostId =  lngLostID;
             objRelLostManufactureGroup.ProductLength = Convert.ToDecimal(htbLength.Text);
+            SetMeasureType(objRelLostManufactureGroup, lngManufactureGroupID);
             // Throws if no motive item is selected; ValidatingFields only checks that the motive
             // text is not empty.
             objRelLostManufactureGroup.Motive = Convert.ToInt16(htbMotive.SelectedItem.Tag);
@@ -318,6 +344,7 @@ namespace WinApp.Sections.Inputs
             mobjRelLostManufactureGroup.ManufactureGroupId = lngManufactureGroupID;
             mobjRelLostManufactureGroup.LostId = lngLostID;
             mobjRelLostManufactureGroup.ProductLength = Convert.ToDecimal(htbLength.Text);
+            SetMeasureType(mobjRelLostManufactureGroup, lngManufactureGroupID);
             mobjRelLostManufactureGroup.Motive = Convert.ToInt16(htbMotive.SelectedItem.Tag);
 
             mobjRelLostManufactureGroup.Update();
