@@ -13,18 +13,19 @@ namespace WinApp.Sections
     public class ManufactureGroupChemistrySectionControl : TableSectionControl
     {
         private ManufactureGroupFilterControl mobjFilter = new ManufactureGroupFilterControl();
-        private ManufactureGroupChemistryInputControl mobjEditControl = new ManufactureGroupChemistryInputControl();
+        private InputControl mobjEditControl;
         private SupplierSubTableControl mobjSupplierSubTable = new SupplierSubTableControl();
         private System.ComponentModel.IContainer components;
-        private ImageList imageListIcon;
+        protected ImageList imageListIcon;
         private TalnoZa.MotionHiddenContainer mhcSuppliers;
 
         public ManufactureGroupChemistrySectionControl()
         {
+            this.mobjEditControl = this.CreateInputControl();
             this.InitializeComponent();
             // This is a separate instance from mobjEditControl, which is only used for editing the
             // selected row.
-            this.AddInput("Lotes", new ManufactureGroupChemistryInputControl());
+            this.AddInput("Lotes", this.CreateInputControl());
             this.TabSelected = 0;
             this.FilterControl = this.mobjFilter;
             this.ConfigGridHeaders();
@@ -61,9 +62,7 @@ namespace WinApp.Sections
             // 
             // hdHeader
             // 
-            this.hdHeader.Description = "Nesta seção você pode visualizar, inserir, alterar ou remover os lotes do insumos.";
-            this.hdHeader.Image = (Image)resources.GetObject("hdHeader.Image");
-            this.hdHeader.Title = "Lotes Insumos";
+            this.InitializeHeader(resources);
             // 
             // mhcFilter
             // 
@@ -71,7 +70,7 @@ namespace WinApp.Sections
             // 
             // mhcInsert
             // 
-            this.mhcInsert.Visible = false;
+            this.InitializeInsert();
             // 
             // dlvTable
             // 
@@ -95,10 +94,7 @@ namespace WinApp.Sections
             // 
             // imageListIcon
             // 
-            this.imageListIcon.Images.AddStrip((Image)resources.GetObject("imageListIcon.ImageStream"));
-            this.imageListIcon.TransparentColor = Color.Transparent;
-            this.imageListIcon.Images.SetKeyName(0, "mgroup-16.png");
-            this.imageListIcon.Images.SetKeyName(1, "chemistry-16.png");
+            this.InitializeIcons(resources);
             // 
             // mhcSuppliers
             // 
@@ -121,6 +117,46 @@ namespace WinApp.Sections
             this.ResumeLayout(false);
         }
 
+        /// <summary>
+        /// Lot form used for inserting and for editing; the medicine lots section uses its own.
+        /// </summary>
+        protected virtual InputControl CreateInputControl() => new ManufactureGroupChemistryInputControl();
+
+        /// <summary>
+        /// Header texts and image of the section.
+        /// </summary>
+        protected virtual void InitializeHeader(System.ComponentModel.ComponentResourceManager resources)
+        {
+            this.hdHeader.Description = "Nesta seção você pode visualizar, inserir, alterar ou remover os lotes do insumos.";
+            this.hdHeader.Image = (Image)resources.GetObject("hdHeader.Image");
+            this.hdHeader.Title = "Lotes Insumos";
+        }
+
+        /// <summary>
+        /// The insert panel is hidden for chemical lots.
+        /// </summary>
+        protected virtual void InitializeInsert()
+        {
+            this.mhcInsert.Visible = false;
+        }
+
+        /// <summary>
+        /// Icons of the product type column.
+        /// </summary>
+        protected virtual void InitializeIcons(System.ComponentModel.ComponentResourceManager resources)
+        {
+            this.imageListIcon.Images.AddStrip((Image)resources.GetObject("imageListIcon.ImageStream"));
+            this.imageListIcon.TransparentColor = Color.Transparent;
+            this.imageListIcon.Images.SetKeyName(0, "mgroup-16.png");
+            this.imageListIcon.Images.SetKeyName(1, "chemistry-16.png");
+        }
+
+        /// <summary>
+        /// Product type passed to ManufactureGroup.GetPagesCount and SelectToGridView: "1" for
+        /// chemical lots.
+        /// </summary>
+        protected virtual string ProductType => "1";
+
         private void ConfigGridHeaders()
         {
             // Widths are in pixels: 0xd7 = 215 and 0x4b = 75. The field names must match the
@@ -132,11 +168,11 @@ namespace WinApp.Sections
         }
 
         /// <summary>
-        /// Must use the same filter and the same "1" argument as OnTableUpdateRequest, or the page
+        /// Must use the same filter and the same ProductType argument as OnTableUpdateRequest, or the page
         /// count will not match the rows loaded. Only the first filter string is used.
         /// </summary>
         protected override int GetPagesCount(int rowsPerPage, bool hasFilter) =>
-            ManufactureGroup.GetPagesCount(rowsPerPage, hasFilter ? this.mobjFilter.Filters[0] : string.Empty, "1");
+            ManufactureGroup.GetPagesCount(rowsPerPage, hasFilter ? this.mobjFilter.Filters[0] : string.Empty, this.ProductType);
 
         /// <summary>
         /// Returns true only when the batch was actually deleted. Deletions blocked by a foreign
@@ -226,11 +262,11 @@ namespace WinApp.Sections
         {
             if (hasFilter)
             {
-                this.FillTable(ManufactureGroup.SelectToGridView(offset, length, this.mobjFilter.Filters[0], "1"));
+                this.FillTable(ManufactureGroup.SelectToGridView(offset, length, this.mobjFilter.Filters[0], this.ProductType));
             }
             else
             {
-                this.FillTable(ManufactureGroup.SelectToGridView(offset, length, string.Empty, "1"));
+                this.FillTable(ManufactureGroup.SelectToGridView(offset, length, string.Empty, this.ProductType));
             }
         }
 
