@@ -1,11 +1,4 @@
 namespace Caldazo.Psicotropicos.Lib.br.gov.anvisa.sngpc {
-    using System.Diagnostics;
-    using System.Web.Services;
-    using System.ComponentModel;
-    using System.Web.Services.Protocols;
-    using System;
-    using System.Xml.Serialization;
-    
     
     /// <remarks/>
     [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Web.Services", "2.0.50727.1434")]
@@ -139,60 +132,24 @@ namespace Caldazo.Psicotropicos.Lib.br.gov.anvisa.sngpc {
         }
     }
     
-    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Web.Services", "2.0.50727.1434")]
-    [System.Diagnostics.DebuggerStepThroughAttribute()]
-    [System.ComponentModel.DesignerCategoryAttribute("code")]
-    public class ValidarUsuarioCompletedEventArgs : System.ComponentModel.AsyncCompletedEventArgs {
-        private object[] results;
-        
+    /// <summary>Os resultados de ValidarUsuario como os do serviço de homologação (mesmo Result); só o namespace muda.</summary>
+    public class ValidarUsuarioCompletedEventArgs : global::Caldazo.Psicotropicos.Lib.br.gov.anvisa.homologacao.ValidarUsuarioCompletedEventArgs {
         internal ValidarUsuarioCompletedEventArgs(object[] results, System.Exception exception, bool cancelled, object userState) : 
-                base(exception, cancelled, userState) {
-            this.results = results;
-        }
-        
-        public string Result {
-            get {
-                this.RaiseExceptionIfNecessary();
-                return ((string)(this.results[0]));
-            }
+                base(results, exception, cancelled, userState) {
         }
     }
     
-    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Web.Services", "2.0.50727.1434")]
-    [System.Diagnostics.DebuggerStepThroughAttribute()]
-    [System.ComponentModel.DesignerCategoryAttribute("code")]
-    public class EnviaArquivoSNGPCCompletedEventArgs : System.ComponentModel.AsyncCompletedEventArgs {
-        private object[] results;
-        
+    /// <summary>Os resultados de EnviaArquivoSNGPC como os do serviço de homologação (mesmo Result); só o namespace muda.</summary>
+    public class EnviaArquivoSNGPCCompletedEventArgs : global::Caldazo.Psicotropicos.Lib.br.gov.anvisa.homologacao.EnviaArquivoSNGPCCompletedEventArgs {
         internal EnviaArquivoSNGPCCompletedEventArgs(object[] results, System.Exception exception, bool cancelled, object userState) : 
-                base(exception, cancelled, userState) {
-            this.results = results;
-        }
-        
-        public string Result {
-            get {
-                this.RaiseExceptionIfNecessary();
-                return ((string)(this.results[0]));
-            }
+                base(results, exception, cancelled, userState) {
         }
     }
     
-    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Web.Services", "2.0.50727.1434")]
-    [System.Diagnostics.DebuggerStepThroughAttribute()]
-    [System.ComponentModel.DesignerCategoryAttribute("code")]
-    public class ConsultaDadosArquivoSNGPCCompletedEventArgs : System.ComponentModel.AsyncCompletedEventArgs {
-        private object[] results;
-        
+    /// <summary>Os resultados de ConsultaDadosArquivoSNGPC como os do serviço de homologação (mesmo Result); só o namespace muda.</summary>
+    public class ConsultaDadosArquivoSNGPCCompletedEventArgs : global::Caldazo.Psicotropicos.Lib.br.gov.anvisa.homologacao.ConsultaDadosArquivoSNGPCCompletedEventArgs {
         internal ConsultaDadosArquivoSNGPCCompletedEventArgs(object[] results, System.Exception exception, bool cancelled, object userState) : 
-                base(exception, cancelled, userState) {
-            this.results = results;
-        }
-        
-        public string Result {
-            get {
-                this.RaiseExceptionIfNecessary();
-                return ((string)(this.results[0]));
-            }
+                base(results, exception, cancelled, userState) {
         }
     }
 }
