@@ -10,15 +10,11 @@ namespace WinApp.Sections.Inputs
     /// Inclusão e alteração das entradas (compras) de medicamentos: nota fiscal, fornecedor,
     /// medicamento, lote, quantidade e data de recebimento.
     /// </summary>
-    public class PurchaseMedicineInputControl : InputControl
+    public class PurchaseMedicineInputControl : MovimentationInputControl
     {
-        private System.ComponentModel.Container components = null;
         protected TalnoZa.Data.TextBox.QueryHyperTextBox htbTicketSaleNumber;
         protected TalnoZa.HyperTextBox htbTicketSaleDate;
         protected TalnoZa.Data.TextBox.QueryHyperTextBox htbSupplier;
-        protected TalnoZa.Data.TextBox.DataHyperTextBox htbProduct;
-        protected TalnoZa.Data.TextBox.QueryHyperTextBox htbManufactureGroupNumber;
-        protected TalnoZa.HyperTextBox htbLength;
         protected TalnoZa.HyperTextBox htbPurchaseDate;
         private System.Windows.Forms.Label label1;
         private System.Windows.Forms.Label label2;
@@ -39,15 +35,6 @@ namespace WinApp.Sections.Inputs
             InitializeComponent();
             InsertDateOnTop(htbPurchaseDate, DateTime.Now);
             InsertDateOnTop(htbTicketSaleDate, DateTime.Now);
-        }
-
-        protected override void Dispose(bool disposing)
-        {
-            if (disposing && (components != null))
-            {
-                components.Dispose();
-            }
-            base.Dispose(disposing);
         }
 
         #region Component Designer generated code
@@ -166,88 +153,19 @@ namespace WinApp.Sections.Inputs
             this.htbSupplier.TabIndex = 2;
             this.htbSupplier.ItemNotInCollection += new System.EventHandler(this.htbSupplier_ItemNotInCollection);
             // 
-            // label4
+            // label4, htbProduct, label5, htbManufactureGroupNumber, label6, htbLength, label7, htbPurchaseDate
             // 
-            this.label4.AutoSize = true;
-            this.label4.Location = new System.Drawing.Point(17, 49);
+            InitializeManufactureGroupRow(49, 3, this.label4, this.label5, this.label6, this.label7, this.htbPurchaseDate);
             this.label4.Name = "label4";
-            this.label4.Text = "Medicamento";
-            // 
-            // htbProduct
-            // 
-            this.htbProduct.Blocked = true;
-            this.htbProduct.CollectionBehavior = TalnoZa.HyperTextBox.CollectionFillingBehavior.Complex;
-            this.htbProduct.DataFieldText = "FULL_NAME";
-            this.htbProduct.DataFieldValue = "PRODUCT_ID";
-            this.htbProduct.DataTable = "VW_PROD_MEDICINE_MANUFACTURE";
-            this.htbProduct.IsDropDown = true;
-            this.htbProduct.Limit = 20;
-            this.htbProduct.Location = new System.Drawing.Point(20, 65);
-            this.htbProduct.Name = "htbProduct";
-            this.htbProduct.ShowPopDown = true;
-            this.htbProduct.Size = new System.Drawing.Size(367, 20);
-            this.htbProduct.TabIndex = 3;
-            this.htbProduct.SelectionChanged += new System.EventHandler(this.htbProduct_SelectionChanged);
-            // 
-            // label5
-            // 
-            this.label5.AutoSize = true;
-            this.label5.Location = new System.Drawing.Point(393, 49);
             this.label5.Name = "label5";
-            this.label5.Text = "Lote";
-            // 
-            // htbManufactureGroupNumber
-            // 
-            this.htbManufactureGroupNumber.Blocked = false;
-            this.htbManufactureGroupNumber.CollectionBehavior = TalnoZa.HyperTextBox.CollectionFillingBehavior.Complex;
-            this.htbManufactureGroupNumber.DataFieldText = "m.NUMBER";
-            this.htbManufactureGroupNumber.DataFieldValue = "m.ID";
-            this.htbManufactureGroupNumber.IsDropDown = false;
-            this.htbManufactureGroupNumber.Limit = 20;
-            this.htbManufactureGroupNumber.Location = new System.Drawing.Point(394, 65);
-            this.htbManufactureGroupNumber.Name = "htbManufactureGroupNumber";
-            this.htbManufactureGroupNumber.QuerySQL = "select m.id,m.number from manufacture_group m where m.product_id=0";
-            this.htbManufactureGroupNumber.ShowPopDown = true;
-            this.htbManufactureGroupNumber.Size = new System.Drawing.Size(121, 20);
-            this.htbManufactureGroupNumber.TabIndex = 4;
-            // 
-            // label6
-            // 
-            this.label6.AutoSize = true;
-            this.label6.Location = new System.Drawing.Point(517, 49);
             this.label6.Name = "label6";
-            this.label6.Text = "Qtde";
-            // 
-            // htbLength
-            // 
-            this.htbLength.CollectionBehavior = TalnoZa.HyperTextBox.CollectionFillingBehavior.Simple;
-            this.htbLength.IsDigits = true;
-            this.htbLength.IsDropDown = false;
-            this.htbLength.Location = new System.Drawing.Point(521, 65);
-            this.htbLength.Name = "htbLength";
-            this.htbLength.ShowPopDown = false;
-            this.htbLength.Size = new System.Drawing.Size(27, 20);
-            this.htbLength.TabIndex = 5;
-            // 
-            // label7
-            // 
-            this.label7.AutoSize = true;
-            this.label7.Location = new System.Drawing.Point(551, 49);
             this.label7.Name = "label7";
             this.label7.Tag = "Data de Recebimento";
             this.label7.Text = "Data Receb.";
-            // 
-            // htbPurchaseDate
-            // 
-            this.htbPurchaseDate.CollectionBehavior = TalnoZa.HyperTextBox.CollectionFillingBehavior.Simple;
-            this.htbPurchaseDate.IsDropDown = false;
-            this.htbPurchaseDate.Location = new System.Drawing.Point(554, 65);
-            this.htbPurchaseDate.Mask = "00/00/00";
+            this.htbManufactureGroupNumber.Blocked = false;
+            this.htbManufactureGroupNumber.IsDropDown = false;
+            this.htbLength.IsDigits = true;
             this.htbPurchaseDate.Name = "htbPurchaseDate";
-            this.htbPurchaseDate.ShowPopDown = true;
-            this.htbPurchaseDate.Size = new System.Drawing.Size(64, 20);
-            this.htbPurchaseDate.TabIndex = 6;
-            this.htbPurchaseDate.ValidatingType = typeof(System.DateTime);
             this.htbPurchaseDate.Leave += new System.EventHandler(this.htbPurchaseDate_Leave);
             // 
             // PurchaseMedicineInputControl
@@ -268,50 +186,32 @@ namespace WinApp.Sections.Inputs
         /// <summary>
         /// Os lotes oferecidos são os do produto escolhido; o tipo de produto dos lotes vem daqui.
         /// </summary>
-        protected virtual string ManufactureGroupQuery
+        protected override string ManufactureGroupQuery
         {
             get { return "select m.id,m.number from manufacture_group m where m.product_id={0}"; }
         }
 
-        protected override void OnCancelClicked()
+        protected override HyperTextBox DocumentDateBox
         {
-            if (this.InputRole == InputRoles.Insert)
-            {
-                ClearFields();
-                htbTicketSaleNumber.Focus();
-            }
-            else
-            {
-                LoadFields();
-                this.btCancel.Focus();
-            }
+            get { return htbTicketSaleDate; }
         }
 
-        protected override bool OnConfirmClicked()
+        protected override Control FirstBox
         {
-            if (!ValidateFields())
-                return false;
+            get { return htbTicketSaleNumber; }
+        }
 
-            InsertDateOnTop(htbPurchaseDate, Convert.ToDateTime(htbPurchaseDate.Text));
-            InsertDateOnTop(htbTicketSaleDate, Convert.ToDateTime(htbTicketSaleDate.Text));
-
+        /// <summary>
+        /// Nota, compra, lote e a relação da compra com o lote.
+        /// </summary>
+        protected override void SaveMovimentation()
+        {
             long lngTicketSaleID = InsertTicketSale();
             long lngPurchaseID = InsertPurchase(lngTicketSaleID);
             long lngManufactureGroupID = InsertManufactureGroup();
 
-            if (this.InputRole == InputRoles.Edit)
-            {
-                SaveRelation(mobjRelPurchaseManufactureGroup, lngManufactureGroupID, lngPurchaseID);
-                this.RefreshRow(this.InputDataRow);
-            }
-            else
-            {
-                SaveRelation(new RelPurchaseManufactureGroup(), lngManufactureGroupID, lngPurchaseID);
-                this.RefreshTable();
-                ClearFields();
-                htbTicketSaleNumber.Focus();
-            }
-            return true;
+            SaveRelation((this.InputRole == InputRoles.Edit) ? mobjRelPurchaseManufactureGroup : new RelPurchaseManufactureGroup(),
+                lngManufactureGroupID, lngPurchaseID);
         }
 
         protected override void LoadFields()
@@ -407,26 +307,17 @@ namespace WinApp.Sections.Inputs
         /// </summary>
         private long InsertManufactureGroup()
         {
-            bool blnBlockLengthUpdate = GetBlockLengthUpdateStatus(Convert.ToDateTime(htbPurchaseDate.Text));
+            bool blnBlockLengthUpdate = IsBeforeInventory;
             decimal decLength = Convert.ToDecimal(htbLength.Text);
-            ManufactureGroup objManufactureGroup;
 
             if (this.InputRole == InputRoles.Edit && !blnBlockLengthUpdate)
-            {
-                objManufactureGroup = new ManufactureGroup(mobjRelPurchaseManufactureGroup.ManufactureGroupId);
-                objManufactureGroup.ProductLength -= mobjRelPurchaseManufactureGroup.ProductLength;
-                objManufactureGroup.Update();
-            }
+                AddToStock(mobjRelPurchaseManufactureGroup.ManufactureGroupId, -mobjRelPurchaseManufactureGroup.ProductLength);
 
             if (htbManufactureGroupNumber.SelectedValue != null)
             {
                 long lngID = Convert.ToInt64(htbManufactureGroupNumber.SelectedValue);
-                objManufactureGroup = new ManufactureGroup(lngID);
                 if (!blnBlockLengthUpdate)
-                {
-                    objManufactureGroup.ProductLength += decLength;
-                    objManufactureGroup.Update();
-                }
+                    AddToStock(lngID, decLength);
                 return lngID;
             }
             return InsertNewManufactureGroup(Convert.ToInt64(htbProduct.SelectedValue),
@@ -449,10 +340,7 @@ namespace WinApp.Sections.Inputs
 
         #region Validation
 
-        /// <summary>
-        /// Para no primeiro erro, com a mensagem e o foco no campo.
-        /// </summary>
-        protected virtual bool ValidateFields()
+        protected override bool ValidateFields()
         {
             this.HideMessage();
 
@@ -466,32 +354,23 @@ namespace WinApp.Sections.Inputs
                 return false;
             if (ErrorOnTextEmpty(htbManufactureGroupNumber, true, true, "É necessário informar o lote."))
                 return false;
-            decimal decLength;
-            if (ErrorOnCondition(!decimal.TryParse(htbLength.Text, out decLength) || decLength <= 0, htbLength, true, "É necessário informar a quantidade."))
-                return false;
-            if (ErrorOnCondition(!CaldazoUtils.IsDate(htbPurchaseDate.Text), htbPurchaseDate, true, "Digite a data de recebimento."))
-                return false;
+            return ValidateLengthAndDate("Digite a data de recebimento.");
+        }
 
-            DateTime dtPurchase = Convert.ToDateTime(htbPurchaseDate.Text);
-            if (!GetBlockLengthUpdateStatus(dtPurchase))
+        /// <summary>
+        /// Na edição o lote antigo perde a quantidade gravada: o estoque não pode ficar
+        /// negativo, como na remoção.
+        /// </summary>
+        protected override bool ValidateStock(decimal decLength)
+        {
+            if (this.InputRole == InputRoles.Edit)
             {
-                // Na edição o lote antigo perde a quantidade gravada: o estoque não pode ficar
-                // negativo, como na remoção.
-                if (this.InputRole == InputRoles.Edit)
-                {
-                    ManufactureGroup objOld = new ManufactureGroup(mobjRelPurchaseManufactureGroup.ManufactureGroupId);
-                    decimal decLeft = objOld.ProductLength - mobjRelPurchaseManufactureGroup.ProductLength;
-                    if (Convert.ToString(objOld.Id) == Convert.ToString(htbManufactureGroupNumber.SelectedValue))
-                        decLeft += decLength;
-                    if (ErrorOnCondition(decLeft < 0, htbLength, true, "Não será possível alterar essa entrada, pois o estoque ficaria negativo."))
-                        return false;
-                }
-
-                if (!ValidateMovimentationDate(dtPurchase))
-                {
-                    htbPurchaseDate.Focus();
+                ManufactureGroup objOld = new ManufactureGroup(mobjRelPurchaseManufactureGroup.ManufactureGroupId);
+                decimal decLeft = objOld.ProductLength - mobjRelPurchaseManufactureGroup.ProductLength;
+                if (Convert.ToString(objOld.Id) == Convert.ToString(htbManufactureGroupNumber.SelectedValue))
+                    decLeft += decLength;
+                if (ErrorOnCondition(decLeft < 0, htbLength, true, "Não será possível alterar essa entrada, pois o estoque ficaria negativo."))
                     return false;
-                }
             }
             return true;
         }
@@ -500,29 +379,13 @@ namespace WinApp.Sections.Inputs
 
         #region Auxiliares
 
-        private void ClearFields()
+        protected override void ClearFields()
         {
             htbTicketSaleNumber.Clear();
             htbTicketSaleDate.Clear();
             htbSupplier.Clear();
             htbSupplier.ReadOnly = false;
-            htbProduct.Clear();
-            htbManufactureGroupNumber.Clear();
-            htbLength.Clear();
-            htbPurchaseDate.Clear();
-        }
-
-        private void InsertDateOnTop(HyperTextBox objHyperTextBox, DateTime dtDate)
-        {
-            string strTemp = objHyperTextBox.Text;
-            objHyperTextBox.Text = dtDate.ToString("dd/MM/yy");
-            HyperTextItem htItem = objHyperTextBox.SelectedItem;
-            if (htItem != null)
-            {
-                objHyperTextBox.Items.Remove(htItem);
-            }
-            objHyperTextBox.Items.Insert(0, new HyperTextItem(dtDate.ToString("dd/MM/yy")));
-            objHyperTextBox.Text = strTemp;
+            base.ClearFields();
         }
 
         private void htbTicketSaleNumber_SelectionChanged(object sender, EventArgs e)
@@ -541,14 +404,6 @@ namespace WinApp.Sections.Inputs
             }
         }
 
-        private void htbProduct_SelectionChanged(object sender, EventArgs e)
-        {
-            long lngProductId = 0;
-            if (htbProduct.SelectedValue != null)
-                lngProductId = Convert.ToInt64(htbProduct.SelectedValue);
-            htbManufactureGroupNumber.QuerySQL = string.Format(ManufactureGroupQuery, lngProductId);
-        }
-
         private void htbSupplier_ItemNotInCollection(object sender, EventArgs e)
         {
             ShowMessage(MessageTypes.Error, "Erro: O fornecedor digitado não foi encontrado.");
@@ -556,17 +411,7 @@ namespace WinApp.Sections.Inputs
 
         private void htbPurchaseDate_Leave(object sender, EventArgs e)
         {
-            try
-            {
-                if (GetBlockLengthUpdateStatus(Convert.ToDateTime(htbPurchaseDate.Text)))
-                {
-                    ShowMessage(MessageTypes.Warning, "Atenção, lançamentos com datas retroativas ao inventário não são " +
-                        "contabilizados no estoque, nem enviados a ANVISA");
-                }
-            }
-            catch
-            {
-            }
+            WarnIfBeforeInventory();
         }
 
         #endregion

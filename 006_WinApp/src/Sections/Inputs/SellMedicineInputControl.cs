@@ -10,18 +10,14 @@ namespace WinApp.Sections.Inputs
     /// Inclusão e alteração das saídas (vendas) de medicamentos com a sua receita: cliente,
     /// médico, número, data e tipo da receita, medicamento, lote, quantidade e data da venda.
     /// </summary>
-    public class SellMedicineInputControl : InputControl
+    public class SellMedicineInputControl : MovimentationInputControl
     {
-        private System.ComponentModel.Container components = null;
         protected TalnoZa.Data.TextBox.DataHyperTextBox htbCustomer;
         protected TalnoZa.Data.TextBox.DataHyperTextBox htbDoctor;
         protected TalnoZa.HyperTextBox htbPrescriptionNumber;
         protected TalnoZa.HyperTextBox htbPrescriptionDate;
         protected TalnoZa.HyperTextBox htbPrescriptionType;
         protected TalnoZa.HyperTextBox htbUseType;
-        protected TalnoZa.Data.TextBox.DataHyperTextBox htbProduct;
-        protected TalnoZa.Data.TextBox.QueryHyperTextBox htbManufactureGroupNumber;
-        protected TalnoZa.HyperTextBox htbLength;
         protected TalnoZa.HyperTextBox htbSellDate;
         private System.Windows.Forms.Label label1;
         private System.Windows.Forms.Label label2;
@@ -49,15 +45,6 @@ namespace WinApp.Sections.Inputs
                 htbUseType.Items.Add(new HyperTextItem(Constants.PRESCRIPTION_USE_TYPES_CONST.GetNameByValue(val), val.ToString()));
             InsertDateOnTop(htbSellDate, DateTime.Now);
             InsertDateOnTop(htbPrescriptionDate, DateTime.Now);
-        }
-
-        protected override void Dispose(bool disposing)
-        {
-            if (disposing && (components != null))
-            {
-                components.Dispose();
-            }
-            base.Dispose(disposing);
         }
 
         #region Component Designer generated code
@@ -238,88 +225,19 @@ namespace WinApp.Sections.Inputs
             this.htbUseType.Size = new System.Drawing.Size(100, 20);
             this.htbUseType.TabIndex = 5;
             // 
-            // label7
+            // label7, htbProduct, label8, htbManufactureGroupNumber, label9, htbLength, label10, htbSellDate
             // 
-            this.label7.AutoSize = true;
-            this.label7.Location = new System.Drawing.Point(17, 88);
+            InitializeManufactureGroupRow(88, 6, this.label7, this.label8, this.label9, this.label10, this.htbSellDate);
             this.label7.Name = "label7";
-            this.label7.Text = "Medicamento";
-            // 
-            // htbProduct
-            // 
-            this.htbProduct.Blocked = true;
-            this.htbProduct.CollectionBehavior = TalnoZa.HyperTextBox.CollectionFillingBehavior.Complex;
-            this.htbProduct.DataFieldText = "FULL_NAME";
-            this.htbProduct.DataFieldValue = "PRODUCT_ID";
-            this.htbProduct.DataTable = "VW_PROD_MEDICINE_MANUFACTURE";
-            this.htbProduct.IsDropDown = true;
-            this.htbProduct.Limit = 20;
-            this.htbProduct.Location = new System.Drawing.Point(20, 104);
-            this.htbProduct.Name = "htbProduct";
-            this.htbProduct.ShowPopDown = true;
-            this.htbProduct.Size = new System.Drawing.Size(367, 20);
-            this.htbProduct.TabIndex = 6;
-            this.htbProduct.SelectionChanged += new System.EventHandler(this.htbProduct_SelectionChanged);
-            // 
-            // label8
-            // 
-            this.label8.AutoSize = true;
-            this.label8.Location = new System.Drawing.Point(393, 88);
             this.label8.Name = "label8";
-            this.label8.Text = "Lote";
-            // 
-            // htbManufactureGroupNumber
-            // 
-            this.htbManufactureGroupNumber.Blocked = true;
-            this.htbManufactureGroupNumber.CollectionBehavior = TalnoZa.HyperTextBox.CollectionFillingBehavior.Complex;
-            this.htbManufactureGroupNumber.DataFieldText = "m.NUMBER";
-            this.htbManufactureGroupNumber.DataFieldValue = "m.ID";
-            this.htbManufactureGroupNumber.IsDropDown = true;
-            this.htbManufactureGroupNumber.Limit = 20;
-            this.htbManufactureGroupNumber.Location = new System.Drawing.Point(394, 104);
-            this.htbManufactureGroupNumber.Name = "htbManufactureGroupNumber";
-            this.htbManufactureGroupNumber.QuerySQL = "select m.id,m.number from manufacture_group m where m.prod_length>0 and m.product_id=0";
-            this.htbManufactureGroupNumber.ShowPopDown = true;
-            this.htbManufactureGroupNumber.Size = new System.Drawing.Size(121, 20);
-            this.htbManufactureGroupNumber.TabIndex = 7;
-            this.htbManufactureGroupNumber.ItemNotInCollection += new System.EventHandler(this.htbManufactureGroupNumber_ItemNotInCollection);
-            // 
-            // label9
-            // 
-            this.label9.AutoSize = true;
-            this.label9.Location = new System.Drawing.Point(517, 88);
             this.label9.Name = "label9";
-            this.label9.Text = "Qtde";
-            // 
-            // htbLength
-            // 
-            this.htbLength.CollectionBehavior = TalnoZa.HyperTextBox.CollectionFillingBehavior.Simple;
-            this.htbLength.IsDropDown = false;
-            this.htbLength.Location = new System.Drawing.Point(521, 104);
-            this.htbLength.Name = "htbLength";
-            this.htbLength.ShowPopDown = false;
-            this.htbLength.Size = new System.Drawing.Size(27, 20);
-            this.htbLength.TabIndex = 8;
-            this.htbLength.Enter += new System.EventHandler(this.htbLength_Enter);
-            // 
-            // label10
-            // 
-            this.label10.AutoSize = true;
-            this.label10.Location = new System.Drawing.Point(551, 88);
             this.label10.Name = "label10";
             this.label10.Text = "Data Venda";
-            // 
-            // htbSellDate
-            // 
-            this.htbSellDate.CollectionBehavior = TalnoZa.HyperTextBox.CollectionFillingBehavior.Simple;
-            this.htbSellDate.IsDropDown = false;
-            this.htbSellDate.Location = new System.Drawing.Point(554, 104);
-            this.htbSellDate.Mask = "00/00/00";
+            this.htbManufactureGroupNumber.Blocked = true;
+            this.htbManufactureGroupNumber.IsDropDown = true;
+            this.htbManufactureGroupNumber.ItemNotInCollection += new System.EventHandler(this.htbManufactureGroupNumber_ItemNotInCollection);
+            this.htbLength.Enter += new System.EventHandler(this.htbLength_Enter);
             this.htbSellDate.Name = "htbSellDate";
-            this.htbSellDate.ShowPopDown = true;
-            this.htbSellDate.Size = new System.Drawing.Size(64, 20);
-            this.htbSellDate.TabIndex = 9;
-            this.htbSellDate.ValidatingType = typeof(System.DateTime);
             this.htbSellDate.Leave += new System.EventHandler(this.htbSellDate_Leave);
             // 
             // SellMedicineInputControl
@@ -340,7 +258,7 @@ namespace WinApp.Sections.Inputs
         /// <summary>
         /// Lotes do produto escolhido que ainda têm estoque.
         /// </summary>
-        protected virtual string ManufactureGroupQuery
+        protected override string ManufactureGroupQuery
         {
             get { return "select m.id,m.number from manufacture_group m where m.prod_length>0 and m.product_id={0}"; }
         }
@@ -375,28 +293,21 @@ namespace WinApp.Sections.Inputs
             return RelSellManufactureGroup.Select(lngID);
         }
 
-        protected override void OnCancelClicked()
+        protected override HyperTextBox DocumentDateBox
         {
-            if (this.InputRole == InputRoles.Insert)
-            {
-                ClearFields();
-                htbCustomer.Focus();
-            }
-            else
-            {
-                LoadFields();
-                this.btCancel.Focus();
-            }
+            get { return htbPrescriptionDate; }
         }
 
-        protected override bool OnConfirmClicked()
+        protected override Control FirstBox
         {
-            if (!ValidateFields())
-                return false;
+            get { return htbCustomer; }
+        }
 
-            InsertDateOnTop(htbSellDate, Convert.ToDateTime(htbSellDate.Text));
-            InsertDateOnTop(htbPrescriptionDate, Convert.ToDateTime(htbPrescriptionDate.Text));
-
+        /// <summary>
+        /// Venda, receita, estoque do lote e a relação da venda com o lote.
+        /// </summary>
+        protected override void SaveMovimentation()
+        {
             long lngSellID = InsertSell();
             long lngPrescriptionID = InsertPrescription();
             long lngManufactureGroupID = UpdateManufactureGroup();
@@ -412,18 +323,9 @@ namespace WinApp.Sections.Inputs
             SetMeasureTypes(objRel);
 
             if (this.InputRole == InputRoles.Edit)
-            {
                 objRel.Update();
-                this.RefreshRow(this.InputDataRow);
-            }
             else
-            {
                 objRel.Insert();
-                this.RefreshTable();
-                ClearFields();
-                htbCustomer.Focus();
-            }
-            return true;
         }
 
         protected override void LoadFields()
@@ -499,24 +401,15 @@ namespace WinApp.Sections.Inputs
         /// </summary>
         private long UpdateManufactureGroup()
         {
-            bool blnBlockLengthUpdate = GetBlockLengthUpdateStatus(Convert.ToDateTime(htbSellDate.Text));
-            ManufactureGroup objManufactureGroup;
+            bool blnBlockLengthUpdate = IsBeforeInventory;
 
             if (this.InputRole == InputRoles.Edit && !blnBlockLengthUpdate)
-            {
-                objManufactureGroup = new ManufactureGroup(mobjRelSellManufactureGroup.ManufactureGroupId);
-                objManufactureGroup.ProductLength += GetStockLength(mobjRelSellManufactureGroup.ProductLength,
-                    mobjRelSellManufactureGroup.ProductSubLength);
-                objManufactureGroup.Update();
-            }
+                AddToStock(mobjRelSellManufactureGroup.ManufactureGroupId, GetStockLength(mobjRelSellManufactureGroup.ProductLength,
+                    mobjRelSellManufactureGroup.ProductSubLength));
 
             long lngID = Convert.ToInt64(htbManufactureGroupNumber.SelectedValue);
             if (!blnBlockLengthUpdate)
-            {
-                objManufactureGroup = new ManufactureGroup(lngID);
-                objManufactureGroup.ProductLength -= GetStockLength(Convert.ToDecimal(htbLength.Text), SubLength);
-                objManufactureGroup.Update();
-            }
+                AddToStock(lngID, -GetStockLength(Convert.ToDecimal(htbLength.Text), SubLength));
             return lngID;
         }
 
@@ -524,10 +417,7 @@ namespace WinApp.Sections.Inputs
 
         #region Validation
 
-        /// <summary>
-        /// Para no primeiro erro, com a mensagem e o foco no campo.
-        /// </summary>
-        protected virtual bool ValidateFields()
+        protected override bool ValidateFields()
         {
             this.HideMessage();
 
@@ -547,34 +437,26 @@ namespace WinApp.Sections.Inputs
                 return false;
             if (ErrorOnCondition(htbManufactureGroupNumber.SelectedValue == null, htbManufactureGroupNumber, true, "É necessário informar o lote."))
                 return false;
-            decimal decLength;
-            if (ErrorOnCondition(!decimal.TryParse(htbLength.Text, out decLength) || decLength <= 0, htbLength, true, "É necessário informar a quantidade."))
-                return false;
-            if (ErrorOnCondition(!CaldazoUtils.IsDate(htbSellDate.Text), htbSellDate, true, "Digite a data da venda."))
-                return false;
+            return ValidateLengthAndDate("Digite a data da venda.");
+        }
 
-            DateTime dtSell = Convert.ToDateTime(htbSellDate.Text);
-            if (!GetBlockLengthUpdateStatus(dtSell))
+        /// <summary>
+        /// A venda não pode passar do estoque do lote; na edição do mesmo lote a quantidade já
+        /// vendida conta como disponível.
+        /// </summary>
+        protected override bool ValidateStock(decimal decLength)
+        {
+            ManufactureGroup objManufactureGroup = new ManufactureGroup(Convert.ToInt64(htbManufactureGroupNumber.SelectedValue));
+            decimal decAvailable = objManufactureGroup.ProductLength;
+            if (this.InputRole == InputRoles.Edit && mobjRelSellManufactureGroup.ManufactureGroupId == objManufactureGroup.Id)
+                decAvailable += GetStockLength(mobjRelSellManufactureGroup.ProductLength, mobjRelSellManufactureGroup.ProductSubLength);
+
+            if (GetStockLength(decLength, SubLength) > decAvailable)
             {
-                // Na edição do mesmo lote a quantidade já vendida conta como disponível.
-                ManufactureGroup objManufactureGroup = new ManufactureGroup(Convert.ToInt64(htbManufactureGroupNumber.SelectedValue));
-                decimal decAvailable = objManufactureGroup.ProductLength;
-                if (this.InputRole == InputRoles.Edit && mobjRelSellManufactureGroup.ManufactureGroupId == objManufactureGroup.Id)
-                    decAvailable += GetStockLength(mobjRelSellManufactureGroup.ProductLength, mobjRelSellManufactureGroup.ProductSubLength);
-
-                if (GetStockLength(decLength, SubLength) > decAvailable)
-                {
-                    // The focus goes first: entering the box shows the plain stock message.
-                    htbLength.Focus();
-                    ShowMessage(MessageTypes.Error, string.Format("A quantidade disponível no lote é apenas {0}", decAvailable));
-                    return false;
-                }
-
-                if (!ValidateMovimentationDate(dtSell))
-                {
-                    htbSellDate.Focus();
-                    return false;
-                }
+                // The focus goes first: entering the box shows the plain stock message.
+                htbLength.Focus();
+                ShowMessage(MessageTypes.Error, string.Format("A quantidade disponível no lote é apenas {0}", decAvailable));
+                return false;
             }
             return true;
         }
@@ -583,37 +465,13 @@ namespace WinApp.Sections.Inputs
 
         #region Auxiliares
 
-        private void ClearFields()
+        protected override void ClearFields()
         {
             htbCustomer.Clear();
             htbDoctor.Clear();
             htbPrescriptionNumber.Clear();
             htbPrescriptionDate.Clear();
-            htbProduct.Clear();
-            htbManufactureGroupNumber.Clear();
-            htbLength.Clear();
-            htbSellDate.Clear();
-        }
-
-        private void InsertDateOnTop(HyperTextBox objHyperTextBox, DateTime dtDate)
-        {
-            string strTemp = objHyperTextBox.Text;
-            objHyperTextBox.Text = dtDate.ToString("dd/MM/yy");
-            HyperTextItem htItem = objHyperTextBox.SelectedItem;
-            if (htItem != null)
-            {
-                objHyperTextBox.Items.Remove(htItem);
-            }
-            objHyperTextBox.Items.Insert(0, new HyperTextItem(dtDate.ToString("dd/MM/yy")));
-            objHyperTextBox.Text = strTemp;
-        }
-
-        private void htbProduct_SelectionChanged(object sender, EventArgs e)
-        {
-            long lngProductId = 0;
-            if (htbProduct.SelectedValue != null)
-                lngProductId = Convert.ToInt64(htbProduct.SelectedValue);
-            htbManufactureGroupNumber.QuerySQL = string.Format(ManufactureGroupQuery, lngProductId);
+            base.ClearFields();
         }
 
         private void htbManufactureGroupNumber_ItemNotInCollection(object sender, EventArgs e)
@@ -632,17 +490,7 @@ namespace WinApp.Sections.Inputs
 
         private void htbSellDate_Leave(object sender, EventArgs e)
         {
-            try
-            {
-                if (GetBlockLengthUpdateStatus(Convert.ToDateTime(htbSellDate.Text)))
-                {
-                    ShowMessage(MessageTypes.Warning, "Atenção, lançamentos com datas retroativas ao inventário não são " +
-                        "contabilizados no estoque, nem enviados a ANVISA");
-                }
-            }
-            catch
-            {
-            }
+            WarnIfBeforeInventory();
         }
 
         #endregion
