@@ -9,16 +9,12 @@ namespace WinApp.Sections.Inputs
     /// Add/edit form of a customer: name and one identity document (type, number, issuer and
     /// state). InputRole decides whether confirming inserts or updates.
     /// </summary>
-    public class CustomerInputControl : InputControl
+    public class CustomerInputControl : PersonInputControl<Customer>
     {
-        private Customer mobjCustomer;
-        private System.ComponentModel.IContainer components;
-        private HyperTextBox htbName;
         private HyperTextBox htbDocumentType;
         private HyperTextBox htbDocumentNumber;
         private HyperTextBox htbDispatcher;
         private HyperTextBox htbDocumentState;
-        private Label label1;
         private Label label2;
         private Label label3;
         private Label label4;
@@ -30,25 +26,22 @@ namespace WinApp.Sections.Inputs
             FillLists();
         }
 
-        protected override void LoadFields()
+        protected override Customer LoadPerson(long id)
         {
-            base.LoadFields();
-            mobjCustomer = new Customer(Convert.ToInt64(InputDataRow["id"]));
-            htbName.Text = mobjCustomer.Name;
-            htbDocumentType.Text = Constants.DOCUMENT_TYPES_CONST.GetNameByValue(mobjCustomer.DocumentType) ?? string.Empty;
-            htbDocumentNumber.Text = mobjCustomer.DocumentNumber;
-            htbDispatcher.Text = mobjCustomer.Dispatcher;
-            htbDocumentState.Text = mobjCustomer.DocumentState;
+            Customer customer = new Customer(id);
+            htbName.Text = customer.Name;
+            htbDocumentType.Text = Constants.DOCUMENT_TYPES_CONST.GetNameByValue(customer.DocumentType) ?? string.Empty;
+            htbDocumentNumber.Text = customer.DocumentNumber;
+            htbDispatcher.Text = customer.Dispatcher;
+            htbDocumentState.Text = customer.DocumentState;
+            return customer;
         }
 
         /// <summary>
-        /// Name, document type and document number are required. Stops at the first failure.
+        /// After Nome, document type and document number are required.
         /// </summary>
-        private bool ValidateFields()
+        protected override bool ValidateOtherFields()
         {
-            HideMessage();
-            if (ErrorOnTextEmpty(htbName, true, true, "É necessário preencher o campo Nome."))
-                return false;
             if (ErrorOnCondition(htbDocumentType.SelectedItem == null, htbDocumentType, true, "É necessário preencher o campo Tipo do Documento."))
                 return false;
             if (ErrorOnTextEmpty(htbDocumentNumber, true, true, "É necessário preencher o campo Nº Documento."))
@@ -56,7 +49,7 @@ namespace WinApp.Sections.Inputs
             return true;
         }
 
-        private void FillCustomer(Customer customer)
+        protected override void FillPerson(Customer customer)
         {
             customer.Name = htbName.Text.Trim();
             customer.DocumentType = Convert.ToInt32(htbDocumentType.SelectedItem.Tag);
@@ -65,37 +58,14 @@ namespace WinApp.Sections.Inputs
             customer.DocumentState = htbDocumentState.Text.Trim().ToUpper();
         }
 
-        protected override bool OnConfirmClicked()
+        protected override bool ErrorOnRegistered(Customer customer)
         {
-            if (!ValidateFields())
-                return false;
-
-            switch (InputRole)
-            {
-                case InputRoles.Edit:
-                    FillCustomer(mobjCustomer);
-                    mobjCustomer.Update();
-                    RefreshTable();
-                    htbName.Focus();
-                    return true;
-
-                case InputRoles.Insert:
-                    Customer customer = new Customer();
-                    FillCustomer(customer);
-                    // CheckCustomer is true when no customer has the same name and document.
-                    if (ErrorOnCondition(!Customer.CheckCustomer(customer.Name, customer.DocumentType, customer.DocumentNumber,
-                        customer.Dispatcher, customer.DocumentState), htbName, true, "Este cliente já está cadastrado."))
-                        return false;
-                    customer.Insert();
-                    RefreshTable();
-                    ClearFields();
-                    htbName.Focus();
-                    return true;
-            }
-            return false;
+            // CheckCustomer is true when no customer has the same name and document.
+            return ErrorOnCondition(!Customer.CheckCustomer(customer.Name, customer.DocumentType, customer.DocumentNumber,
+                customer.Dispatcher, customer.DocumentState), htbName, true, "Este cliente já está cadastrado.");
         }
 
-        private void ClearFields()
+        protected override void ClearFields()
         {
             htbName.Text = htbDocumentType.Text = htbDocumentNumber.Text = htbDispatcher.Text = htbDocumentState.Text = string.Empty;
         }
@@ -104,39 +74,25 @@ namespace WinApp.Sections.Inputs
         {
             foreach (ConstantsList.NameValue nv in Constants.DOCUMENT_TYPES_CONST.GetNameValues())
                 htbDocumentType.Items.Add(new HyperTextItem(nv.Name, nv.Value));
-            foreach (string uf in new string[] { "AC", "AL", "AM", "AP", "BA", "CE", "DF", "ES", "GO", "MA", "MG", "MS", "MT", "PA",
-                "PB", "PE", "PI", "PR", "RJ", "RN", "RO", "RR", "RS", "SC", "SE", "SP", "TO" })
-                htbDocumentState.Items.Add(new HyperTextItem(uf));
-        }
-
-        protected override void Dispose(bool disposing)
-        {
-            if (disposing && (components != null))
-                components.Dispose();
-            base.Dispose(disposing);
+            FillStates(htbDocumentState);
         }
 
         #region Component Designer generated code
         private void InitializeComponent()
         {
-            this.htbName = new TalnoZa.HyperTextBox();
             this.htbDocumentType = new TalnoZa.HyperTextBox();
             this.htbDocumentNumber = new TalnoZa.HyperTextBox();
             this.htbDispatcher = new TalnoZa.HyperTextBox();
             this.htbDocumentState = new TalnoZa.HyperTextBox();
-            this.label1 = new System.Windows.Forms.Label();
             this.label2 = new System.Windows.Forms.Label();
             this.label3 = new System.Windows.Forms.Label();
             this.label4 = new System.Windows.Forms.Label();
             this.label5 = new System.Windows.Forms.Label();
             this.pnlUserArea.SuspendLayout();
-            this.pnlButtons.SuspendLayout();
             this.SuspendLayout();
             // 
             // pnlUserArea
             // 
-            this.pnlUserArea.Controls.Add(this.label1);
-            this.pnlUserArea.Controls.Add(this.htbName);
             this.pnlUserArea.Controls.Add(this.label2);
             this.pnlUserArea.Controls.Add(this.htbDocumentType);
             this.pnlUserArea.Controls.Add(this.label3);
@@ -145,33 +101,6 @@ namespace WinApp.Sections.Inputs
             this.pnlUserArea.Controls.Add(this.htbDispatcher);
             this.pnlUserArea.Controls.Add(this.label5);
             this.pnlUserArea.Controls.Add(this.htbDocumentState);
-            this.pnlUserArea.Size = new System.Drawing.Size(625, 152);
-            this.pnlUserArea.Controls.SetChildIndex(this.pnlButtons, 0);
-            // 
-            // pnlButtons
-            // 
-            this.pnlButtons.Location = new System.Drawing.Point(0, 95);
-            this.pnlButtons.Size = new System.Drawing.Size(625, 57);
-            // 
-            // msgCtrl
-            // 
-            this.msgCtrl.Location = new System.Drawing.Point(0, 124);
-            this.msgCtrl.Size = new System.Drawing.Size(625, 28);
-            // 
-            // label1
-            // 
-            this.label1.AutoSize = true;
-            this.label1.Location = new System.Drawing.Point(17, 10);
-            this.label1.Name = "label1";
-            this.label1.Text = "Nome";
-            // 
-            // htbName
-            // 
-            this.htbName.CollectionBehavior = TalnoZa.HyperTextBox.CollectionFillingBehavior.Simple;
-            this.htbName.Location = new System.Drawing.Point(20, 26);
-            this.htbName.Name = "htbName";
-            this.htbName.Size = new System.Drawing.Size(600, 20);
-            this.htbName.TabIndex = 0;
             // 
             // label2
             // 
@@ -241,13 +170,9 @@ namespace WinApp.Sections.Inputs
             // 
             // CustomerInputControl
             // 
-            this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
             this.Name = "CustomerInputControl";
-            this.ShowCancel = true;
-            this.Size = new System.Drawing.Size(625, 152);
             this.pnlUserArea.ResumeLayout(false);
             this.pnlUserArea.PerformLayout();
-            this.pnlButtons.ResumeLayout(false);
             this.ResumeLayout(false);
         }
         #endregion

@@ -9,15 +9,11 @@ namespace WinApp.Sections.Inputs
     /// Add/edit form of a doctor: name, council (CRM, CRMV or CRO), register number (the CRM) and
     /// the council's state. InputRole decides whether confirming inserts or updates.
     /// </summary>
-    public class DoctorInputControl : InputControl
+    public class DoctorInputControl : PersonInputControl<Doctor>
     {
-        private Doctor mobjDoctor;
-        private System.ComponentModel.IContainer components;
-        private HyperTextBox htbName;
         private HyperTextBox htbConcil;
         private HyperTextBox htbRegister;
         private HyperTextBox htbState;
-        private Label label1;
         private Label label2;
         private Label label3;
         private Label label4;
@@ -28,26 +24,22 @@ namespace WinApp.Sections.Inputs
             FillLists();
         }
 
-        protected override void LoadFields()
+        protected override Doctor LoadPerson(long id)
         {
-            base.LoadFields();
-            mobjDoctor = new Doctor(Convert.ToInt64(InputDataRow["id"]));
-            htbName.Text = mobjDoctor.Name;
-            htbConcil.Text = mobjDoctor.ProfessionalConcil;
-            htbRegister.Text = mobjDoctor.ProfessionalRegister.ToString();
-            htbState.Text = mobjDoctor.ConcilState;
+            Doctor doctor = new Doctor(id);
+            htbName.Text = doctor.Name;
+            htbConcil.Text = doctor.ProfessionalConcil;
+            htbRegister.Text = doctor.ProfessionalRegister.ToString();
+            htbState.Text = doctor.ConcilState;
+            return doctor;
         }
 
         /// <summary>
-        /// Name, council and state must be filled and the register must be a positive number.
-        /// Stops at the first failure, so only one message shows.
+        /// After Nome, council and state must be filled and the register must be a positive number.
         /// </summary>
-        private bool ValidateFields()
+        protected override bool ValidateOtherFields()
         {
-            HideMessage();
             long register;
-            if (ErrorOnTextEmpty(htbName, true, true, "É necessário preencher o campo Nome."))
-                return false;
             if (ErrorOnTextEmpty(htbConcil, true, true, "É necessário preencher o campo Conselho Profissional."))
                 return false;
             if (ErrorOnTextEmpty(htbRegister, true, true, "É necessário preencher o campo Registro Profissional (CRM)."))
@@ -60,7 +52,7 @@ namespace WinApp.Sections.Inputs
             return true;
         }
 
-        private void FillDoctor(Doctor doctor)
+        protected override void FillPerson(Doctor doctor)
         {
             doctor.Name = htbName.Text.Trim();
             doctor.ProfessionalConcil = htbConcil.Text.Trim().ToUpper();
@@ -68,37 +60,14 @@ namespace WinApp.Sections.Inputs
             doctor.ConcilState = htbState.Text.Trim().ToUpper();
         }
 
-        protected override bool OnConfirmClicked()
+        protected override bool ErrorOnRegistered(Doctor doctor)
         {
-            if (!ValidateFields())
-                return false;
-
-            switch (InputRole)
-            {
-                case InputRoles.Edit:
-                    FillDoctor(mobjDoctor);
-                    mobjDoctor.Update();
-                    RefreshTable();
-                    htbName.Focus();
-                    return true;
-
-                case InputRoles.Insert:
-                    Doctor doctor = new Doctor();
-                    FillDoctor(doctor);
-                    // The same council, register and state may be registered only once.
-                    if (ErrorOnCondition(Doctor.GetFromDocuments(doctor.ProfessionalConcil, doctor.ConcilState, doctor.ProfessionalRegister) != null,
-                        htbRegister, true, "Já existe um médico cadastrado com este registro profissional."))
-                        return false;
-                    doctor.Insert();
-                    RefreshTable();
-                    ClearFields();
-                    htbName.Focus();
-                    return true;
-            }
-            return false;
+            // The same council, register and state may be registered only once.
+            return ErrorOnCondition(Doctor.GetFromDocuments(doctor.ProfessionalConcil, doctor.ConcilState, doctor.ProfessionalRegister) != null,
+                htbRegister, true, "Já existe um médico cadastrado com este registro profissional.");
         }
 
-        private void ClearFields()
+        protected override void ClearFields()
         {
             htbName.Text = htbConcil.Text = htbRegister.Text = htbState.Text = string.Empty;
         }
@@ -107,70 +76,29 @@ namespace WinApp.Sections.Inputs
         {
             foreach (string concil in new string[] { "CRM", "CRMV", "CRO" })
                 htbConcil.Items.Add(new HyperTextItem(concil));
-            foreach (string uf in new string[] { "AC", "AL", "AM", "AP", "BA", "CE", "DF", "ES", "GO", "MA", "MG", "MS", "MT", "PA",
-                "PB", "PE", "PI", "PR", "RJ", "RN", "RO", "RR", "RS", "SC", "SE", "SP", "TO" })
-                htbState.Items.Add(new HyperTextItem(uf));
-        }
-
-        protected override void Dispose(bool disposing)
-        {
-            if (disposing && (components != null))
-                components.Dispose();
-            base.Dispose(disposing);
+            FillStates(htbState);
         }
 
         #region Component Designer generated code
         private void InitializeComponent()
         {
-            this.htbName = new TalnoZa.HyperTextBox();
             this.htbConcil = new TalnoZa.HyperTextBox();
             this.htbRegister = new TalnoZa.HyperTextBox();
             this.htbState = new TalnoZa.HyperTextBox();
-            this.label1 = new System.Windows.Forms.Label();
             this.label2 = new System.Windows.Forms.Label();
             this.label3 = new System.Windows.Forms.Label();
             this.label4 = new System.Windows.Forms.Label();
             this.pnlUserArea.SuspendLayout();
-            this.pnlButtons.SuspendLayout();
             this.SuspendLayout();
             // 
             // pnlUserArea
             // 
-            this.pnlUserArea.Controls.Add(this.label1);
-            this.pnlUserArea.Controls.Add(this.htbName);
             this.pnlUserArea.Controls.Add(this.label2);
             this.pnlUserArea.Controls.Add(this.htbConcil);
             this.pnlUserArea.Controls.Add(this.label3);
             this.pnlUserArea.Controls.Add(this.htbRegister);
             this.pnlUserArea.Controls.Add(this.label4);
             this.pnlUserArea.Controls.Add(this.htbState);
-            this.pnlUserArea.Size = new System.Drawing.Size(625, 152);
-            this.pnlUserArea.Controls.SetChildIndex(this.pnlButtons, 0);
-            // 
-            // pnlButtons
-            // 
-            this.pnlButtons.Location = new System.Drawing.Point(0, 95);
-            this.pnlButtons.Size = new System.Drawing.Size(625, 57);
-            // 
-            // msgCtrl
-            // 
-            this.msgCtrl.Location = new System.Drawing.Point(0, 124);
-            this.msgCtrl.Size = new System.Drawing.Size(625, 28);
-            // 
-            // label1
-            // 
-            this.label1.AutoSize = true;
-            this.label1.Location = new System.Drawing.Point(17, 10);
-            this.label1.Name = "label1";
-            this.label1.Text = "Nome";
-            // 
-            // htbName
-            // 
-            this.htbName.CollectionBehavior = TalnoZa.HyperTextBox.CollectionFillingBehavior.Simple;
-            this.htbName.Location = new System.Drawing.Point(20, 26);
-            this.htbName.Name = "htbName";
-            this.htbName.Size = new System.Drawing.Size(600, 20);
-            this.htbName.TabIndex = 0;
             // 
             // label2
             // 
@@ -225,13 +153,9 @@ namespace WinApp.Sections.Inputs
             // 
             // DoctorInputControl
             // 
-            this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
             this.Name = "DoctorInputControl";
-            this.ShowCancel = true;
-            this.Size = new System.Drawing.Size(625, 152);
             this.pnlUserArea.ResumeLayout(false);
             this.pnlUserArea.PerformLayout();
-            this.pnlButtons.ResumeLayout(false);
             this.ResumeLayout(false);
         }
         #endregion
