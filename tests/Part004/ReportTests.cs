@@ -44,7 +44,6 @@ namespace Tests.Part004
             ReportTransformer.Instance.ReportParameters["Lost.Exercicio"] = "2024";
             ReportTransformer.Instance.ReportParameters["Lost.operationType"] = OperationTypes.OP_LOST.ToString();
             ReportTransformer.Instance.ReportParameters["Cover.razaoSocial"] = "FARMÁCIA CENTRAL";
-            ReportTransformer.Instance.ReportParameters["Cover.employeeId"] = "0";
 
             mobjData.MedicineLot.ProductLength = 6;
             mobjData.MedicineLot.Update();

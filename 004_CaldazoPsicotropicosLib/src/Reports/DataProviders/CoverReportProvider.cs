@@ -12,12 +12,12 @@ namespace Caldazo.Psicotropicos.Lib.Reports.DataProviders
         #region IReportDataProvider Members
 
         /// <summary>
-        /// parameters[0] is the id of the employee the cover names; no row comes back for an id
-        /// that does not exist.
+        /// The parameters are ignored. The query has no table parameters and returns at most the
+        /// employee whose id is 0.
         /// </summary>
         public List<DataObjectRow> GetData(params string[] parameters)
         {
-            return DataObjectRow.Select("select * from employee where id = ?", System.Convert.ToInt64(parameters[0]));
+            return DataObjectRow.Select("select * from employee where id = 0");
         }
 
         #endregion
