@@ -328,8 +328,11 @@ def edit_post(cid, q):
 
 def company_data(cid):
     c = company(cid)
-    return page("<table><tr><td>Raz&atilde;o Social</td><td>%s</td></tr><tr><td>Nome Fantasia</td><td>%s</td></tr><tr><td>CNPJ</td><td>%s</td></tr></table>"
-                % (c["razao"], c["fantasia"], fmt_cnpj(c["cnpj"])))
+    r = c["responsible"]
+    # WebAnvisa finds the responsible's and the CRF's rows by their labels without decoding entities.
+    return page("<table><tr><td>Raz&atilde;o Social</td><td>%s</td></tr><tr><td>Nome Fantasia</td><td>%s</td></tr><tr><td>CNPJ</td><td>%s</td></tr>"
+                "<tr><td>Responsável Técnico</td><td>%s</td></tr><tr><td>CRF</td><td>%s/%s</td></tr></table>"
+                % (c["razao"], c["fantasia"], fmt_cnpj(c["cnpj"]), r["name"], r["crf"], r["uf"]))
 
 
 def login(sess, q):
@@ -373,10 +376,10 @@ def datavisa(path, q):
         for p in DB["products"]:
             if str(p["co_produto"]) == q.get("CO_PRODUTO"):
                 m = company(p["manufacturer"])
-                rows.append("<tr><td>%s</td><td>%s</td><td>%s</td><td>%s</td></tr>" % (p["presentation"], p["form"], p["regms"], "Ativo"))
+                rows.append("<tr><td>%s</td><td>%s</td><td>%s</td><td>%s</td></tr>" % (p["presentation"], p["form"], p["regms"], p["situation"]))
                 rows.append("<tr><th>Nome da Empresa:</th><td>%s</td></tr><tr><th>Nome Comercial:</th><td>%s</td></tr>"
                             "<tr><th>Princ&iacute;pio Ativo:</th><td>%s</td></tr><tr><th>Registro:</th><td>%s</td></tr>"
-                            "<tr><th>Local de Fabrica&ccedil;&atilde;o:</th><td>%s</td></tr>" % (m["razao"], p["name"], p["chemistry"], p["regms"], "Brasil"))
+                            "<tr><th>Local de Fabrica&ccedil;&atilde;o:</th><td>%s</td></tr>" % (m["razao"], p["name"], p["chemistry"], p["regms"], p["made_in"]))
         return page("<table>%s</table>" % "".join(rows))
     return None
 

@@ -51,16 +51,7 @@ namespace Tests.Part006Start
                         Click(w, "btForward");
                     },
                     ModalScript.Until(On<EnterpriseSelectionPage>()),
-                    w =>
-                    {
-                        // The stand-in's company page (sngpc_frmDadosEmpresa) lists no "Responsável
-                        // Técnico" and "CRF" rows, which the agency's page has: put them in here.
-                        WinApp.Anvisa.WebAnvisa.EnterpriseStruct company = ((DlgSimpleWizard)w).CurrentPage.FirstTimeData.Enterprises[0];
-                        company.TechResponseName = "Ana Souza";
-                        company.Crf = "12345";
-                        company.CrfUf = "sp";
-                        Click(w, "btForward");
-                    },
+                    w => Click(w, "btForward"),
                     ModalScript.Until(On<OperationModePage>()),
                     w => { ModalScript.Find<ComboBox>(w, "cmbOperationType").SelectedIndex = 1; Click(w, "btForward"); },
                     ModalScript.Until(On<DataConfirmationPage>()),
@@ -71,14 +62,18 @@ namespace Tests.Part006Start
             Assert.Equal(DialogResult.OK, result);
             Drugstore drugstore = Drugstore.SelectById(1)[0];
             Assert.Equal("Farmacia Central Ltda", drugstore.Name);
+            Assert.Equal("11.222.333/0001-81", drugstore.CNPJ);
+            // the responsible as the agency's company page lists it (stubs/anvisa_data.json)
             Employee pharmacist = Employee.SelectByCpf(CurrentDrugstore.Instance.EmployeeCPF)[0];
             Assert.Equal("Ana Souza", pharmacist.Name);
+            Assert.Equal("12345", pharmacist.CRF);
             Assert.Equal("São Paulo", pharmacist.Region);
-            // the program's drugstore (the process-wide CurrentDrugstore, saved through its Sender)
-            Assert.True(CurrentDrugstore.Instance.IsFormFilled);
-            Assert.True(CurrentDrugstore.Instance.IsLoginUsed);
-            Assert.Equal("farmacia@example.org", CurrentDrugstore.Instance.EmployeeEmail);
-            Assert.Equal(1, CurrentDrugstore.Instance.Type);
+            // the program's drugstore (the process-wide CurrentDrugstore), as its Sender row was saved
+            Sender sender = new Sender(1);
+            Assert.True(sender.IsFormFilled);
+            Assert.True(sender.IsLoginUsed);
+            Assert.Equal("farmacia@example.org", sender.Email);
+            Assert.Equal(1, sender.Type);
 
             // the main window then lists the sections of that role
             using (FrmMain main = new FrmMain())
