@@ -9,9 +9,9 @@
   infoKey is the caller's own version. GET /packages/<appNamespace>/<version>.zip downloads one;
   GET / answers 200 (a page to check the connection against).
 - the catalogue service (SOAP, WinApp.PsicoWebService.Psicotropicos): GetMedicineCount,
-  GetChemistryCount, GetMedicineList / GetChemistryList(start, count, flags), UpdateMedicineList /
-  UpdateChemistryList(DataSet, collaboratorID), FindDoctorByName(name), FindDoctorByCRM(crm, uf),
-  answered from its own catalogue (CATALOGUE below) plus what callers uploaded.
+  GetChemistryCount, GetMedicineList / GetChemistryList(start, count, flags),
+  UpdateChemistryList(DataSet, collaboratorID), answered from its own catalogue (CATALOGUE below)
+  plus what callers uploaded.
   DataSets travel as a .NET DataSet does: an xs:schema and a diffgram.
 - Maintenance.SendMail(subject, body) (SOAP, Caldazo.Psicotropicos.Lib.Maintenance.Maintenance):
   each mail is kept as NNNN.txt (subject on the first line, then the body) in FOLDER/mail.
@@ -35,13 +35,14 @@ LOCK = threading.Lock()
 TNS = "http://tempuri.org/"
 DIFFGR = "urn:schemas-microsoft-com:xml-diffgram-v1"
 
-# The catalogue's own data: chemicals by DCB code, medicines by registration number.
+# The catalogue's own data: chemicals by DCB code (those the agency stand-in also knows, in
+# stubs/anvisa_data.json, with the agency's codes), medicines by registration number.
 CATALOGUE = {
     "chemistry": [
         {"code_dcb": "00328", "name": "ALPRAZOLAM"},
         {"code_dcb": "01085", "name": "BROMAZEPAM"},
-        {"code_dcb": "01701", "name": "CLONAZEPAM"},
-        {"code_dcb": "02851", "name": "DIAZEPAM"},
+        {"code_dcb": "02345", "name": "CLONAZEPAM"},
+        {"code_dcb": "03211", "name": "DIAZEPAM"},
         {"code_dcb": "04046", "name": "FLUOXETINA"},
         {"code_dcb": "05375", "name": "LORAZEPAM"},
         {"code_dcb": "06068", "name": "METILFENIDATO"},
@@ -53,13 +54,7 @@ CATALOGUE = {
         {"register_ms": "1058302140025", "name": "DIAZEPAM 10 MG", "manufacture_name": "FARMACEUTICA BETA"},
         {"register_ms": "1221300510012", "name": "FLUOXETINA 20 MG", "manufacture_name": "INDUSTRIA GAMA"},
     ],
-    "doctor": [
-        {"crm": "12345", "uf": "SP", "name": "ANA MARIA SOUZA"},
-        {"crm": "23456", "uf": "RJ", "name": "CARLOS EDUARDO LIMA"},
-        {"crm": "34567", "uf": "MG", "name": "MARIANA COSTA"},
-    ],
 }
-KEYS = {"chemistry": "code_dcb", "medicine": "register_ms"}
 COLLABORATORS = [0]
 
 
@@ -127,28 +122,18 @@ def get_list(kind, start, count):
     return dataset_xml(items[start:start + count], columns), None
 
 
-def update_list(kind, element, collaborator):
-    key = KEYS[kind]
+def update_chemistry_list(element, collaborator):
     with LOCK:
-        known = set(i[key] for i in CATALOGUE[kind])
+        known = set(i["code_dcb"] for i in CATALOGUE["chemistry"])
         for row in dataset_rows(element):
-            if row.get(key) and row[key] not in known and row.get("name"):
-                entry = {key: row[key], "name": row["name"]}
-                if kind == "medicine":
-                    entry["manufacture_name"] = row.get("manufacture_name", "")
-                CATALOGUE[kind].append(entry)
-                known.add(row[key])
+            if row.get("code_dcb") and row["code_dcb"] not in known and row.get("name"):
+                CATALOGUE["chemistry"].append({"code_dcb": row["code_dcb"], "name": row["name"]})
+                known.add(row["code_dcb"])
         collaborator = int(collaborator or 0)
         if collaborator == 0:
             COLLABORATORS[0] += 1
             collaborator = COLLABORATORS[0]
     return str(collaborator)
-
-
-def find_doctor(match):
-    with LOCK:
-        rows = [d for d in CATALOGUE["doctor"] if match(d)]
-    return dataset_xml(rows, ["crm", "uf", "name"])
 
 
 def send_mail(subject, body):
@@ -176,12 +161,8 @@ def call(method, args, elements):
             return str(len(CATALOGUE["medicine" if "Medicine" in method else "chemistry"]))
     if method in ("GetMedicineList", "GetChemistryList"):
         return get_list("medicine" if "Medicine" in method else "chemistry", a(0), a(1))[0]
-    if method in ("UpdateMedicineList", "UpdateChemistryList"):
-        return update_list("medicine" if "Medicine" in method else "chemistry", elements[0], a(1))
-    if method == "FindDoctorByName":
-        return find_doctor(lambda d: a(0).upper() in d["name"])
-    if method == "FindDoctorByCRM":
-        return find_doctor(lambda d: d["crm"] == a(0) and (not a(1) or d["uf"] == a(1).upper()))
+    if method == "UpdateChemistryList":
+        return update_chemistry_list(elements[0], a(1))
     if method == "SendMail":
         return send_mail(a(0), a(1))
     raise KeyError(method)

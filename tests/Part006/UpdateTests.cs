@@ -110,7 +110,7 @@ namespace Tests.Part006
             object service = Activator.CreateInstance(typeof(UpdateVerifier).Assembly.GetType("WinApp.PsicoWebService.Psicotropicos"));
             long chemistries = (long)service.GetType().GetMethod("GetChemistryCount").Invoke(service, null);
             Assert.True(RunSync("UpdateChemistryData") >= chemistries);
-            Assert.NotNull(Product.SelectByCodeDCB("01701"));
+            Assert.NotNull(Product.SelectByCodeDCB("02345"));
             // The chemical only this database knew went up to the catalogue.
             DataSet list = (DataSet)service.GetType().GetMethod("GetChemistryList").Invoke(service, new object[] { 0L, 1000, 0 });
             Assert.Single(list.Tables[0].Select("code_dcb = '" + local.CodeDCB + "'"));

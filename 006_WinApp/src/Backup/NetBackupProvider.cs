@@ -1,3 +1,5 @@
+// Stand-in for the maker's remote backup service (not available here), written from its two
+// callers (DlgImportInventory, SenderSectionControl).
 using System;
 using System.IO;
 
