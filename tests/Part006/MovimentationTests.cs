@@ -228,7 +228,8 @@ namespace Tests.Part006
             Prescription prescription = new Prescription(rel.PrescriptionId);
             Assert.Equal("A100", prescription.Number);
             Assert.Equal(2, prescription.PrescriptionType);
-            Assert.Single(Table(section).Items);
+            // The sale's document is the number of its prescription.
+            Assert.Equal("A100", Assert.Single(Table(section).Items.Cast<ListViewItem>()).SubItems["DOCUMENT_NUMBER"].Text);
         }
 
         [Fact]

@@ -1,6 +1,7 @@
 using System;
 using System.Data;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using Caldazo.Psicotropicos.Lib.DataObjects;
 using TalnoZa.ListView;
@@ -44,10 +45,18 @@ namespace Tests.Part006
             return -1;
         }
 
-        private static void Remove(TableSectionControl section)
+        /// <summary>Presses remove, answers the boxes and gives their texts (Mono keeps a box's text in a field).</summary>
+        private static string Remove(TableSectionControl section)
         {
-            WithModal(() => Call(section, "tlbtRemove_Click", section, EventArgs.Empty), DialogResult.Yes);
+            string texts = "";
+            WithModal(() => Call(section, "tlbtRemove_Click", section, EventArgs.Empty), DialogResult.Yes, box =>
+            {
+                foreach (FieldInfo field in box.GetType().GetFields(BindingFlags.Instance | BindingFlags.NonPublic))
+                    if (field.FieldType == typeof(string))
+                        texts += field.GetValue(box) + "\n";
+            });
             Application.DoEvents();
+            return texts;
         }
 
         private static void Filter(TableSectionControl section, string text)
@@ -118,6 +127,13 @@ namespace Tests.Part006
                 Select(table, 1);
                 Remove(section);
                 Assert.Equal("Ana Souza", Doctor.SelectAll().Single().Name);
+
+                // A doctor named in a prescription stays, with the section's notice.
+                Movements.APrescription(new DateTime(2024, 3, 15));
+                section.RefreshTable();
+                Select(table, RowOf(table, "Dr. Silva"));
+                Assert.Contains("O médico 'Dr. Silva' já está inserido em alguma saída", Remove(section));
+                Assert.Equal(2, Doctor.SelectAll().Count);
             }
         }
 
@@ -229,7 +245,16 @@ namespace Tests.Part006
 
                 Select(table, RowOf(table, "Alfa"));
                 Remove(section);
-                Assert.Equal("Beta Farma", Manufacture.SelectAll().Single().Name);
+                Manufacture beta = Manufacture.SelectAll().Single();
+                Assert.Equal("Beta Farma", beta.Name);
+
+                // A manufacturer named by a product stays, with the section's notice.
+                Product product = new Product();
+                product.Name = "Diazepam"; product.ProductType = Product.PROD_MEDICINE; product.ManufactureID = beta.Id;
+                product.Insert();
+                Select(table, 0);
+                Assert.Contains("O fabricante 'Beta Farma' já está inserido em algum produto", Remove(section));
+                Assert.Single(Manufacture.SelectAll());
             }
         }
 
@@ -266,6 +291,10 @@ namespace Tests.Part006
                 Select(table, RowOf(table, "L02"));
                 Remove(section);
                 Assert.Null(ManufactureGroup.SelectByNumberAndProduct("L02", data.Medicine.Id));
+                // A lot with movements stays, with the section's notice.
+                Select(table, RowOf(table, "L01"));
+                Assert.Contains("O lote 'L01' já está inserido em", Remove(section));
+                Assert.NotNull(ManufactureGroup.SelectByNumberAndProduct("L01", data.Medicine.Id));
             }
 
             ManufactureGroupChemistrySectionControl chemicals = new ManufactureGroupChemistrySectionControl();
