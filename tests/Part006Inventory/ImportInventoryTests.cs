@@ -15,7 +15,8 @@ namespace Tests.Part006Inventory
     /// <summary>
     /// Job 2: the inventory kept at the agency (stand-in account farmacia@example.org: two
     /// medicines, and one lot of a chemical that the agency lists under two suppliers) replaces the
-    /// local one; the conflict is split through DlgConflict; the accepted receipt comes in.
+    /// local one on the start database, with what the program ships alone; the conflict is split
+    /// through DlgConflict; the accepted receipt comes in.
     /// </summary>
     public class ImportInventoryTests
     {
@@ -26,9 +27,6 @@ namespace Tests.Part006Inventory
             StartDatabase.Create();
             using (AnvisaStandIn.Use())
             {
-                Manufacture outros = new Manufacture();
-                outros.Name = "Outros";
-                ((DataObject)outros).Insert();
                 Inventory local = new Inventory();
                 local.InventoryDate = new DateTime(2023, 6, 1);
                 local.Confirmed = 0;

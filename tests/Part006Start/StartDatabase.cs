@@ -6,7 +6,7 @@ namespace Tests.Part006Start
 {
     /// <summary>
     /// A fresh database from the shipped schema with the rows the program ships (database/seed.sql
-    /// beside the program: the main drugstore and its sender, id 1).
+    /// beside the program: the main drugstore and its sender, id 1, and the manufacturer "Outros").
     /// </summary>
     internal static class StartDatabase
     {
