@@ -22,7 +22,7 @@ namespace Tests.Part006
         /// <summary>The database file the backup copies (the program's spelling of its path).</summary>
         private static string DatabaseFile()
         {
-            string file = AppDomain.CurrentDomain.BaseDirectory + "PSICOTROPICOS2.fdb";
+            string file = AppDomain.CurrentDomain.BaseDirectory + "PSICOTROPICOS2.FDB";
             if (!File.Exists(file))
                 File.WriteAllText(file, "banco de dados");
             return file;
@@ -140,7 +140,7 @@ namespace Tests.Part006
             DatabaseFile();
             string database = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "PSICOTROPICOS2.FDB");
             if (!File.Exists(database))
-                File.Copy(AppDomain.CurrentDomain.BaseDirectory + "PSICOTROPICOS2.fdb", database);
+                File.Copy(AppDomain.CurrentDomain.BaseDirectory + "PSICOTROPICOS2.FDB", database);
             string mailDir = Environment.GetEnvironmentVariable("PSICO_SMTP_DIR");
             MakerSupport.SetSetting(typeof(Caldazo.Psicotropicos.Lib.Notification.ProblemNotification).Assembly,
                 "Caldazo.Psicotropicos.Lib.Properties.Settings", "PsicoLib_SupportSmtpPort", int.Parse(Environment.GetEnvironmentVariable("PSICO_SMTP_PORT")));

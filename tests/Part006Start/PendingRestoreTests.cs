@@ -1,10 +1,10 @@
 using System;
 using System.Diagnostics;
 using System.IO;
-using System.Text;
 using System.Threading;
 using Microsoft.Win32;
 using WinApp.Backup;
+using WinApp.IdleProcesses;
 using Xunit;
 
 namespace Tests.Part006Start
@@ -12,9 +12,11 @@ namespace Tests.Part006Start
     public class PendingRestoreTests
     {
         /// <summary>
-        /// A restore scheduled the program's way (SimpleBackupCopyProvider.Restore) is carried out
-        /// by the next start, before it opens the database: a copy of the program, started in
-        /// this test's home, gets the database of the backup in place of its own.
+        /// A backup that the program's "back up now" made (Manutenção › Configurações de Backup,
+        /// BackupIdleProcess.DoBackupNow, run in the program's folder) and that is marked for
+        /// restore is carried out by the next start, before it opens the database: a copy of the
+        /// program, started in this test's home, gets the database of the backup in place of the
+        /// data changed since.
         /// </summary>
         [Fact]
         public void APendingBackupReplacesTheDatabaseAtStart()
@@ -25,12 +27,22 @@ namespace Tests.Part006Start
             Directory.CreateDirectory(program);
             foreach (string file in Directory.GetFiles(Path.Combine(root, "006_WinApp", "bin", "Debug", "net48")))
                 File.Copy(file, Path.Combine(program, Path.GetFileName(file)));
+            // BackUpNow below runs in a domain of the program's folder, where it finds this assembly.
+            File.Copy(typeof(PendingRestoreTests).Assembly.Location, Path.Combine(program, "Tests.dll"));
             string database = Path.Combine(program, "PSICOTROPICOS2.FDB");
-            byte[] marker = Encoding.ASCII.GetBytes("marker database of the backup");
-            string saved = Path.Combine(work, "PSICOTROPICOS2.FDB");
-            File.WriteAllBytes(saved, marker);
+            byte[] saved = File.ReadAllBytes(database);
             string archive = Path.Combine(work, "Backup.ibk");
-            SimpleBackupCopyProvider.Instance.DoBackupProcess(new[] { saved }, archive);
+            AppDomain domain = AppDomain.CreateDomain("program", null, new AppDomainSetup { ApplicationBase = program + Path.DirectorySeparatorChar });
+            try
+            {
+                domain.SetData("archive", archive);
+                domain.DoCallBack(BackUpNow);
+            }
+            finally
+            {
+                AppDomain.Unload(domain);
+            }
+            File.WriteAllText(database, "dados alterados depois do backup");
             // The values Restore(archive) stores, written straight to the key: the provider's
             // properties would first build BackupIdleProcess here, in the runner's folder.
             RegistryKey key = WinApp.RegistryData.AppRegistry.Instance.UserKey
@@ -46,12 +58,12 @@ namespace Tests.Part006Start
                 using (Process start = Process.Start(info))
                 {
                     // The restore ends in a message nobody answers here: the files tell.
-                    for (int i = 0; i < 240 && !start.HasExited && !Restored(database, marker); i++)
+                    for (int i = 0; i < 240 && !start.HasExited && !Restored(database, saved); i++)
                         Thread.Sleep(250);
                     if (!start.HasExited)
                         start.Kill();
                 }
-                Assert.True(Restored(database, marker));
+                Assert.True(Restored(database, saved));
             }
             finally
             {
@@ -62,9 +74,16 @@ namespace Tests.Part006Start
             }
         }
 
-        private static bool Restored(string database, byte[] marker)
+        /// <summary>What the dialog's "Fazer Backup Agora" calls, into the archive named in the domain's data.</summary>
+        private static void BackUpNow()
         {
-            try { return Convert.ToBase64String(File.ReadAllBytes(database)) == Convert.ToBase64String(marker); }
+            string archive = (string)AppDomain.CurrentDomain.GetData("archive");
+            BackupIdleProcess.Instance.DoBackupNow(SimpleBackupCopyProvider.PROVIDER_NAME, "filename=\"" + archive + "\"");
+        }
+
+        private static bool Restored(string database, byte[] saved)
+        {
+            try { return Convert.ToBase64String(File.ReadAllBytes(database)) == Convert.ToBase64String(saved); }
             catch (IOException) { return false; }
         }
     }

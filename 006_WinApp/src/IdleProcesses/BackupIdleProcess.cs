@@ -302,7 +302,7 @@ namespace WinApp.IdleProcesses
         private string[] GetBackupFilenames()
         {
             return new string[] {
-                AppDomain.CurrentDomain.BaseDirectory + "PSICOTROPICOS2.fdb"
+                AppDomain.CurrentDomain.BaseDirectory + "PSICOTROPICOS2.FDB"
             };
         }
 
