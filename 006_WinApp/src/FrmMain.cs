@@ -197,6 +197,7 @@ namespace WinApp
             //Removendo as seções já adicionadas a lista, isto acontece quando o inventário inicial é confirmado,
             //ou quando o medicamento é adicionado ou alterado pelo usuário e a lista de seções precisa ser atualizado
             lsiSections.Items.Clear();
+            mnuData.DropDownItems.Clear();
 
             // An unconfirmed initial inventory puts its section first. That shifts every other
             // section down one list position and one function key.

@@ -1,6 +1,8 @@
+using System;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
+using Caldazo.Psicotropicos.Lib.DataObjects;
 using TalnoZa;
 using WinApp;
 using WinApp.Singleton;
@@ -43,6 +45,24 @@ namespace Tests.Part006Start
                 main.SolveShortcut(main, new KeyEventArgs(Keys.F12));
                 Assert.Equal(10, list.SelectedIndex);
                 Assert.Equal("Farmácias", ((ListSectionItem)list.Items[list.SelectedIndex]).Title);
+
+                // An inventory confirmed (heard as FrmMain_Load listens) and reopened through the
+                // menu: the Cadastros menu still holds one entry per section.
+                Inventory inventory = new Inventory();
+                inventory.InventoryDate = new DateTime(2024, 3, 1); inventory.Confirmed = 0;
+                inventory.Insert();
+                Inventory.ConfirmInventoryHandler heard = (Inventory.ConfirmInventoryHandler)Delegate.CreateDelegate(typeof(Inventory.ConfirmInventoryHandler),
+                    main, typeof(FrmMain).GetMethod("Inventory_OnConfirmInventory", BindingFlags.NonPublic | BindingFlags.Instance));
+                Inventory.OnConfirmInventory += heard;
+                IntPtr handle = main.Handle;
+                inventory.Confirm(inventory.InventoryDate);
+                Inventory.OnConfirmInventory -= heard;
+                Application.DoEvents();
+                ToolStripMenuItem reopen = (ToolStripMenuItem)typeof(FrmMain).GetField("mnuReopenInventory", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(main);
+                ModalScript.Run(() => reopen.PerformClick(), f => f.DialogResult = DialogResult.Yes);
+                Assert.Equal("Inventário Inicial", ((ListSectionItem)list.Items[0]).Title);
+                ToolStripMenuItem data = (ToolStripMenuItem)typeof(FrmMain).GetField("mnuData", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(main);
+                Assert.Equal(list.Items.Cast<ListSectionItem>().Select(i => i.Title), data.DropDownItems.Cast<ToolStripItem>().Select(i => i.Text));
             }
             CurrentDrugstore.Instance.Type = role;
         }
