@@ -111,21 +111,33 @@ namespace Tests.Part006Sections
             MedicineSubTableControl history = new MedicineSubTableControl();
             history.lngProductID = mobjData.Medicine.Id;
             history.strProductName = "Diazepam";
+            ReportSectionControl reports = new ReportSectionControl();
             using (Form form = Host(history))
+            using (Form section = Host(reports))
             {
-                MethodInfo print = typeof(SubTableControl).GetMethod("btPrint_Click", Any);
+                // Relatórios › Histórico offers the products the report reads: the medicines.
+                ComboBox products = Box<ComboBox>(reports, "cmbProduct");
+                typeof(ReportSectionControl).GetMethod("cmbProduct_DropDown", Any).Invoke(reports, new object[] { products, EventArgs.Empty });
+                Assert.Equal(new[] { mobjData.Medicine.Id }, products.Items.Cast<Product>().Select(p => p.Id).ToArray());
+                products.SelectedIndex = 0;
                 MethodInfo generate = typeof(DlgHistoricReport).GetMethod("btGenerateReport_Click", Any);
-                var seen = ModalScript.Run(() => print.Invoke(history, new object[] { history, EventArgs.Empty }),
-                    f => f.BeginInvoke(new MethodInvoker(() => generate.Invoke(f, new object[] { f, EventArgs.Empty }))),
-                    // Without a pharmacist the report still comes, then a warning about its header.
-                    ModalScript.Until(f => !(f is DlgHistoricReport)));
+                // Opened from the stock's history of the medicine, and from Relatórios.
+                foreach (Action open in new Action[] {
+                    () => typeof(SubTableControl).GetMethod("btPrint_Click", Any).Invoke(history, new object[] { history, EventArgs.Empty }),
+                    () => typeof(ReportSectionControl).GetMethod("lnkHistoric_Click", Any).Invoke(reports, new object[] { reports, EventArgs.Empty }) })
+                {
+                    var seen = ModalScript.Run(open,
+                        f => f.BeginInvoke(new MethodInvoker(() => generate.Invoke(f, new object[] { f, EventArgs.Empty }))),
+                        // Without a pharmacist the report still comes, then a warning about its header.
+                        ModalScript.Until(f => !(f is DlgHistoricReport)));
 
-                DlgHistoricReport report = seen.OfType<DlgHistoricReport>().Single();
-                string html = (string)typeof(DlgReportBase).GetField("mstrHtml", Any).GetValue(report);
-                Assert.Contains("COMPRA", html);
-                Assert.Contains("PERDA", html);
-                Assert.Contains("TRANSFER", html.ToUpperInvariant());
-                Assert.Equal(2, seen.Count);
+                    DlgHistoricReport report = seen.OfType<DlgHistoricReport>().Single();
+                    string html = (string)typeof(DlgReportBase).GetField("mstrHtml", Any).GetValue(report);
+                    Assert.Contains("COMPRA", html);
+                    Assert.Contains("PERDA", html);
+                    Assert.Contains("TRANSFER", html.ToUpperInvariant());
+                    Assert.Equal(2, seen.Count);
+                }
             }
         }
     }

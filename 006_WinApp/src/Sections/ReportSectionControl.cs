@@ -61,7 +61,7 @@ namespace WinApp.Sections
 		private void cmbProduct_DropDown(object sender, EventArgs e)
 		{
 			cmbProduct.Items.Clear();
-			foreach (Product product in Product.SelectAll())
+			foreach (Product product in Product.SelectMedicineList())
 			{
 				cmbProduct.Items.Add(product);
 			}
