@@ -19,7 +19,17 @@ namespace UpdateClient
 
 			string[] ignoreFiles = new string[args.Length - 2];
 			Array.Copy(args, 2, ignoreFiles, 0, ignoreFiles.Length);
-			PackDeployer deployer = new PackDeployer(new SoftwarePack(args[0]), Path.GetFullPath(args[1]), ignoreFiles);
+			SoftwarePack pack;
+			try
+			{
+				pack = new SoftwarePack(args[0]);
+			}
+			catch (Exception e)
+			{
+				Console.Error.WriteLine(e.Message);
+				return 1;
+			}
+			PackDeployer deployer = new PackDeployer(pack, Path.GetFullPath(args[1]), ignoreFiles);
 			deployer.OnTrace += new PackDeployer.TraceHandler(Console.WriteLine);
 			deployer.StartDeploy();
 			while (!deployer.WaitOne(200))
