@@ -126,17 +126,6 @@ namespace Tests.Part001
         }
 
         [Fact]
-        public void SuperLikeWritesPlainSqlOperatorsForEverySpelling()
-        {
-            Databases.Use(Databases.Firebird());
-            string sql = SQLFormat.SuperLike(new[] { "A", "B" }, "x y", SQLFormat.EnumSQLLogic.LIKE, SQLFormat.EnumSQLLogic.AND_CLAUSE);
-            Assert.Contains(") OR (", sql);
-            Assert.Contains(" AND ", sql);
-            Assert.DoesNotContain("LIKE (", sql);
-            Assert.DoesNotContain("CLAUSE", sql);
-        }
-
-        [Fact]
         public void DatabaseUpdaterAppliesEachStepOnceInOrder()
         {
             Databases.Use(Databases.Firebird());

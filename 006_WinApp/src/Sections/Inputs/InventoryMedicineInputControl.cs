@@ -264,8 +264,8 @@ namespace WinApp.Sections.Inputs
             this.mobjRelInventoryManufactureGroup = new RelInventoryManufactureGroup(Convert.ToInt64(this.InputDataRow["ID"]));
 
             DataObjectRow objRelInventoryManufactureGroup = RelInventoryManufactureGroup.Select(Convert.ToInt64(this.InputDataRow["id"]));
-            // Setting a box's text selects its matching item (HyperTextBox.SelectItemByText), so the
-            // product, and after it the batch of that product, are selected here as well.
+            // Only the displayed texts are filled here, not the selections. Any
+            // SelectedValue-dependent logic sees whatever selection the boxes already hold.
             htbLength.Text = objRelInventoryManufactureGroup["prod_length"].ToString();
             htbProduct.Text = objRelInventoryManufactureGroup["product_name"].ToString();
             htbManufactureGroupNumber.Text = objRelInventoryManufactureGroup["number"].ToString();

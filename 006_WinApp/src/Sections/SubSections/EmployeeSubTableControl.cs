@@ -44,7 +44,7 @@ namespace WinApp.Sections.SubSections
             if (!string.IsNullOrEmpty(filter))
             {
                 sql.Append("AND ");
-                sql.Append(SQLFormat.SuperLike("NAME",filter, SQLFormat.EnumSQLLogic.AND));
+                sql.Append(SQLFormat.SuperLike("NAME",filter, SQLFormat.EnumSQLLogic.AND_Logic));
             }
 
             //Executa
