@@ -8,8 +8,9 @@ using Xunit;
 namespace Tests.Part004
 {
     /// <summary>
-    /// Job 5: NotificationSender runs its idle processes and sends queued mail to the mail
-    /// stand-in (stubs/smtp_receiver.py; services.sh gives its port and folder).
+    /// Job 5: NotificationSender runs its idle processes and sends its queue: a notification
+    /// through the maker's Maintenance.SendMail (stubs/maker_services.py keeps it in its mail
+    /// folder), a problem report to the mail stand-in (stubs/smtp_receiver.py).
     /// </summary>
     public class NotificationTests
     {
@@ -19,7 +20,7 @@ namespace Tests.Part004
             public void DoProcess() { Interlocked.Increment(ref Runs); }
         }
 
-        /// <summary>Points one of 004's mail settings at the stand-in.</summary>
+        /// <summary>Points one of 004's settings at a stand-in.</summary>
         private static void SetSetting(string name, object value)
         {
             Type settings = typeof(EmailNotification).Assembly.GetType("Caldazo.Psicotropicos.Lib.Properties.Settings");
@@ -31,10 +32,10 @@ namespace Tests.Part004
         public void SenderRunsIdleProcessesAndMailsTheQueue()
         {
             string folder = Environment.GetEnvironmentVariable("PSICO_SMTP_DIR");
-            int port = Convert.ToInt32(Environment.GetEnvironmentVariable("PSICO_SMTP_PORT"));
             Assert.NotNull(folder);
-            SetSetting("PsicoLib_SmtpPort", port);
-            SetSetting("PsicoLib_SupportSmtpPort", port);
+            SetSetting("PsicoLib_Maintenance_Maintenance", Tests.Part006.MakerSupport.Url("/webupdate/maintenance.asmx"));
+            SetSetting("PsicoLib_SupportSmtpHost", "localhost");
+            SetSetting("PsicoLib_SupportSmtpPort", Convert.ToInt32(Environment.GetEnvironmentVariable("PSICO_SMTP_PORT")));
             string attachment = Path.GetTempFileName();
             File.WriteAllText(attachment, "registro de erro");
 
@@ -49,7 +50,7 @@ namespace Tests.Part004
             sender.RegisterIdleProcess("contador", idle);
             EmailNotification mail = new EmailNotification("farmacia@example.org");
             mail.Subject = "Aviso";
-            mail.Body = "Mensagem enviada";
+            mail.Body = "Mensagem enviada " + Guid.NewGuid().ToString("N");
             sender.EnqueueNotification(mail);
             sender.EnqueueNotification(new ProblemNotification("Farmácia", "farmacia@example.org", "Falha ao enviar", attachment));
             sender.Start();
@@ -66,9 +67,9 @@ namespace Tests.Part004
             Assert.True(idle.Runs > 0);
             Assert.Same(idle, sender.GetIdleProcesss("contador"));
 
-            string[] messages = Directory.GetFiles(folder, "*.eml").Select(File.ReadAllText).ToArray();
-            Assert.Contains(messages, m => m.Contains("X-Envelope-To: <farmacia@example.org>") && m.Contains("Subject: Aviso"));
-            Assert.Contains(messages, m => m.Contains("X-Envelope-To: <suporte@support.example>")
+            string makerMail = Path.Combine(Environment.GetEnvironmentVariable("PSICO_MAKER_DIR"), "mail");
+            Assert.Contains("Aviso\n" + mail.Body, Directory.GetFiles(makerMail).Select(File.ReadAllText));
+            Assert.Contains(Directory.GetFiles(folder, "*.eml").Select(File.ReadAllText), m => m.Contains("X-Envelope-To: <suporte@support.example>")
                 && m.Contains(Path.GetFileName(attachment)) && m.Contains(Convert.ToBase64String(System.Text.Encoding.UTF8.GetBytes("registro de erro"))));
         }
 

@@ -142,8 +142,9 @@ namespace Tests.Part006
             if (!File.Exists(database))
                 File.Copy(AppDomain.CurrentDomain.BaseDirectory + "PSICOTROPICOS2.fdb", database);
             string mailDir = Environment.GetEnvironmentVariable("PSICO_SMTP_DIR");
-            MakerSupport.SetSetting(typeof(Caldazo.Psicotropicos.Lib.Notification.ProblemNotification).Assembly,
-                "Caldazo.Psicotropicos.Lib.Properties.Settings", "PsicoLib_SupportSmtpPort", int.Parse(Environment.GetEnvironmentVariable("PSICO_SMTP_PORT")));
+            System.Reflection.Assembly lib = typeof(Caldazo.Psicotropicos.Lib.Notification.ProblemNotification).Assembly;
+            MakerSupport.SetSetting(lib, "Caldazo.Psicotropicos.Lib.Properties.Settings", "PsicoLib_SupportSmtpHost", "localhost");
+            MakerSupport.SetSetting(lib, "Caldazo.Psicotropicos.Lib.Properties.Settings", "PsicoLib_SupportSmtpPort", int.Parse(Environment.GetEnvironmentVariable("PSICO_SMTP_PORT")));
             string customer = "Farmacia " + Guid.NewGuid().ToString("N");
             using (MakerSupport.BoxCloser boxes = new MakerSupport.BoxCloser())
             using (WinApp.Data.SendDatabaseForm form = new WinApp.Data.SendDatabaseForm())

@@ -6,8 +6,8 @@ namespace Caldazo.Psicotropicos.Lib.Notification
 	public class EmailNotification : INotification
 	{
 		private const string DEFAULT_MAIL_FROM = "notifications@mail.example";
-		private static string SMTP_HOST { get { return Properties.Settings.Default.PsicoLib_SmtpHost; } }
-		private static int SMTP_PORT { get { return Properties.Settings.Default.PsicoLib_SmtpPort; } }
+		private const string SMTP_HOST = "smtp.mail.example";
+		private const int SMTP_PORT = 25;
 
 		private string mstrBody;
 		private string mstrSubject;
@@ -37,10 +37,8 @@ namespace Caldazo.Psicotropicos.Lib.Notification
 			
 			try
 			{
-				MailMessage message = new MailMessage(from, to);
-				message.Subject = mstrSubject;
-				message.Body = mstrBody;
-				new SmtpClient(SMTP_HOST, SMTP_PORT).Send(message);
+				Lib.Maintenance.Maintenance maintenance = new Lib.Maintenance.Maintenance();
+				maintenance.SendMail(mstrSubject, mstrBody);	
 			}
 			catch(Exception e)
 			{

@@ -15,7 +15,7 @@ namespace Caldazo.Psicotropicos.Lib.Properties {
         }
         
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [global::System.Configuration.DefaultSettingValueAttribute("http://localhost:8092/webupdate/maintenance.asmx")]
+        [global::System.Configuration.DefaultSettingValueAttribute("http://updates.example/webupdate/maintenance.asmx")]
         [global::System.Configuration.ApplicationScopedSettingAttribute()]
         [global::System.Configuration.SpecialSettingAttribute(global::System.Configuration.SpecialSetting.WebServiceUrl)]
         public string PsicoLib_Maintenance_Maintenance {
@@ -27,7 +27,7 @@ namespace Caldazo.Psicotropicos.Lib.Properties {
         [global::System.Configuration.ApplicationScopedSettingAttribute()]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
         [global::System.Configuration.SpecialSettingAttribute(global::System.Configuration.SpecialSetting.WebServiceUrl)]
-        [global::System.Configuration.DefaultSettingValueAttribute("http://localhost:8090/webservice/sngpc.asmx")]
+        [global::System.Configuration.DefaultSettingValueAttribute("http://sngpc.anvisa.gov.br/webservice/sngpc.asmx")]
         public string PsicoLib_br_gov_anvisa_sngpc_sngpc {
             get {
                 return ((string)(this["PsicoLib_br_gov_anvisa_sngpc_sngpc"]));
@@ -37,7 +37,7 @@ namespace Caldazo.Psicotropicos.Lib.Properties {
         [global::System.Configuration.ApplicationScopedSettingAttribute()]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
         [global::System.Configuration.SpecialSettingAttribute(global::System.Configuration.SpecialSetting.WebServiceUrl)]
-        [global::System.Configuration.DefaultSettingValueAttribute("http://localhost:8090/sngpc/webservice/sngpc.asmx")]
+        [global::System.Configuration.DefaultSettingValueAttribute("http://homologacao.anvisa.gov.br/sngpc/webservice/sngpc.asmx")]
         public string PsicoLib_br_gov_anvisa_homologacao_sngpc {
             get {
                 return ((string)(this["PsicoLib_br_gov_anvisa_homologacao_sngpc"]));
@@ -46,25 +46,7 @@ namespace Caldazo.Psicotropicos.Lib.Properties {
         
         [global::System.Configuration.ApplicationScopedSettingAttribute()]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [global::System.Configuration.DefaultSettingValueAttribute("localhost")]
-        public string PsicoLib_SmtpHost {
-            get {
-                return ((string)(this["PsicoLib_SmtpHost"]));
-            }
-        }
-        
-        [global::System.Configuration.ApplicationScopedSettingAttribute()]
-        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [global::System.Configuration.DefaultSettingValueAttribute("25")]
-        public int PsicoLib_SmtpPort {
-            get {
-                return ((int)(this["PsicoLib_SmtpPort"]));
-            }
-        }
-        
-        [global::System.Configuration.ApplicationScopedSettingAttribute()]
-        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [global::System.Configuration.DefaultSettingValueAttribute("localhost")]
+        [global::System.Configuration.DefaultSettingValueAttribute("smtp.support.example")]
         public string PsicoLib_SupportSmtpHost {
             get {
                 return ((string)(this["PsicoLib_SupportSmtpHost"]));
