@@ -19,7 +19,8 @@ runner=$(find "${NUGET_PACKAGES:-$HOME/.nuget/packages}/xunit.runner.console/2.9
 # A home of its own: the Mono registry and user settings the program keeps there start empty.
 export HOME=$(mktemp -d)
 status=0
-xvfb-run -a mono "$runner" "$out/Tests.dll" -parallel none -xml "$out/results.xml" "$@" || status=$?
+# Mono takes its culture from LANG: pt-BR, as on the users' Windows (masks, typed dates, the agency's).
+LANG=pt_BR.UTF-8 xvfb-run -a mono "$runner" "$out/Tests.dll" -parallel none -xml "$out/results.xml" "$@" || status=$?
 python3 - "$out/results.xml" <<'PY'
 import sys, xml.etree.ElementTree as ET
 a = ET.parse(sys.argv[1]).getroot().find("assembly")

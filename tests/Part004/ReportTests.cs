@@ -1,7 +1,5 @@
 using System;
-using System.Globalization;
 using System.IO;
-using System.Threading;
 using Caldazo.Psicotropicos.Lib.DataObjects;
 using Caldazo.Psicotropicos.Lib.Reports;
 using Xunit;
@@ -17,8 +15,6 @@ namespace Tests.Part004
         {
             TestDatabase.Create();
             mobjData = new Movements();
-            // The program runs under the Brazilian culture; the providers format dates and numbers with it.
-            Thread.CurrentThread.CurrentCulture = new CultureInfo("pt-BR");
         }
 
         private static string Render(string template)

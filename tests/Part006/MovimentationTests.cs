@@ -1,6 +1,5 @@
 using System;
 using System.Data;
-using System.Globalization;
 using System.Linq;
 using System.Reflection;
 using System.Threading;
@@ -37,7 +36,6 @@ namespace Tests.Part006
         {
             TalnoZaSupport.Register();
             TestDatabase.Create();
-            Thread.CurrentThread.CurrentCulture = new CultureInfo("pt-BR");
             mobjDrugstore = new Drugstore();
             mobjOtherDrugstore = new Drugstore();
             mobjSupplier = new Supplier();

@@ -1,9 +1,7 @@
 using System;
 using System.Collections.Generic;
-using System.Globalization;
 using System.Linq;
 using System.Reflection;
-using System.Threading;
 using System.Windows.Forms;
 using Tests.Part003;
 using Tests.Part004;
@@ -20,9 +18,6 @@ namespace Tests.Part006
         {
             TalnoZaSupport.Register();
             TestDatabase.Create();
-            // The masks "99,999,999/9999-99" and "00/00/00" give a CNPJ and a date in the
-            // Brazilian form only under the culture the program is used in.
-            Thread.CurrentThread.CurrentCulture = new CultureInfo("pt-BR");
         }
 
         public static Form Host(Control control)

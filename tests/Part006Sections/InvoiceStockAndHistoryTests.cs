@@ -1,9 +1,7 @@
 using System;
 using System.Data;
-using System.Globalization;
 using System.Linq;
 using System.Reflection;
-using System.Threading;
 using System.Windows.Forms;
 using Bridevan.Biblioteca.DatabaseLib.DataObject;
 using Caldazo.Psicotropicos.Lib.DataObjects;
@@ -30,8 +28,6 @@ namespace Tests.Part006Sections
             Tests.Part003.TalnoZaSupport.Register();
             Tests.Part004.TestDatabase.Create();
             mobjData = new Tests.Part004.Movements();
-            // The program runs under the Brazilian culture: dates are typed and read day first.
-            Thread.CurrentThread.CurrentCulture = new CultureInfo("pt-BR");
         }
 
         private static long Tickets(string where)
