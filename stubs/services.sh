@@ -5,6 +5,7 @@
 # as a file in PSICO_SMTP_DIR.
 # Maker's services: stubs/maker_services.py on a free localhost port (PSICO_MAKER_PORT): update
 # packages from PSICO_MAKER_PACKAGES, mails kept in PSICO_MAKER_DIR/mail.
+# Browser: stubs/browser (iexplore) on PATH, keeping the URLs it opens in PSICO_BROWSER_DIR.
 # Health agency: stubs/anvisa_server.py (web pages and SOAP service) on a free localhost port
 # (PSICO_ANVISA_PORT), with the accounts and inventories of stubs/anvisa_data.json.
 
@@ -46,6 +47,8 @@ start_services() {
     LICENCE_PID=$!
     until python3 -c "import socket; socket.create_connection(('127.0.0.1', $PSICO_LICENCE_PORT))" 2>/dev/null; do sleep 0.1; done
     export PSICO_LICENCE_PORT PSICO_LICENCE_DIR
+    PSICO_BROWSER_DIR=$(mktemp -d)
+    export PSICO_BROWSER_DIR PATH="$(cd "$(dirname "${BASH_SOURCE[0]}")" && pwd)/browser:$PATH"
 }
 
 stop_services() {

@@ -802,7 +802,7 @@ namespace WinApp
             {
                 // Tries Internet Explorer first. If that launch throws, the URL is handed to the
                 // shell so the default handler opens it.
-                Process.Start("iexplore \"" + url + "\"");
+                Process.Start("iexplore", "\"" + url + "\"");
             }
             catch
             {
@@ -855,7 +855,7 @@ namespace WinApp
             try
             {
                 // Same fallback from Internet Explorer to the shell's default handler.
-                Process.Start("iexplore \"" + url + "\"");
+                Process.Start("iexplore", "\"" + url + "\"");
             }
             catch
             {

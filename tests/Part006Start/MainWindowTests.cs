@@ -1,3 +1,5 @@
+using System;
+using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
@@ -45,6 +47,32 @@ namespace Tests.Part006Start
                 Assert.Equal("Farmácias", ((ListSectionItem)list.Items[list.SelectedIndex]).Title);
             }
             CurrentDrugstore.Instance.Type = role;
+        }
+
+        /// <summary>
+        /// Ajuda's two links hand their URL to the browser (stubs/browser/iexplore keeps it), and
+        /// Manutenção › Acesso Remoto starts AcessoRemoto.exe from the program's folder (its
+        /// stand-in logs the start beside itself).
+        /// </summary>
+        [Fact]
+        public void HelpLinksAndRemoteAccessStartTheirPrograms()
+        {
+            Tests.Part003.TalnoZaSupport.Register();
+            StartDatabase.Create();
+            string urls = Path.Combine(Environment.GetEnvironmentVariable("PSICO_BROWSER_DIR"), "opened.txt");
+            // FrmMain's spelling of the path (a test's base folder has no trailing separator).
+            string exe = AppDomain.CurrentDomain.BaseDirectory + "AcessoRemoto.exe";
+            if (!File.Exists(exe))
+                File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "AcessoRemoto.exe"), exe);
+            string started = Path.Combine(Path.GetDirectoryName(exe), "AcessoRemoto.log");
+            File.Delete(urls);
+            File.Delete(started);
+            using (FrmMain main = new FrmMain())
+                foreach (string item in new[] { "mnuSite", "retirarBoletoToolStripMenuItem", "remoteAccessToolStripMenuItem" })
+                    ((ToolStripMenuItem)typeof(FrmMain).GetField(item, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(main)).PerformClick();
+            Assert.True(Tests.Part006.MakerSupport.PumpUntil(() => File.Exists(started) && File.Exists(urls) && File.ReadAllLines(urls).Length == 2, 20));
+            Assert.Contains("http://www.softwarevendor.example/sngpc", File.ReadAllLines(urls));
+            Assert.Contains("http://www.softwarevendor.example/store/StartProcess.aspx?CompanyID=2&ProductID=7", File.ReadAllLines(urls));
         }
     }
 }
