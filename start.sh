@@ -1,13 +1,16 @@
 #!/usr/bin/env bash
 # Starts the program on this machine, after `dotnet build Psicotropicos.sln`: the stand-ins it
 # reaches, on the localhost ports that 006_WinApp/App.config (WinApp.exe.config) names, then
-# WinApp.exe under Mono with MONO_IOMAP=all and LANG=pt_BR.UTF-8 (inside Xvfb when there is no
-# display), on the database the build made beside it (006_WinApp/bin/Debug/net48/PSICOTROPICOS2.FDB).
-# What the stand-ins receive is kept in the folder it names at the start. The stand-ins stop when
-# the program ends.
+# WinApp.exe under Mono with MONO_IOMAP=all, MONO_THREADS_SUSPEND=coop and LANG=pt_BR.UTF-8 (inside
+# Xvfb when there is no display), on the database the build made beside it
+# (006_WinApp/bin/Debug/net48/PSICOTROPICOS2.FDB). What the stand-ins receive is kept in the folder
+# it names at the start. The stand-ins stop when the program ends.
 set -euo pipefail
 cd "$(dirname "$0")"
 export MONO_IOMAP=all
+# Cooperative thread suspension: Mono's signal-based one leaves EINTR in parked threads' errno, and
+# Firebird 3.0.11's detach on such a thread (the connection pool's) loops for good on it.
+export MONO_THREADS_SUSPEND=coop
 export FIREBIRD_LOCK=${FIREBIRD_LOCK:-$(mktemp -d)}
 kept=$(mktemp -d)
 mkdir "$kept/licence" "$kept/browser"

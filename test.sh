@@ -5,6 +5,9 @@
 set -euo pipefail
 cd "$(dirname "$0")"
 export MONO_IOMAP=all
+# Cooperative thread suspension: Mono's signal-based one leaves EINTR in parked threads' errno, and
+# Firebird 3.0.11's detach on such a thread (the connection pool's) loops for good on it.
+export MONO_THREADS_SUSPEND=coop
 # A lock folder of its own, so that no other Firebird process on the machine can block this run.
 export FIREBIRD_LOCK=$(mktemp -d)
 dotnet build Psicotropicos.sln -nologo -v q
