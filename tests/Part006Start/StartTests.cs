@@ -7,10 +7,6 @@ namespace Tests.Part006Start
 {
     public class StartTests
     {
-        /// <summary>
-        /// README's start command (start.sh): nothing makes the controls' key, so the start stops
-        /// where the main window first builds one of them, with the exception they throw.
-        /// </summary>
         /// <summary>The checkout's root folder (the one holding start.sh), above the tests' folder.</summary>
         internal static string Root()
         {
@@ -20,6 +16,10 @@ namespace Tests.Part006Start
             return root;
         }
 
+        /// <summary>
+        /// README's start command (start.sh): nothing makes the controls' key, so the start stops
+        /// where the main window first builds one of them, with the exception they throw.
+        /// </summary>
         [Fact]
         public void TheStartStopsAtTheRegistrationOfTheControls()
         {
