@@ -99,6 +99,12 @@ namespace Tests.Part001
             read.Update();
             Assert.Equal(31L, new Pessoa().Load(ana.Id).Idade);
 
+            // a row read with a database null is inserted again, and its new key is read back
+            DataObjectRow.ExecuteNonQuery("INSERT INTO PESSOA (NOME) VALUES (?)", "Bia");
+            var copy = new Pessoa().Load(Convert.ToInt64(DataObjectRow.ExecuteScalar("SELECT MAX(ID) FROM PESSOA")));
+            copy.Insert();
+            Assert.True(copy.Id > ana.Id + 1);
+
             read.Delete();
             Assert.False(DataObjectRow.HasRows("SELECT * FROM PESSOA WHERE ID = ?", ana.Id));
         }

@@ -150,9 +150,9 @@ namespace Bridevan.Biblioteca.DatabaseLib.DataObject
 								}
 									
 							}
-							// DBNull values enter the list too, but AddParameter adds nothing for
-							// them. This matches the literal null written for them.
-							if(this[strField] != null )
+							// DBNull values stay out of the list, as the literal null written for them
+							// takes no placeholder.
+							if(this[strField] != null && this[strField] != DBNull.Value)
 								objParamList.Add(this[strField]);
 							intCount ++;
 						}
@@ -197,7 +197,7 @@ namespace Bridevan.Biblioteca.DatabaseLib.DataObject
 							intCount = 0;                
 							foreach(string strField in this.mobjFieldsHash.Keys)
 							{
-								if(this[strField] !=null && !IsReadOnlyField(strField) && this[strField].GetType().FullName != "System.Byte[]")
+								if(this[strField] !=null && this[strField] != DBNull.Value && !IsReadOnlyField(strField) && this[strField].GetType().FullName != "System.Byte[]")
 								{
 									if(intCount != 0)
 										strGetInsertedSql.Append(" AND ");
@@ -462,6 +462,8 @@ namespace Bridevan.Biblioteca.DatabaseLib.DataObject
 			string strSQL = "SELECT * FROM "+this.mstrTableName+" WHERE "+sField+" = "+iValue;
 			command.CommandText = fac.ReplaceParametersSQL(strSQL);
 			command.Connection = mobjConnection;
+			using(new SwitchCriticalSection(this.mobjConnection))
+			{
 			bool blnOpen = this.mobjConnection.State == ConnectionState.Open;
 			if (!blnOpen)
 			{
@@ -489,6 +491,7 @@ namespace Bridevan.Biblioteca.DatabaseLib.DataObject
 			{
 				if(!blnOpen)
 					command.Connection.Close();
+			}
 			}
 			return intReturn;
 		}
