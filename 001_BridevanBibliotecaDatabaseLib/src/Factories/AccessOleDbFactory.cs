@@ -54,7 +54,9 @@ namespace Bridevan.Biblioteca.DatabaseLib.Factories
 		public override IDbConnection CreateConnection()
 		{
 			base.CreateConnection ();
-			// Each call starts another timer.
+			// Each call replaces the previous timer.
+			if(this.backupTimer != null)
+				this.backupTimer.Dispose();
 			this.backupTimer = new Timer(new TimerCallback(BackupThread),null,CINT_BACKUP_DELAY,CINT_BACKUP_DELAY);
 			return connection;
 		}
