@@ -107,7 +107,7 @@ namespace Bridevan.Biblioteca.DatabaseLib.Factories
 		public IDbDataParameter CreateDataParameter(string columName, bool isNullable, DateTime columnValue, ParameterDirection direction, System.Data.DataRowVersion version)
 		{
 			if(columnValue== DateTime.MinValue)
-				return new NpgsqlParameter(columName, DbType.DateTime, 0, columName, direction, isNullable, 10, 0, version, null);
+				return new NpgsqlParameter(columName, DbType.DateTime, 0, columName, direction, isNullable, 10, 0, version, DBNull.Value);
 			else
 				return new NpgsqlParameter(columName, DbType.DateTime, 0, columName, direction, isNullable, 10, 0, version, columnValue);
 			
