@@ -87,8 +87,8 @@ namespace Bridevan.Biblioteca.DatabaseLib.Factories
 
 		public IDbDataParameter CreateDataParameter(string columName, bool isNullable, byte columnValue, ParameterDirection direction, System.Data.DataRowVersion version)
 		{
-			// A byte maps to TinyInt, with size 1.
-			return new OleDbParameter(columName+version.ToString(), OleDbType.TinyInt, 1, ParameterDirection.Input, isNullable, 5, 0, columName, version, columnValue);
+			// A byte maps to UnsignedTinyInt, with size 1.
+			return new OleDbParameter(columName+version.ToString(), OleDbType.UnsignedTinyInt, 1, ParameterDirection.Input, isNullable, 5, 0, columName, version, columnValue);
 		}
 
 		public IDbDataParameter CreateDataParameter(string columName, bool isNullable, float columnValue, ParameterDirection direction, System.Data.DataRowVersion version)
