@@ -91,9 +91,9 @@ namespace Bridevan.Biblioteca.DatabaseLib.Updater
                     string strSQLUpdate = string.Format("UPDATE {0} SET {1} = {2}", mstrDatabaseUpdateTable, mstrVersionField, mlngVersionField);
                     DataObjectRow.ExecuteNonQuery(strSQLUpdate);
                 }
-                catch (Exception ex)
+                catch (Exception)
                 {
-                    string s = ex.ToString();
+                    throw;
                 }
             }
         }
