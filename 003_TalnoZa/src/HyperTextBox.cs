@@ -351,7 +351,7 @@ namespace TalnoZa
 
                         if (!mblnIgnoreItemExistence)
                         {
-                            if (!IsItemInCollection(value))
+                            if (value != null && !IsItemInCollection(value))
                                 throw new InvalidOperationException("Este item não faz parte deste HyperText.");
                         }
                         SelectionChanged(this, EventArgs.Empty);
