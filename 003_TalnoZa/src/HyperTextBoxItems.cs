@@ -440,9 +440,10 @@ namespace TalnoZa
 			}
 			finally
 			{
-				// Runs on every exit, so after any lookup ItemsCount is the number of entries
-				// loaded so far. This replaces the figure LengthRequired gave in UpdateFilterText.
-				mintItemsCount = mobjFilterInfoList.Count;
+				// Runs on every exit, so after any lookup ItemsCount is at least the number of
+				// entries loaded so far. The figure LengthRequired gave in UpdateFilterText is kept
+				// while it is larger.
+				mintItemsCount = Math.Max(mintItemsCount, mobjFilterInfoList.Count);
 			}
 		}
 

@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Text;
+using Bridevan.Biblioteca.DatabaseLib.DataObject;
 using Bridevan.Biblioteca.DatabaseLib.Factories;
 using FirebirdSql.Data.FirebirdClient;
 using TalnoZa;
@@ -71,6 +72,13 @@ namespace Tests.Part003
             Assert.Equal(1, selections);
             Assert.Equal("São Paulo", box.SelectedText);
             Assert.Equal("2", box.SelectedValue);
+
+            // the items past the first page the box loads are reached too
+            for (int i = 1; i <= 25; i++)
+                DataObjectRow.ExecuteNonQuery("INSERT INTO REGION VALUES (?, ?)", 10 + i, "Abc Sul " + i.ToString("00"));
+            DataObjectRow.ExecuteNonQuery("INSERT INTO REGION VALUES (?, ?)", 40, "Sul");
+            box.SelectItemByText("Sul");
+            Assert.Equal("40", box.SelectedValue);
         }
 
         [Fact]
