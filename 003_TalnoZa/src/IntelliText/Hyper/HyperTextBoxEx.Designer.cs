@@ -55,7 +55,13 @@ namespace TalnoZa.IntelliText.Hyper {
             {
                 if (objController.Cancelled == false)
                 {
-                    this.BeginInvoke(new System.Threading.WaitCallback(ShowSearchResults), objController); 
+                    try
+                    {
+                        this.BeginInvoke(new System.Threading.WaitCallback(ShowSearchResults), objController); 
+                    }
+                    catch
+                    {
+                    }
                 }
             }
         }
@@ -362,7 +368,7 @@ namespace TalnoZa.IntelliText.Hyper {
 
                     if (mblnAcceptOnlyNumbers)
                     {
-                        if (!char.IsNumber(objChar))
+                        if (!char.IsNumber(objChar) && objChar != '\b')
                         {
                             return;
                         }
