@@ -28,7 +28,8 @@ namespace TalnoZa
 			for(int i = 0; i < 7; i++)
 			{
 				myColor = Color.FromArgb(nAlpha, color);
-				g.FillRectangle(new SolidBrush(myColor), myrect);
+				using (SolidBrush brush = new SolidBrush(myColor))
+					g.FillRectangle(brush, myrect);
 				nAlpha += 10;
 				if(nAlpha > 255) nAlpha = 255;
 				myrect.Inflate(-1,-1);
@@ -79,8 +80,10 @@ namespace TalnoZa
 			mygBrush.InterpolationColors = cb;
 
 			g.FillRectangle(mygBrush,rect);
+			mygBrush.Dispose();
 
-			g.DrawRectangle(new Pen(thebCol),rect);
+			using (Pen border = new Pen(thebCol))
+				g.DrawRectangle(border,rect);
 		}
 
 

@@ -142,10 +142,12 @@ namespace TalnoZa
         /// <param name="value">Instância do item.</param>
         private void mobjItemCollection_OnRemoveEvent(int index, object value)
         {
-            // Same rule as on set: only a selection equal to the removed index is dropped. Indexes
-            // after it are not shifted.
+            // Same rule as on set: only a selection equal to the removed index is dropped. A
+            // selection after it is shifted back so it keeps the same item.
             if (index == this.SelectedIndex)
                 this.SelectedIndex = NO_ITEM;
+            else if (index < this.miSelectedIndex)
+                this.miSelectedIndex--;
         }
 
         /// <summary>
@@ -164,10 +166,12 @@ namespace TalnoZa
         /// </summary>
         private void mobjItemCollection_OnInsertEvent(int index, object value)
         {
-            // Only a selection equal to the insert position is dropped. Indexes after it are not
-            // shifted.
+            // Only a selection equal to the insert position is dropped. A selection after it is
+            // shifted forward so it keeps the same item.
             if (index == this.SelectedIndex)
                 this.SelectedIndex = NO_ITEM;
+            else if (index < this.miSelectedIndex)
+                this.miSelectedIndex++;
         }
 
         /// <summary>
@@ -352,7 +356,10 @@ namespace TalnoZa
             titleFont = this.Font;
 
             g.DrawString(item.Title, titleFont, titleBrush, tRect, sFormat);
-            g.DrawString(item.SubTitle, new Font(this.Font, FontStyle.Bold), titleBrush, tRect2, sFormat);
+            using (Font subTitleFont = new Font(this.Font, FontStyle.Bold))
+                g.DrawString(item.SubTitle, subTitleFont, titleBrush, tRect2, sFormat);
+            titleBrush.Dispose();
+            sFormat.Dispose();
         }
 
         /// <summary>
@@ -575,7 +582,7 @@ namespace TalnoZa
         /// <returns>Retângulo onde está o botão para baixo.</returns>
         private Rectangle GetDownButtonRect()
         {
-            return new Rectangle(0, this.Bounds.Bottom - 16, this.Width, 16);
+            return new Rectangle(0, this.Height - 16, this.Width, 16);
         }
 
         /// <summary>
