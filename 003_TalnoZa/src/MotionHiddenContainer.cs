@@ -43,6 +43,8 @@ namespace TalnoZa
 		#region 'Dispose' method overriding
 		protected override void Dispose(bool disposing)
 		{
+			if (disposing)
+				DeactivateTimer(this);
 			if (disposing && (components != null))
 			{
 				components.Dispose();
