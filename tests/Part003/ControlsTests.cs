@@ -170,6 +170,11 @@ namespace Tests.Part003
             Assert.Equal(10, pages.CurrentPage);
             Assert.Equal(1, changes);
             Assert.Throws<InvalidOperationException>(() => pages.CurrentPage = 25);
+
+            // Fewer pages than the window's start: the links restart at 1 and the last page is current.
+            pages.PagesCount = 5;
+            Assert.Equal(4, pages.CurrentPage);
+            Assert.Equal("1 2 3 4 5", links.Text);
         }
 
         [Fact]

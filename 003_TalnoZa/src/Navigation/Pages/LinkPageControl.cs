@@ -140,19 +140,23 @@ namespace TalnoZa.Navigation.Pages
 			{
 				if(mintPagesCount != value)
 				{
+					// The offset check below compares against the new count, so the new value
+					// must be stored before it.
+					mintPagesCount = value;
+
 					//corrigir o offset
-					if(mintPageOffset > mintPagesCount)
+					if(mintPageOffset >= mintPagesCount || mintCurrentPage >= mintPagesCount)
 					{
 						int page = mintPagesCount - MAX_PAGES;
 						if(page < 0)
 							page = 0;
 
-						CurrentPage = page;
+						mintPageOffset = page;
+						// A page past the new end becomes the last page.
+						if(mintCurrentPage >= mintPagesCount)
+							CurrentPage = Math.Max(mintPagesCount - 1, 0);
 					}
 
-					// The offset check above compares against the previous count, so the new value
-					// must be stored only after it.
-					mintPagesCount = value;
 					if((mintPagesCount > 0) && (mintCurrentPage == -1))
 						mintCurrentPage = 0;
 
