@@ -207,7 +207,7 @@ namespace Caldazo.Psicotropicos.Lib.DataObjects
             string[] fields = new string[] { "Name" };
 
             sql.Append(" SELECT * FROM Company ");
-            sql.Append(" WHERE ").Append(SQLFormat.SuperLike(fields, strFind, SQLFormat.EnumSQLLogic.Or, SQLFormat.EnumSQLLogic.And));
+            sql.Append(" WHERE ").Append(SQLFormat.SuperLike(fields, strFind, SQLFormat.EnumSQLLogic.OR, SQLFormat.EnumSQLLogic.AND));
 
             return DataObjectRow.DataSource(sql.ToString());
         }
