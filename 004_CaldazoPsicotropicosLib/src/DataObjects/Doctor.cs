@@ -366,8 +366,7 @@ namespace Caldazo.Psicotropicos.Lib.DataObjects
             strQueryCreator.Append("WHERE ");
             strQueryCreator.Append("DOCTOR.CONCIL_STATE = ? AND ");
             parameters.Add(uf);
-            // A name with no words leaves empty parentheses, so the query text then has "()" after
-            // AND.
+            // A name with no words puts "1=1" inside the parentheses, so only the state filters.
             strQueryCreator.AppendFormat("(");
             foreach (Match m in objSplitRegex.Matches(name))
             {
@@ -385,6 +384,10 @@ namespace Caldazo.Psicotropicos.Lib.DataObjects
                 // in the name. The parameter order follows the placeholders, with the state first.
                 parameters.Add("%" + word + "%");
                 hasWhereClause = true;
+            }
+            if (!hasWhereClause)
+            {
+                strQueryCreator.Append("1=1");
             }
             strQueryCreator.Append(") ");
             strQueryCreator.Append("ORDER BY DOCTOR.NAME");
