@@ -100,7 +100,7 @@ namespace Caldazo.Psicotropicos.Lib.DataObjects {
             // The name filter is added only for a non-null, non-empty string. Otherwise every
             // purchase of the batch is returned.
             if (filter != null && filter!=string.Empty) {
-                objSQL.Append("AND ");
+                objSQL.Append(" AND ");
                 objSQL.Append(SQLFormat.SuperLike("c.name", filter,SQLFormat.EnumSQLLogic.OR));
             }
 
