@@ -206,9 +206,8 @@ namespace Caldazo.Psicotropicos.Lib.DataObjects
             // Seta o id do grupo de fabricação para inserir o registro no database
             m.Id = manufactureGroup.Id;
 
-            // m.Insert() runs the overridden Insert, which inserts a second manufacture_group row
-            // and replaces m.Id with that new id.
-            return m.Insert() as ManufactureGroupChemistry;
+            // Only the chemistry row is inserted here; the group row above is the one it refers to.
+            return m.InsertChemistryRow() as ManufactureGroupChemistry;
         }
 
         [DataObjectMethod(DataObjectMethodType.Update)]
@@ -312,6 +311,11 @@ namespace Caldazo.Psicotropicos.Lib.DataObjects
         public override DataObject CreateNew()
         {
             return new ManufactureGroupChemistry();
+        }
+
+        private DataObject InsertChemistryRow()
+        {
+            return base.Insert();
         }
         protected override string[] ReadOnlyFields
         {
