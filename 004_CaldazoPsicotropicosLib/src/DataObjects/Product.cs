@@ -188,12 +188,12 @@ namespace Caldazo.Psicotropicos.Lib.DataObjects
         	
         	//WITHOUT LIMIT
         	query.Append(" SELECT ");
-        	query.Append(" count(p.id)");
+        	query.Append(" count(DISTINCT p.id)");
         	query.Append(" FROM ");
         	query.Append(" product p");
 			query.Append("         LEFT JOIN manufacture m ON (p.manufacture_id = m.id ) ");
 			// The inner join drops products with no manufacture_group row and yields one row per
-			// group, so this count covers joined rows, not distinct products.
+			// group, so each product is counted once with DISTINCT.
 			query.Append("         INNER JOIN manufacture_group mg ON (p.id=mg.product_id ) ");
         	query.Append(" WHERE ").Append(SQLFormat.SuperLike(fields,find,SQLFormat.EnumSQLLogic.LIKE,SQLFormat.EnumSQLLogic.OR));
         	query.Append(" AND p.product_type = "+Convert.ToInt64(strProductType));
