@@ -230,9 +230,8 @@ namespace Caldazo.Psicotropicos.Lib.DataObjects {
         /// <param name="lngInventoryId">ID do Estoque</param>
         /// <returns>Retorna a soma da quantidade de lacaços</returns>
         public static int SelectInventoryCount(long lngInventoryId) {
-            // This SELECT * returns whole rows, and a scalar call keeps only the first column of
-            // the first row, so the result is that column's value, not a number of rows.
-            string strSQL = "SELECT * FROM rel_inventory_manufacture_group WHERE inventory_id = ?";
+            // Counts the inventory's rows; COUNT gives 0 when it has none.
+            string strSQL = "SELECT COUNT(ID) FROM rel_inventory_manufacture_group WHERE inventory_id = ?";
             return Convert.ToInt32(new RelInventoryManufactureGroup().InternalExecuteScalar(strSQL, lngInventoryId));
         }
 
