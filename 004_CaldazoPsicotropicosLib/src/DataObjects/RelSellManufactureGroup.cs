@@ -145,7 +145,7 @@ namespace Caldazo.Psicotropicos.Lib.DataObjects
             // The placeholders are bound in the order given, first to sell_id and then to
             // manufacture_group_id.
             objRSMG.SelectInternal(@"SELECT * FROM rel_sell_manufacture_group where sell_id=? AND manufacture_group_id=?",
-            lngManGrpID, lngSellID);
+            lngSellID, lngManGrpID);
             if (objRSMG.Id > 0)
                 return objRSMG;
             else
