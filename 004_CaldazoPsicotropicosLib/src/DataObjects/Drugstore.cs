@@ -234,19 +234,6 @@ namespace Caldazo.Psicotropicos.Lib.DataObjects
         [DataObjectMethod(DataObjectMethodType.Insert)]
         public static Drugstore Insert(Drugstore d)
         {
-            // The company must be inserted first, because its generated Id becomes the drugstore's
-            // COMPANY_ID key.
-            Company c = new Company();
-            c.CNPJ = d.CNPJ;
-            c.Name = d.Name;
-            c.Licence = d.Licence;
-            c.Region = d.Region;
-            c.Address = d.Address;
-            c.City = d.City;
-            c.Fone = d.Fone;
-            c.Fax = d.Fax;
-            c.Insert();
-            d.Id = c.Id;
             return (Drugstore)d.Insert();
         }
 

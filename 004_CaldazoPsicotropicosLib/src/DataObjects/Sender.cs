@@ -198,13 +198,6 @@ namespace Caldazo.Psicotropicos.Lib.DataObjects
         [DataObjectMethod(DataObjectMethodType.Insert)]
         public static Sender Insert(Sender d)
         {
-            // Only CNPJ and Name are copied to the company. The other company columns stay empty
-            // for a sender.
-            Company c = new Company();
-            c.CNPJ = d.CNPJ;
-            c.Name = d.Name;
-            c.Insert();
-            d.Id = c.Id;
             return (Sender)d.Insert();
         }
 

@@ -213,14 +213,6 @@ namespace Caldazo.Psicotropicos.Lib.DataObjects
         [DataObjectMethod(DataObjectMethodType.Insert)]
         public static Supplier Insert(Supplier s)
         {
-            Company c = new Company();
-
-            c.CNPJ = s.CNPJ;
-            c.Name = s.Name;
-
-            c.Insert();
-            s.Id = c.Id;
-
             return (Supplier)s.Insert();
         }
 
