@@ -299,9 +299,9 @@ namespace Caldazo.Psicotropicos.Lib.DataObjects
 		public static List<TopMessage> SelectNotValidated()
 		{
 		   TopMessage topMessage = new TopMessage();
-			// Despite the name, this runs the same unfiltered query as SelectAll, so it returns
-			// every row whether validated or not.
-			return topMessage.SelectInternal(new List<TopMessage>(), "SELECT * FROM TOP_MESSAGE") as List<TopMessage>;
+			// Returns only rows whose VALIDATED column is null or not positive, matching the
+			// Validated getter.
+			return topMessage.SelectInternal(new List<TopMessage>(), "SELECT * FROM TOP_MESSAGE WHERE VALIDATED IS NULL OR VALIDATED <= 0") as List<TopMessage>;
 		}
 
 		public static System.Data.DataSet SelectAllToGridView()
