@@ -58,7 +58,7 @@ namespace Caldazo.Psicotropicos.Lib.DataObjects
         /// <returns></returns>
         public override DataObject CreateNew()
         {
-            return new Doctor();
+            return new ViewDoctor();
         }
 
         /// <summary>
