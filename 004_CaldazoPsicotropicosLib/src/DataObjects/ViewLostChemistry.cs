@@ -36,7 +36,9 @@ namespace Caldazo.Psicotropicos.Lib.DataObjects
         {
             get
             {
-                // Numeric code read from MOTIVE; a DBNull there makes Convert throw.
+                // Numeric code read from MOTIVE; a DBNull there yields -1.
+                if (this["MOTIVE"] is DBNull)
+                    return -1;
                 return Convert.ToInt64(this["MOTIVE"]);
             }
         }
