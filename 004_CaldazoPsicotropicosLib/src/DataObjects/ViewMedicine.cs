@@ -317,13 +317,13 @@ namespace Caldazo.Psicotropicos.Lib.DataObjects
       sqlSB.Append(" SELECT ");
       sqlSB.Append(" * FROM VW_MEDICINE ");
       // This query uses <= where the Above query uses >, so each row at the boundary date lands in
-      // exactly one of the two lists. Only -1 turns off the batch filter here; -2 filters by batch
-      // ID -2.
+      // exactly one of the two lists. Both -1 and -2 turn off the batch filter here, as in the
+      // Above query.
       sqlSB.Append(" WHERE OPERATION_DATE <= ? AND PRODUCT_ID = ?");
       parameters.Add(startDate);
       parameters.Add(lngProductId);
 
-      if (lngManufactureGroupID != -1)
+      if (lngManufactureGroupID != -1 && lngManufactureGroupID != -2)
       {
         sqlSB.Append(" AND MANUFACTURE_GROUP_ID = ?");
         parameters.Add(lngManufactureGroupID);
@@ -350,11 +350,10 @@ namespace Caldazo.Psicotropicos.Lib.DataObjects
       ViewMedicine v = new ViewMedicine();
       StringBuilder stringSQL = new StringBuilder();
 
-      // This field list leaves out MANUFACTURE_GROUP_NUMBER, which the paged grid query searches.
-      // A filter that matches only a batch number can therefore make the page count differ from
-      // the rows actually returned.
+      // This field list matches the one searched by the paged grid query, so the page count
+      // follows the rows actually returned.
       string[] fields = { "top_message_id", "OPERATION", "PRODUCT_NAME",
-                            "DOCUMENT_NUMBER" };
+                            "MANUFACTURE_GROUP_NUMBER", "DOCUMENT_NUMBER" };
 
       // Monta a SQL Query.
       stringSQL.Append(" SELECT COUNT(ID) FROM VW_MEDICINE ");
