@@ -38,9 +38,9 @@ namespace Caldazo.Psicotropicos.Lib.DataObjects {
         /// <param name="lngId">Id da Mensagem</param>
         public ViewMessage(long lngId)
             : base("VW_MESSAGE") {
-            // The view is the base table, but this constructor reads from TOP_MESSAGE directly by
-            // ID, so Id must be available there under top_message_id.
-            SelectInternal("SELECT * FROM TOP_MESSAGE WHERE ID = ?", lngId);
+            // The view is the base table; this constructor reads the view row by top_message_id,
+            // the column that Id maps to.
+            SelectInternal("SELECT * FROM VW_MESSAGE WHERE top_message_id = ?", lngId);
         }
 
         #endregion
