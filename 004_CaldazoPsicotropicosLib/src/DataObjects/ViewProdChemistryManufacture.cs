@@ -68,7 +68,7 @@ namespace Caldazo.Psicotropicos.Lib.DataObjects
         {
             StringBuilder sbSQL = new StringBuilder();
 
-            sbSQL.Append("SELECT * FROM VW_PROD_MEDICINE_MANUFACTURE WHERE product_id=").Append(lngProductId);
+            sbSQL.Append("SELECT * FROM VW_PROD_CHEMISTRY_MANUFACTURE WHERE product_id=").Append(lngProductId);
             DataObjectRow doRow = null;
             try
             {
