@@ -63,7 +63,7 @@ namespace Caldazo.Psicotropicos.Lib.Notification
           message.Attachments.Add(new Attachment(this.mstrFileName));
         }
         SmtpClient client = new SmtpClient(Properties.Settings.Default.PsicoLib_SupportSmtpHost, Properties.Settings.Default.PsicoLib_SupportSmtpPort);
-        NetworkCredential credentials = new NetworkCredential("info@support.example", "<SMTP_PASSWORD>");
+        NetworkCredential credentials = new NetworkCredential(from.Address, Properties.Settings.Default.PsicoLib_SupportSmtpPassword);
         // This must be set before Credentials, because setting UseDefaultCredentials clears the
         // credentials.
         client.UseDefaultCredentials = false;

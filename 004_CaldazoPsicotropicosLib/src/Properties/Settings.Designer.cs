@@ -61,5 +61,14 @@ namespace Caldazo.Psicotropicos.Lib.Properties {
                 return ((int)(this["PsicoLib_SupportSmtpPort"]));
             }
         }
+        
+        [global::System.Configuration.ApplicationScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("<SMTP_PASSWORD>")]
+        public string PsicoLib_SupportSmtpPassword {
+            get {
+                return ((string)(this["PsicoLib_SupportSmtpPassword"]));
+            }
+        }
     }
 }
