@@ -211,6 +211,7 @@ CREATE TABLE software_avaliation (
 CREATE TABLE call_service (
     id bigserial PRIMARY KEY,
     customer_id bigint,
+    category_id bigint,
     type integer,
     status integer,
     title text,

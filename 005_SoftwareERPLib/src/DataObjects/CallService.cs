@@ -37,8 +37,8 @@ namespace SoftwareERP.Lib.DataObjects
 
         public Int32 CategoryId
         {
-            get {return System.Convert.ToInt32(this["email"]); }
-            set { this["email"] = value; }
+            get {return System.Convert.ToInt32(this["category_id"]); }
+            set { this["category_id"] = value; }
         }
 
         public String Title
