@@ -56,13 +56,13 @@ namespace SoftwareERP.Lib.DataObjects
         public String Name
         {
             get { return Convert.ToString(this["name"]); }
-            set { this["name"] = value.ToUpper(); }
+            set { this["name"] = value == null ? null : value.ToUpper(); }
         }
 
         public String ContactName
         {
             get { return Convert.ToString(this["contact_name"]); }
-            set { this["contact_name"] = value.ToUpper(); }
+            set { this["contact_name"] = value == null ? null : value.ToUpper(); }
         }
 
         public String Country
@@ -80,7 +80,7 @@ namespace SoftwareERP.Lib.DataObjects
         public String Address
         {
             get { return Convert.ToString(this["address"]); }
-            set { this["address"] = value.ToUpper(); }
+            set { this["address"] = value == null ? null : value.ToUpper(); }
         }
 
         public String AdditionalAddress
@@ -92,7 +92,7 @@ namespace SoftwareERP.Lib.DataObjects
         public String City
         {
             get { return Convert.ToString(this["city"]); }
-            set { this["city"] = value.ToUpper(); }
+            set { this["city"] = value == null ? null : value.ToUpper(); }
         }
 
         public String State
