@@ -32,10 +32,11 @@ namespace Tests.Part005
             Customer.Update(loaded);
             Assert.Equal("LONDRINA", Customer.SelectByID(customer.ID).Single().City);
 
-            Employee employee = new Employee { Name = "Márcia Suporte", City = "Recife", Email = Unique("e") + "@test.example" };
+            Employee employee = new Employee { Name = "Márcia Suporte", City = "Recife", Email = Unique("e") + "@test.example", Password = "senha" };
             Employee.Insert(employee);
             Assert.Equal(employee.ID, Convert.ToInt64(Employee.SelectByFind("marcia").Tables[0].Rows.Cast<DataRow>().Single(r => Convert.ToInt64(r["id"]) == employee.ID)["id"]));
-            Assert.Equal("Recife", Employee.CheckLogin(employee.Email, "any")["city"]);
+            Assert.Equal("Recife", Employee.CheckLogin(employee.Email, "senha")["city"]);
+            Assert.Null(Employee.CheckLogin(employee.Email, "any")["city"]);
 
             Customer.Delete(loaded);
             Assert.Empty(Customer.SelectByID(customer.ID));

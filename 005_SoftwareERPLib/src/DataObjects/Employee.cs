@@ -249,14 +249,14 @@ namespace SoftwareERP.Lib.DataObjects
         {
            
 
-            string strSql = "select * from employee where email=?";
+            string strSql = "select * from employee where email=? and password=?";
 
 
             DataObjectRow oResult = null;
 
             try
             {
-                oResult = DataObjectRow.SelectSingle(strSql.ToString(), strEmail);
+                oResult = DataObjectRow.SelectSingle(strSql.ToString(), strEmail, strPassword);
                 
             }
             catch (Exception err)
