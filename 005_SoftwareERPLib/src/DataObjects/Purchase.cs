@@ -632,6 +632,7 @@ namespace SoftwareERP.Lib.DataObjects
                     dr["kickback"] = Convert.ToDouble(dr["kickback"]) + Convert.ToDouble(drBefore["kickback"]);
                     dr["total_value"] = Convert.ToDouble(dr["total_value"]) + Convert.ToDouble(drBefore["total_value"]);
                     dr["total_discount"] = Convert.ToDouble(dr["total_discount"]) + Convert.ToDouble(drBefore["total_discount"]);
+                    dr["total"] = Convert.ToDouble(dr["total"]) + Convert.ToDouble(drBefore["total"]);
                     arrRowDelete.Add(drBefore);
                 }
                 colID = tempColID;
