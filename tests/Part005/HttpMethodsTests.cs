@@ -1,10 +1,12 @@
 using System;
 using System.Collections.Specialized;
 using System.IO;
+using System.IO.Compression;
 using System.Net;
 using System.Net.Sockets;
 using System.Text;
 using System.Threading;
+using System.Threading.Tasks;
 using SoftwareErp.Lib.Web;
 using Xunit;
 
@@ -41,6 +43,14 @@ namespace Tests.Part005
                     context.Response.Headers.Add("Set-Cookie", "SESSION=abc123; path=/");
                 Cookie session = context.Request.Cookies["SESSION"];
                 byte[] answer = Encoding.UTF8.GetBytes(context.Request.HttpMethod + "|" + context.Request.Url.Query + "|" + body + "|" + (session == null ? "" : session.Value));
+                if (context.Request.Url.AbsolutePath == "/gzip")
+                {
+                    MemoryStream packed = new MemoryStream();
+                    using (GZipStream zip = new GZipStream(packed, CompressionMode.Compress))
+                        zip.Write(answer, 0, answer.Length);
+                    answer = packed.ToArray();
+                    context.Response.AddHeader("Content-Encoding", "gzip");
+                }
                 context.Response.ContentType = "text/plain";
                 context.Response.ContentLength64 = answer.Length;
                 context.Response.OutputStream.Write(answer, 0, answer.Length);
@@ -66,6 +76,12 @@ namespace Tests.Part005
             answer = Read(http.Get(ref uri, ref contentType, new NameValueCollection { { "q", "dipirona 500" } }));
             Assert.Equal("GET|?q=dipirona+500||abc123", answer);
             Assert.Equal(baseUrl + "busca?q=dipirona+500", uri.AbsoluteUri);
+
+            // A compressed page unpacks to fewer bytes than its declared length; the read still ends.
+            uri = new Uri(baseUrl + "gzip");
+            Task<Stream> download = Task.Run(() => http.Get(ref uri, ref contentType, null));
+            Assert.True(download.Wait(10000), "the download of a compressed page does not end");
+            Assert.Equal("GET|||abc123", Read(download.Result));
         }
 
         public void Dispose() { listener.Close(); }

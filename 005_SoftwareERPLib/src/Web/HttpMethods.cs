@@ -60,7 +60,7 @@ namespace SoftwareErp.Lib.Web
             {
                 int bytes = 0;
                 byte[] buf = new byte[1024];
-                while ((bytes = st.Read(buf, 0, buf.Length)) > 0 || size > 0)
+                while ((bytes = st.Read(buf, 0, buf.Length)) > 0)
                 {
                     size -= bytes;
                     stmResultado.Write(buf, 0, bytes);
