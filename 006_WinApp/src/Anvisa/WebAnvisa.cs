@@ -537,7 +537,7 @@ namespace WinApp.Anvisa
 			}
 			finally
 			{
-				downloadCounter--;
+				Interlocked.Decrement(ref downloadCounter);
 				downloadEvent.Set();
 			}
 		}
@@ -561,7 +561,7 @@ namespace WinApp.Anvisa
 			System.Globalization.CultureInfo culture = System.Globalization.CultureInfo.CurrentCulture;
 			inventoryInputs["txtQtdInsumo"] = length.ToString("0.0###" , culture.NumberFormat);
 			string result = PostInsertChemistry(inventoryInputs);
-			if (result.ToLower().IndexOf("Item incluído no inventário com sucesso") != -1)
+			if (HttpUtility.HtmlDecode(result).ToLower().IndexOf("item incluído no inventário com sucesso") == -1)
 			{
 				throw new WebAnvisaException("Erro ao tentar inserir insumo.");
 			}
@@ -872,7 +872,12 @@ namespace WinApp.Anvisa
 				string registerMS = (string)args[0];
 				NameValueCollection inputList = (NameValueCollection)args[1];
 
-				if (!mobjMedicineInfos.ContainsKey(registerMS))
+				bool known;
+				lock(mobjMedicineInfos)
+				{
+					known = mobjMedicineInfos.ContainsKey(registerMS);
+				}
+				if (!known)
 				{
 					if (registerMS.StartsWith("1"))
 					{
@@ -881,6 +886,7 @@ namespace WinApp.Anvisa
 						MountQuery(resultDetails, invInfos);
 						if (string.IsNullOrEmpty(invInfos["strCodApres"]))
 						{
+							lock(mobjMedicineErrorList)
 							if (!mobjMedicineErrorList.Contains(CleanDots(registerMS)))
 							{
 								mobjMedicineErrorList.Add(CleanDots(registerMS));				
@@ -893,15 +899,25 @@ namespace WinApp.Anvisa
 						}
 						else
 						{
-							mobjMedicineInfos[registerMS] = invInfos;
+							lock(mobjMedicineInfos)
+							{
+								mobjMedicineInfos[registerMS] = invInfos;
+							}
 						}
 					}
 					else
 					{
-						WriteTrace(string.Format("Atenção: Registro MS não encontrado ({0})", registerMS));					
-						if (OnWarning != null)
+						lock(mobjMedicineErrorList)
 						{
-							OnWarning(string.Format("Registro MS não encontrado ({0})", registerMS), string.Format("O Registro MS '{0}' não foi encontrado nos registros da ANVISA. Verifique se o registro MS está cadastrado corretamente.", registerMS));
+							WriteTrace(string.Format("Atenção: Registro MS não encontrado ({0})", registerMS));					
+							if (OnWarning != null)
+							{
+								OnWarning(string.Format("Registro MS não encontrado ({0})", registerMS), string.Format("O Registro MS '{0}' não foi encontrado nos registros da ANVISA. Verifique se o registro MS está cadastrado corretamente.", registerMS));
+							}
+							if (!mobjMedicineErrorList.Contains(CleanDots(registerMS)))
+							{
+								mobjMedicineErrorList.Add(CleanDots(registerMS));
+							}
 						}
 					}
 				}
@@ -912,7 +928,7 @@ namespace WinApp.Anvisa
 			}
 			finally
 			{
-				downloadCounter--;
+				Interlocked.Decrement(ref downloadCounter);
 				downloadEvent.Set();
 			}
 		}
@@ -923,6 +939,7 @@ namespace WinApp.Anvisa
 			{
 				lock(this)
 				{
+					asyncException = null;
 					mobjMedicineInfos.Clear();
 					// dispara os eventos em threads diferentes
 					foreach(MedicineInfo medicineInfo in medicines)
@@ -936,7 +953,7 @@ namespace WinApp.Anvisa
 						{
 							break;
 						}
-						downloadCounter++;
+						Interlocked.Increment(ref downloadCounter);
 						NameValueCollection myCollection = CloneCollection(inventoryInputs);
 						ThreadPool.QueueUserWorkItem(new WaitCallback(GetInputMedicineInfoAsync) ,  new object[] {medicineInfo.RegisterMs , myCollection});					
 					}
@@ -973,6 +990,7 @@ namespace WinApp.Anvisa
 		{
 			lock(this)
 			{
+				asyncException = null;
 				foreach(ChemistryInfo chem in chemistries)
 				{
 					// Controlando as threads 
@@ -985,7 +1003,7 @@ namespace WinApp.Anvisa
 						break;
 					}
 					NameValueCollection myCollection = CloneCollection(inventoryInputs);
-					downloadCounter++;
+					Interlocked.Increment(ref downloadCounter);
 					ThreadPool.QueueUserWorkItem(new WaitCallback(SendChemistryAsync) ,  new object[] {chem , myCollection});						
 				}
 			
@@ -1005,6 +1023,7 @@ namespace WinApp.Anvisa
 		{ 
 			lock(this)
 			{
+				asyncException = null;
 				foreach(MedicineInfo medicine in medicines)
 				{
 					// Controlando as threads 
@@ -1017,7 +1036,7 @@ namespace WinApp.Anvisa
 						break;
 					}
 					NameValueCollection myCollection = CloneCollection(inventoryInputs);
-					downloadCounter++;
+					Interlocked.Increment(ref downloadCounter);
 					ThreadPool.QueueUserWorkItem(new WaitCallback(SendMedicineAsync) ,  new object[] {medicine , myCollection});					
 				}
 			
@@ -1037,6 +1056,7 @@ namespace WinApp.Anvisa
 		{
 			lock(this)
 			{
+				asyncException = null;
 				foreach(ChemistryInfo chem in chemistries)
 				{
 					// Controlando as threads 
@@ -1049,7 +1069,7 @@ namespace WinApp.Anvisa
 						break;
 					}
 					NameValueCollection myCollection = CloneCollection(inventoryInputs);
-					downloadCounter++;
+					Interlocked.Increment(ref downloadCounter);
 					ThreadPool.QueueUserWorkItem(new WaitCallback(RemoveChemistryAsync) ,  new object[] {chem , myCollection});						
 				}
 			
@@ -1069,6 +1089,7 @@ namespace WinApp.Anvisa
 		{
 			lock(this)
 			{
+				asyncException = null;
 				foreach(MedicineInfo medicine in medicines)
 				{
 					// Controlando as threads 
@@ -1081,7 +1102,7 @@ namespace WinApp.Anvisa
 						break;
 					}
 					NameValueCollection myCollection = CloneCollection(inventoryInputs);
-					downloadCounter++;
+					Interlocked.Increment(ref downloadCounter);
 					ThreadPool.QueueUserWorkItem(new WaitCallback(RemoveMedicineAsync) ,  new object[] {medicine , myCollection});						
 				}
 			
@@ -1124,7 +1145,7 @@ namespace WinApp.Anvisa
 			}
 			finally
 			{
-				downloadCounter--;
+				Interlocked.Decrement(ref downloadCounter);
 				downloadEvent.Set();
 			}
 		}
@@ -1156,7 +1177,7 @@ namespace WinApp.Anvisa
 			}
 			finally
 			{
-				downloadCounter--;
+				Interlocked.Decrement(ref downloadCounter);
 				downloadEvent.Set();
 			}
 		}
@@ -1196,7 +1217,7 @@ namespace WinApp.Anvisa
 			}
 			finally
 			{
-				downloadCounter--;
+				Interlocked.Decrement(ref downloadCounter);
 				downloadEvent.Set();
 			}
 		}
@@ -1586,7 +1607,7 @@ namespace WinApp.Anvisa
 			}
 			finally
 			{
-				downloadCounter--;
+				Interlocked.Decrement(ref downloadCounter);
 				downloadEvent.Set();
 			}
 		}
@@ -1732,7 +1753,7 @@ namespace WinApp.Anvisa
 			}
 			finally
 			{
-				downloadCounter--;
+				Interlocked.Decrement(ref downloadCounter);
 				downloadEvent.Set();
 			}
 		}
@@ -1744,6 +1765,7 @@ namespace WinApp.Anvisa
 		{
 			lock(this)
 			{
+				asyncException = null;
 				medicineList.Clear();
 				chemistryList.Clear();
 
@@ -1862,7 +1884,7 @@ namespace WinApp.Anvisa
 									string dcbName = td.Groups["content"].Value;
 									if (dcbList.Contains(dcbName))
 									{
-										downloadCounter++;
+										Interlocked.Increment(ref downloadCounter);
 										ThreadPool.QueueUserWorkItem(new WaitCallback(GetChemistryInformationAsync), new object[] {tdContent, list, ctrl, chemistryManGroupList});
 									}
 								}
@@ -1880,7 +1902,7 @@ namespace WinApp.Anvisa
 								}
 								if (regMsList.Contains(list[3]))
 								{
-									downloadCounter++;
+									Interlocked.Increment(ref downloadCounter);
 									ThreadPool.QueueUserWorkItem(new WaitCallback(GetMedicineInformationAsync), new object[] {tdContent, list, ctrl, false, medicineManGroupList});
 								}
 							}
@@ -1959,6 +1981,7 @@ namespace WinApp.Anvisa
 		{
 			lock(this)
 			{
+				asyncException = null;
 				medicineList.Clear();
 				chemistryList.Clear();
 
@@ -2052,7 +2075,7 @@ namespace WinApp.Anvisa
 								{
 									break;
 								}
-								downloadCounter++;
+								Interlocked.Increment(ref downloadCounter);
 								ThreadPool.QueueUserWorkItem(new WaitCallback(GetChemistryInformationAsync), new object[] {tdContent, list, ctrl});
 							}
 							else if (value.ToLower().IndexOf("abrepopupmedicamento") > -1)
@@ -2066,7 +2089,7 @@ namespace WinApp.Anvisa
 								{
 									break;
 								}
-								downloadCounter++;
+								Interlocked.Increment(ref downloadCounter);
 								ThreadPool.QueueUserWorkItem(new WaitCallback(GetMedicineInformationAsync), new object[] {tdContent, list, ctrl});
 							}
 							else
