@@ -72,6 +72,14 @@ namespace Tests.Part006Sender
                 Assert.Equal(new DateTime(2024, 2, 1), suggested[0].StartDate);
                 Assert.Equal(new DateTime(2024, 2, 7), suggested[0].EndDate);
                 Assert.Empty(suggested[0].Validator.Errors);
+
+                // a call within the interval is skipped, and the next check still comes once it has passed
+                FieldInfo lastCheck = typeof(PreValidationIdleProcess).GetField("mdtLastVerification", BindingFlags.Instance | BindingFlags.NonPublic);
+                lastCheck.SetValue(process, DateTime.Now.AddMinutes(-10));
+                process.DoProcess();
+                lastCheck.SetValue(process, ((DateTime)lastCheck.GetValue(process)).AddMinutes(-6));
+                process.DoProcess();
+                Assert.Equal(2, suggested.Count);
             }
         }
 

@@ -171,9 +171,10 @@ namespace WinApp.IdleProcesses
 			}
 			finally
 			{
-				// Set in finally so a failed or skipped check still waits the full interval, which
+				// Set in finally so a failed check still waits the full interval, which
 				// keeps a failing service from showing an error every run.
-				mdtLastVerification = DateTime.Now;
+				if(timeSinceLastVerification >= PRE_VALIDATION_INTERVAL)
+					mdtLastVerification = DateTime.Now;
 			}
 		}
 
