@@ -129,6 +129,14 @@ namespace Tests.Part006Sender
                     .Invoke(link, new object[] { new LinkLabelLinkClickedEventArgs(link.Links[0]) });
                 Assert.True(jumped);
                 Assert.True(notAccepted.IsDisposed);
+
+                // the refused file, listed as accepted later, is upgraded and keeps the file stored for it
+                byte[] stored = new TopMessage(refused.Id).XMLFile;
+                bool changed = false;
+                ValidationIdleProcess.ImportSendMessages(new[] { new WinApp.Anvisa.WebAnvisa.MessageValidation { Hash = refused.Hash, HasValidated = true, HasAccepted = true } }, ref changed);
+                TopMessage upgraded = new TopMessage(refused.Id);
+                Assert.True(changed && upgraded.Accepted);
+                Assert.Equal(stored, upgraded.XMLFile);
             }
         }
 

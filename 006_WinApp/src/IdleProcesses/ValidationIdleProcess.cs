@@ -196,7 +196,7 @@ namespace WinApp.IdleProcesses
                         topMessages[0].ValidationDate = currentMessageValidation.ValidationDate;
                         topMessages[0].ValidationError = false;
                         topMessages[0].ValidationResponse = null;
-                        topMessages[0].XMLFile = null;
+                        topMessages[0].XMLFile = topMessages[0].XMLFile ?? Encoding.UTF8.GetBytes(currentMessageValidation.XmlContent);
                         topMessages[0].Update();                        
                         changed = true;
                     }
