@@ -111,6 +111,25 @@ namespace Tests.Part006Inventory
                 section.RefreshTable();
                 Assert.True(Inventory.HasOpenInventory());
                 Assert.Equal(2, table.Items.Count);
+
+                // an edit of the chemical's line stores its new measure, which the agency is sent
+                ManufactureGroupChemistry millilitres = new ManufactureGroupChemistry();
+                millilitres.Number = "Q02"; millilitres.ProductId = data.Chemical.Id; millilitres.MeasureType = 2; millilitres.SupplierID = data.Supplier.Id;
+                millilitres.Insert();
+                ModalScript.Run(() => host.ShowDialog(), f =>
+                {
+                    try
+                    {
+                        table.Items.Cast<ListViewItem>().Single(i => i.SubItems[1].Text == "Q01").Selected = true;
+                        Enter(section.EditControl, "htbMeasureType", "Mililitro", "htbManufactureGroup", "Q02");
+                    }
+                    catch (Exception ex)
+                    {
+                        failure = ex;
+                    }
+                });
+                Assert.Null(failure);
+                Assert.Equal(2, RelInventoryManufactureGroup.SelectInventory(confirmed.Id).Single(l => l.ManufactureGroupId != data.MedicineLot.Id).MeasureType);
             }
         }
     }

@@ -35,6 +35,8 @@ namespace WinApp.Sections.Inputs
                     {
                         mobjRelInventoryManufactureGroup.ManufactureGroupId = InsertManufactureGroup();
                         mobjRelInventoryManufactureGroup.ProductLength = System.Convert.ToDecimal(htbLength.Text);
+                        mobjRelInventoryManufactureGroup.MeasureType = System.Convert.ToInt16(htbMeasureType.SelectedItem.Tag);
+                        mobjRelInventoryManufactureGroup.SupplierID = System.Convert.ToInt64(htbSupplier.SelectedValue);
                         mobjRelInventoryManufactureGroup.Update();
                         RefreshTable();
                         HideMessage();
@@ -246,6 +248,12 @@ namespace WinApp.Sections.Inputs
                 return false;
             }
 
+            decimal decLength;
+            if (ErrorOnCondition(!decimal.TryParse(htbLength.Text, out decLength), htbLength, true, "O campo Quantidade não está preenchido corretamente."))
+            {
+                return false;
+            }
+
             if (ErrorOnTextEmpty(htbProduct, true, true, "É necessário preencher o campo Insumo."))
             {
                 return false;
@@ -265,7 +273,11 @@ namespace WinApp.Sections.Inputs
             {
                 if (htbCodeDCB.ReadOnly == false)
                 {
-                    var intCodeDCB = Convert.ToInt32(htbCodeDCB.Text);
+                    int intCodeDCB;
+                    if (ErrorOnCondition(!int.TryParse(htbCodeDCB.Text, out intCodeDCB), htbCodeDCB, true, "O campo Código DCB não está preenchido corretamente."))
+                    {
+                        return false;
+                    }
                     var strCodeDCB = String.Format("{0:d5}", (intCodeDCB));
 
                     if (Product.SelectByCodeDCB(strCodeDCB) != null)
