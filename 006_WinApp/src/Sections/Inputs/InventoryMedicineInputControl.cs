@@ -291,6 +291,12 @@ namespace WinApp.Sections.Inputs
                 return false;
             }
 
+            decimal length;
+            if (base.ErrorOnCondition(!decimal.TryParse(htbLength.Text, out length), htbLength, true, "O campo Quantidade não está preenchido corretamente."))
+            {
+                return false;
+            }
+
             // An open inventory is required before saving, so nothing is written when none exists.
             var inventory = new Inventory();
             var inventoryId = Inventory.SelectInventoryOpened();
@@ -522,7 +528,7 @@ namespace WinApp.Sections.Inputs
             // ReadOnly marks whether the value came from the database. LoadChemistry locks the
             // ingredient box when the product already has one, so it is only written back when the
             // user could choose it.
-            if (!htbCodeDCB.ReadOnly)
+            if (!htbCodeDCB.ReadOnly && htbCodeDCB.SelectedValue != null)
             {
                 var objRow = new Product(Convert.ToInt64(htbProduct.SelectedValue));
                 objRow.CodeDCB = htbCodeDCB.SelectedValue.ToString();
@@ -531,7 +537,7 @@ namespace WinApp.Sections.Inputs
 
             // UpdateListSelection locks the list box when the ingredient already has a list, so
             // the list is only stored when the user picked it.
-            if (!htbList.ReadOnly)
+            if (!htbList.ReadOnly && htbCodeDCB.SelectedValue != null && htbList.SelectedItem != null)
             {
                 var objRow = Product.SelectByCodeDCB(htbCodeDCB.SelectedValue.ToString());
                 // The list value comes from the item Tag, set in LoadLists.
