@@ -329,8 +329,7 @@ namespace WinApp.Sections.Inputs
             objRelLostManufactureGroup.LostId =  lngLostID;
             objRelLostManufactureGroup.ProductLength = Convert.ToDecimal(htbLength.Text);
             SetMeasureType(objRelLostManufactureGroup, lngManufactureGroupID);
-            // Throws if no motive item is selected; ValidatingFields only checks that the motive
-            // text is not empty.
+            // ValidatingFields ensures a motive item is selected before this point.
             objRelLostManufactureGroup.Motive = Convert.ToInt16(htbMotive.SelectedItem.Tag);
 
             objRelLostManufactureGroup.Insert();
@@ -458,8 +457,19 @@ namespace WinApp.Sections.Inputs
             if (ErrorOnTextEmpty(htbMotive, true, true, "É necessario informar o motivo da perda."))
                 return false;
 
+            if (htbMotive.SelectedItem == null)
+            {
+                ShowMessage(MessageTypes.Error, "É necessario informar o motivo da perda.");
+                htbMotive.Focus();
+                return false;
+            }
+
             //Verifica se colocou a quantidade
             if (ErrorOnTextEmpty(htbLength, true, true, "É necessario informar a quantidade."))
+                return false;
+
+            decimal decLength;
+            if (ErrorOnCondition(!decimal.TryParse(htbLength.Text, out decLength), htbLength, true, "É necessario informar a quantidade."))
                 return false;
 
             //Verifica se a data de perda é válida
@@ -491,7 +501,7 @@ namespace WinApp.Sections.Inputs
                 objManufactureGroup = new Caldazo.Psicotropicos.Lib.DataObjects.ManufactureGroup(Convert.ToInt64(htbManufactureGroupNumber.SelectedValue));
 
                 //Verifica se a quantidade informada é superior a do lote selecionado//Tela de inserção			
-                if (Convert.ToInt32(htbLength.Text) > objManufactureGroup.ProductLength && InputRole == InputRoles.Insert)
+                if (Convert.ToDecimal(htbLength.Text) > objManufactureGroup.ProductLength && InputRole == InputRoles.Insert)
                 {
                     ShowMessage(MessageTypes.Error, string.Format("A quantidade disponível no lote é apenas {0}", objManufactureGroup.ProductLength));
                     htbLength.Focus();
@@ -506,7 +516,7 @@ namespace WinApp.Sections.Inputs
                     if (mobjRelLostManufactureGroup.ManufactureGroupId == Convert.ToInt64(htbManufactureGroupNumber.SelectedValue))
                     {
                         // Verifica se quantidade atual + quantidade disponível é superior a que está sendo informada
-                        if (Convert.ToInt32(htbLength.Text) > (objManufactureGroup.ProductLength + mobjRelLostManufactureGroup.ProductLength))
+                        if (Convert.ToDecimal(htbLength.Text) > (objManufactureGroup.ProductLength + mobjRelLostManufactureGroup.ProductLength))
                         {
                             ShowMessage(MessageTypes.Error, string.Format("A quantidade disponível no lote é apenas {0}", objManufactureGroup.ProductLength + mobjRelLostManufactureGroup.ProductLength));
                             htbLength.Focus();
@@ -516,7 +526,7 @@ namespace WinApp.Sections.Inputs
                     else
                     {
                         // Verifica se quantidade atual + quantidade disponível é superior a que está sendo informada                    
-                        if (Convert.ToInt32(htbLength.Text) > (objManufactureGroup.ProductLength))
+                        if (Convert.ToDecimal(htbLength.Text) > (objManufactureGroup.ProductLength))
                         {
                             ShowMessage(MessageTypes.Error, string.Format("A quantidade disponível no lote é apenas {0}", objManufactureGroup.ProductLength));
                             htbLength.Focus();
