@@ -239,7 +239,7 @@ namespace WinApp.Sections.Inputs
 		#region validaação dos campos
 
 		/// <summary>
-		/// Checks product, lot number, then quantity, and stops at the first empty one so only one
+		/// Checks product, lot number, then quantity, and stops at the first empty or invalid one so only one
 		/// message shows. Supplier is not required.
 		/// </summary>
 		private bool ValidateFields()
@@ -254,6 +254,10 @@ namespace WinApp.Sections.Inputs
 				return false;
 
 			if ( this.ErrorOnTextEmpty(this.htbLength, true, true, "É necessário preencher o campo Quantidade.") )
+				return false;
+
+			decimal length;
+			if ( this.ErrorOnCondition(!decimal.TryParse(this.htbLength.Text, out length), this.htbLength, true, "O campo Quantidade não está preenchido corretamente.") )
 				return false;
 			return true;
 		}
@@ -289,14 +293,14 @@ namespace WinApp.Sections.Inputs
 				case InputControl.InputRoles.Insert:
 					if ( this.ValidateFields() )
 					{
-						ManufactureGroup mobj = new ManufactureGroup();
+						ManufactureGroupChemistry mobj = new ManufactureGroupChemistry();
 						// Convert.ToInt64 turns a null SelectedValue into 0.
 						mobj.ProductId = Convert.ToInt64(this.htbProduct.SelectedValue);
 						mobj.Number = htbNumber.Text;
-						// Validation only rejects empty text. Non-numeric text makes
-						// Convert.ToDecimal throw FormatException, and the current culture decides
+						// Validation rejects empty and non-numeric text, and the current culture decides
 						// the decimal separator.
 						mobj.ProductLength = Convert.ToDecimal(htbLength.Text);
+						mobj.SupplierID = Convert.ToInt64(this.htbSupplier.SelectedValue);
 						mobj.Insert();
 						// The grid is refreshed before the fields are cleared, and the panel stays
 						// in insert mode for the next lot.
@@ -318,7 +322,7 @@ namespace WinApp.Sections.Inputs
 				case InputControl.InputRoles.Edit:
 					if ( this.ValidateFields() )
 					{
-						// Edit also stores the supplier, which the insert path leaves unset.
+						// Edit also stores the supplier, as the insert path does.
 						this.mobjManufactureGroup.Number = htbNumber.Text;
 						this.mobjManufactureGroup.ProductId = Convert.ToInt64(this.htbProduct.SelectedValue);
 						this.mobjManufactureGroup.ProductLength = Convert.ToDecimal(this.htbLength.Text);
