@@ -371,9 +371,9 @@ namespace WinApp.Sections.Inputs
 					{
 						this.mobjProduct.Name = htbName.Text;					
                         this.mobjProduct.RegisterMS = htbRegisterMS.Text;
-                        // This line assumes a selected active ingredient; the null check below
+                        // This line tolerates a missing active ingredient; the null check below
                         // only decides the list update and the final CodeDCB value.
-                        this.mobjProduct.CodeDCB = htbCodeDCB.SelectedValue.ToString();
+                        this.mobjProduct.CodeDCB = Convert.ToString(htbCodeDCB.SelectedValue);
                         this.mobjProduct.ManufactureID = Convert.ToInt64(htbManufacture.SelectedValue);
 
                         if (htbCodeDCB.SelectedValue != null)
