@@ -53,6 +53,9 @@ namespace Tests.Part006Sections
                 Confirm(input);
                 Assert.Equal("É necessário preencher o campo Nº da Nota.", Message(input));
                 Assert.Equal(2, Tickets("1 = 1"));
+                Box<HyperTextBox>(input, "htbNumber").Text = "55A";
+                Confirm(input);
+                Assert.Equal("O Nº da Nota digitado não é valido.", Message(input));
 
                 Box<HyperTextBox>(input, "htbNumber").Text = "555";
                 Confirm(input);

@@ -59,7 +59,7 @@ namespace WinApp.Sections.Inputs
 			htbType.Text = Constants.OPERATION_TYPES_CONST.GetNameByValue(objRow["operation_type"]);
 		}
 		/// <summary>
-		/// Checks stop at the first empty field, so only one message shows at a time, in tab order.
+		/// Checks stop at the first empty or invalid field, so only one message shows at a time, in tab order.
 		/// </summary>
 		private bool ValidateFields()
 		{
@@ -73,6 +73,14 @@ namespace WinApp.Sections.Inputs
 
 			if (ErrorOnTextEmpty(htbNumber, true, true, "É necessário preencher o campo Nº da Nota."))
 				return false;
+
+			long lngNumber;
+			if (!long.TryParse(htbNumber.Text, out lngNumber))
+			{
+				ShowMessage(InputControl.MessageTypes.Error, "O Nº da Nota digitado não é valido.");
+				htbNumber.Focus();
+				return false;
+			}
 
 			if(ErrorOnTextEmpty(htbDate,true,true,"É necessário preencher o campo Data."))
 				return false;
