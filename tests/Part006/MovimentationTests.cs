@@ -281,6 +281,17 @@ namespace Tests.Part006
             Assert.Equal(78m, Stock(mobjChemicalLot.Id));
             Assert.Equal(4, Table(section).Items.Count);
             Assert.Equal(1, RelLostManufactureGroup.SelectAll()[0].MeasureType);
+
+            // a chemical is weighed: a transfer and a loss of a fraction
+            transfer = Input<TransferChemistryInputControl>(section);
+            Fill(transfer, "htbTicketSaleNumber", "900", "htbProduct", "Fenobarbital - 03456", "htbManufactureGroupNumber", "Q01",
+                "htbLength", "2,5", "htbTransferDate", Date(Day));
+            Assert.True(Confirm(transfer), Message(transfer));
+            lost = Input<LostChemistryInputControl>(section);
+            Fill(lost, "htbProduct", "Fenobarbital - 03456", "htbManufactureGroupNumber", "Q01", "htbMotive", "Vencimento",
+                "htbLength", "0,5", "htbLostDate", Date(Day));
+            Assert.True(Confirm(lost), Message(lost));
+            Assert.Equal(75m, Stock(mobjChemicalLot.Id));
         }
 
         [Fact]

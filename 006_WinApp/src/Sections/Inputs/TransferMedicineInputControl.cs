@@ -627,13 +627,21 @@ namespace WinApp.Sections.Inputs
                 return false;
             }
 
+            decimal decLength;
+            if (!decimal.TryParse(htbLength.Text, out decLength))
+            {
+                ShowMessage(MessageTypes.Error, "Digite a quantidade.");
+                htbLength.Focus();
+                return false;
+            }
+
             // The stock checks and the date check below only run when the date is not before the
             // inventory. Such transfers do not touch stock, so they are accepted without them.
             if (!this.GetBlockLengthUpdateStatus(Convert.ToDateTime(htbTransferDate.Text)))
             {
                 Caldazo.Psicotropicos.Lib.DataObjects.ManufactureGroup manufactureGroup = new Caldazo.Psicotropicos.Lib.DataObjects.ManufactureGroup(Convert.ToInt64(htbManufactureGroupNumber.SelectedValue));
                 // On an insert, the whole request must fit in the lot's current stock.
-                if ((Convert.ToInt32(htbLength.Text) > manufactureGroup.ProductLength) && this.InputRole == InputRoles.Insert)
+                if ((decLength > manufactureGroup.ProductLength) && this.InputRole == InputRoles.Insert)
                 {
                     ShowMessage(MessageTypes.Error, string.Format("A quantidade disponível no lote é apenas {0}", manufactureGroup.ProductLength));
                     htbLength.Focus();
@@ -647,7 +655,7 @@ namespace WinApp.Sections.Inputs
                         // In an edit on the same lot, the quantity held by the saved transfer
                         // counts as available. For example, a lot at 3 with a saved transfer of 5
                         // allows up to 8.
-                        if (Convert.ToInt32(htbLength.Text) > manufactureGroup.ProductLength + mobjRelTransferManufactureGroup.ProductLength)
+                        if (decLength > manufactureGroup.ProductLength + mobjRelTransferManufactureGroup.ProductLength)
                         {
                             ShowMessage(MessageTypes.Error, string.Format("A quantidade disponível no lote é apenas {0}", manufactureGroup.ProductLength + mobjRelTransferManufactureGroup.ProductLength));
                             htbLength.Focus();
@@ -658,7 +666,7 @@ namespace WinApp.Sections.Inputs
                     {
                         // A different lot only offers what it holds now, because the old quantity
                         // goes back to the old lot.
-                        if (Convert.ToInt32(htbLength.Text) > manufactureGroup.ProductLength)
+                        if (decLength > manufactureGroup.ProductLength)
                         {
                             ShowMessage(MessageTypes.Error, string.Format("A quantidade disponível no lote é apenas {0}", manufactureGroup.ProductLength));
                             htbLength.Focus();
