@@ -138,8 +138,8 @@ namespace WinApp.Sections
         /// <returns>A quantidades de pgs dependendo da qtd de linhas passada.</returns>
         protected override int GetPagesCount(int rowsPerPage, bool hasFilter)
         {
-            DateTime _StartDate = mobjFilter.Filters[1] == null ? DateTime.MinValue  : DateTime.Parse(mobjFilter.Filters[1]);
-            DateTime _EndDate   = mobjFilter.Filters[2] == null ? DateTime.MaxValue : DateTime.Parse(mobjFilter.Filters[2]);
+            DateTime _StartDate = (!hasFilter || mobjFilter.Filters[1] == null) ? DateTime.MinValue  : DateTime.Parse(mobjFilter.Filters[1]);
+            DateTime _EndDate   = (!hasFilter || mobjFilter.Filters[2] == null) ? DateTime.MaxValue : DateTime.Parse(mobjFilter.Filters[2]);
 
             return ViewChemistry.GetPagesCount(rowsPerPage, (hasFilter ? mobjFilter.Filters[0] : string.Empty), _StartDate, _EndDate);
         }

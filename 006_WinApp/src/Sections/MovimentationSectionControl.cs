@@ -78,14 +78,14 @@ namespace WinApp.Sections
         #region Protected Functions
         /// <summary>
         /// Filters[0] is the text filter, and Filters[1] and Filters[2] are the start and end
-        /// dates. A null date falls back to the open bound (MinValue or MaxValue). The dates are
-        /// used even when hasFilter is false, while the text is not.
+        /// dates. A null date falls back to the open bound (MinValue or MaxValue). When hasFilter
+        /// is false, neither the dates nor the text are used.
         /// </summary>
         protected override int GetPagesCount(int rowsPerPage, bool hasFilter)
         {
-            System.DateTime dtBegin = (mobjFilter.Filters[1] == null) ?
+            System.DateTime dtBegin = (!hasFilter || mobjFilter.Filters[1] == null) ?
                 System.DateTime.MinValue : System.DateTime.Parse(mobjFilter.Filters[1]);
-            System.DateTime dtEnd = (mobjFilter.Filters[2] == null) ?
+            System.DateTime dtEnd = (!hasFilter || mobjFilter.Filters[2] == null) ?
                 System.DateTime.MaxValue : System.DateTime.Parse(mobjFilter.Filters[2]);
             return ViewMedicine.GetPagesCount(rowsPerPage, 
                 hasFilter ? mobjFilter.Filters[0] : string.Empty, dtBegin, dtEnd);
