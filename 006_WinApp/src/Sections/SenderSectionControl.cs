@@ -207,7 +207,8 @@ namespace WinApp.Sections
 				}
                 catch (Exception ex)
                 {
-                    ex.ToString();
+                    bNeedNetBackup = false;
+                    strResposta = ex.Message + "\r\n" + strResposta;
                 }
 
                 if (bNeedNetBackup == true)
