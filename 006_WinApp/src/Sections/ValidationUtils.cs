@@ -61,9 +61,8 @@ namespace WinApp.Sections
         /// </summary>
         public static MessageStates GetMessageState(DataRow row)
         {
-            // The direct cast throws if SEND_RESULT holds DBNull, so the column must carry a byte
-            // array.
-            byte[] sendResultByteArray = (byte[])row["SEND_RESULT"];
+            // A DBNull SEND_RESULT reads as null and skips the saved-text check.
+            byte[] sendResultByteArray = row["SEND_RESULT"] as byte[];
 
             if (sendResultByteArray != null)
             {
