@@ -6,7 +6,7 @@ using Xunit;
 
 namespace Tests.Part004
 {
-    /// <summary>Job 1: the data objects' insert, select, update and delete, and named selects.</summary>
+    /// <summary>The data objects' insert, select, update and delete, and named selects.</summary>
     public class DataObjectTests
     {
         public DataObjectTests()

@@ -5,7 +5,7 @@ using Xunit;
 
 namespace Tests.Part004
 {
-    /// <summary>Job 6: open and confirm an inventory, its date, and a lot's stock after movements.</summary>
+    /// <summary>Open and confirm an inventory, its date, and a lot's stock after movements.</summary>
     public class InventoryTests
     {
         public InventoryTests()

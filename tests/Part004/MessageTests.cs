@@ -10,7 +10,7 @@ using Xunit;
 
 namespace Tests.Part004
 {
-    /// <summary>Jobs 1 (movements), 2 (the message XML) and 3 (its validation) on stored movements.</summary>
+    /// <summary>The movements, the message XML and its validation, on stored movements.</summary>
     public class MessageTests
     {
         private readonly Movements mobjData;

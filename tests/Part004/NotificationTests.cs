@@ -8,7 +8,7 @@ using Xunit;
 namespace Tests.Part004
 {
     /// <summary>
-    /// Job 5: NotificationSender runs its idle processes and sends its queue: a notification
+    /// NotificationSender runs its idle processes and sends its queue: a notification
     /// through the maker's Maintenance.SendMail (stubs/maker_services.py keeps it in its mail
     /// folder), a problem report to the mail stand-in (stubs/smtp_receiver.py).
     /// </summary>

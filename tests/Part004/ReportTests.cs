@@ -6,7 +6,7 @@ using Xunit;
 
 namespace Tests.Part004
 {
-    /// <summary>Job 4: ReportTransformer fills each shipped template from its provider.</summary>
+    /// <summary>ReportTransformer fills each shipped template from its provider.</summary>
     public class ReportTests
     {
         private readonly Movements mobjData;

@@ -9,7 +9,7 @@ using Xunit;
 namespace Tests.Part006
 {
     /// <summary>
-    /// Job 7: the login's "forgot password" mails the stored password through Maintenance.SendMail
+    /// The login's "forgot password" mails the stored password through Maintenance.SendMail
     /// to the maker's services stand-in.
     /// </summary>
     public class ForgotPasswordTests

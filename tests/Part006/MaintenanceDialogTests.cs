@@ -9,7 +9,7 @@ using Xunit;
 namespace Tests.Part006
 {
     /// <summary>
-    /// Jobs 1, 2, 5 and 6: the dialogs of the menus Manutenção and Ajuda, driven through their
+    /// The dialogs of the menus Manutenção and Ajuda, driven through their
     /// controls as the user would, against the stand-ins.
     /// </summary>
     public class MaintenanceDialogTests

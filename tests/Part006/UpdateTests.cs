@@ -12,7 +12,7 @@ using Xunit;
 namespace Tests.Part006
 {
     /// <summary>
-    /// Jobs 3 and 4: Manutenção › Verificar Atualizações and the catalogue update, against the
+    /// Manutenção › Verificar Atualizações and the catalogue update, against the
     /// maker's services stand-in.
     /// </summary>
     public class UpdateTests

@@ -13,7 +13,7 @@ using DataObject = Bridevan.Biblioteca.DatabaseLib.DataObject.DataObject;
 namespace Tests.Part006Inventory
 {
     /// <summary>
-    /// Job 2: the inventory kept at the agency (stand-in account farmacia@example.org: two
+    /// The inventory kept at the agency (stand-in account farmacia@example.org: two
     /// medicines, and one lot of a chemical that the agency lists under two suppliers) replaces the
     /// local one on the start database, with what the program ships alone; the conflict is split
     /// through DlgConflict; the accepted receipt comes in.

@@ -13,7 +13,7 @@ using Xunit;
 namespace Tests.Part006Inventory
 {
     /// <summary>
-    /// Job 1: the open initial inventory in its section (lines of a medicine lot and a chemical
+    /// The open initial inventory in its section (lines of a medicine lot and a chemical
     /// lot added through the section's input controls, the medicine line edited, a third line
     /// removed), confirmed: each lot's stock is its counted quantity plus the movements
     /// after the inventory date (tests/Part004/Movements: medicine +10 -2 -1 -1, chemical

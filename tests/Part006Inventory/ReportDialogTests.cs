@@ -14,7 +14,7 @@ using Xunit;
 namespace Tests.Part006Inventory
 {
     /// <summary>
-    /// Job 3: each report dialog (cover, losses of medicines and of chemicals, stock, historic)
+    /// Each report dialog (cover, losses of medicines and of chemicals, stock, historic)
     /// fills its template as HTML from the movements stored (tests/Part004/Movements: a purchase,
     /// a sale, a transfer and losses in March 2024); the cover names the drugstore and the
     /// pharmacist typed in its Farmacêutico box.

@@ -17,7 +17,7 @@ using static Tests.Part006Sections.SectionSupport;
 
 namespace Tests.Part006Sections
 {
-    /// <summary>Jobs 3 to 5: invoices, the lots of a product with their stock, and a product's history.</summary>
+    /// <summary>Invoices, the lots of a product with their stock, and a product's history.</summary>
     public class InvoiceStockAndHistoryTests
     {
         private const BindingFlags Any = BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public;

@@ -12,7 +12,7 @@ using static Tests.Part006Sections.SectionSupport;
 
 namespace Tests.Part006Sections
 {
-    /// <summary>Jobs 1 and 2: the medicine and chemistry sections on a database from the shipped schema.</summary>
+    /// <summary>The medicine and chemistry sections on a database from the shipped schema.</summary>
     public class MedicineAndChemistrySectionTests
     {
         private readonly Manufacture mobjLab;

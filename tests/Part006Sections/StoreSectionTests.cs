@@ -13,7 +13,7 @@ using static Tests.Part006Sections.SectionSupport;
 
 namespace Tests.Part006Sections
 {
-    /// <summary>Job 3: the current stock of medicines and of chemicals, and the export of the current inventory.</summary>
+    /// <summary>The current stock of medicines and of chemicals, and the export of the current inventory.</summary>
     public class StoreSectionTests
     {
         private const BindingFlags Any = BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public;

@@ -16,7 +16,7 @@ using Xunit;
 namespace Tests.Part006Sender
 {
     /// <summary>
-    /// Jobs 1 and 2 of the sender issue, through the sender section (Envio das Movimentações)
+    /// Sending and saving periods through the sender section (Envio das Movimentações)
     /// against the agency stand-in.
     /// </summary>
     public class SenderSectionTests

@@ -14,7 +14,7 @@ using Xunit;
 namespace Tests.Part006Sender
 {
     /// <summary>
-    /// Jobs 3 and 4 of the sender issue: the pre-validation of the next period (the menu's
+    /// The pre-validation of the next period (the menu's
     /// diagnostic dialog and the idle process) and the idle validation of sent files, against the
     /// agency stand-in (stubs/anvisa_server.py with stubs/anvisa_data.json: its last accepted
     /// period ends on 31/01/2024; lot L100 of register 1057301230011 has 28 units left there).
