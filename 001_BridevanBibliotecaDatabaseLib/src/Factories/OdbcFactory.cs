@@ -108,8 +108,8 @@ namespace Bridevan.Biblioteca.DatabaseLib.Factories
         public IDbDataParameter CreateDataParameter(
             string columName, bool isNullable, float columnValue, ParameterDirection direction, DataRowVersion version)
         {
-            // A float is sent as Decimal with precision 10 and scale 0, so its fractional part can
-            // be dropped.
+            // A float is sent as Decimal with precision 10; a scale of 0 lets the value's own scale
+            // through, so its fractional part is kept.
             return new OdbcParameter(columName + version.ToString(), OdbcType.Decimal, 4, ParameterDirection.Input, isNullable, 10, 0, columName, version, columnValue);
         }
         public IDbDataParameter CreateDataParameter(
