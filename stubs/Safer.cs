@@ -1,4 +1,4 @@
-// Stand-in for Safer, the outside cipher that 003_TalnoZa/src/Security/BlebsGen.cs encrypts with
+// Stand-in for Safer, the outside cipher that TalnoZa/src/Security/BlebsGen.cs encrypts with
 // (its source is not in the project). Written from that caller: new Safer(hexKey) and
 // EncryptStream(input, output). It implements the published block cipher SAFER+ (128-bit block,
 // 128/192/256-bit key, 8/12/16 rounds); the key string is read as hexadecimal, so BlebsGen's
