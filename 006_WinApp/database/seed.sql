@@ -1,7 +1,7 @@
 -- The rows the program expects in a new database: the main drugstore (id 1, DataConfirmationPage's
 -- DEFAULT_DRUGSTORE_ID) and its sender (CurrentDrugstore reads Sender(1)), both still empty, so that
 -- the first start runs the first-run wizard. Also the manufacturer "Outros", which the agency import
--- gives the chemicals it brings. Run after the schema (004_CaldazoPsicotropicosLib/database/
+-- gives the chemicals it brings. Run after the schema (CaldazoPsicotropicosLib/database/
 -- psicotropicos.sql) on a new database, where the first identity value is 1.
 INSERT INTO COMPANY (NAME, COMPANY_TYPE, CNPJ) VALUES ('', 1, '');
 INSERT INTO DRUGSTORE (COMPANY_ID) VALUES (1);
