@@ -1,5 +1,5 @@
 // Stand-in for HttpUtil of the private library ControlsLib (not in this repository), written from
-// its one caller, 005_SoftwareERPLib/src/Web/Email/EmailSender.cs; compiled into 005.
+// its one caller, SoftwareERPLib/src/Web/Email/EmailSender.cs; compiled into 005.
 using System;
 using System.Web;
 
