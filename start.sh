@@ -1,9 +1,9 @@
 #!/usr/bin/env bash
 # Starts the program on this machine, after `dotnet build Psicotropicos.sln`: the stand-ins it
-# reaches, on the localhost ports that 006_WinApp/App.config (WinApp.exe.config) names, then
+# reaches, on the localhost ports that WinApp/App.config (WinApp.exe.config) names, then
 # WinApp.exe under Mono with MONO_IOMAP=all, MONO_THREADS_SUSPEND=coop and LANG=pt_BR.UTF-8 (inside
 # Xvfb when there is no display), on the database the build made beside it
-# (006_WinApp/bin/Debug/net48/PSICOTROPICOS2.FDB). What the stand-ins receive is kept in the folder
+# (WinApp/bin/Debug/net48/PSICOTROPICOS2.FDB). What the stand-ins receive is kept in the folder
 # it names at the start. The stand-ins stop when the program ends.
 set -euo pipefail
 cd "$(dirname "$0")"
@@ -25,6 +25,6 @@ python3 stubs/smtp_receiver.py 8093 "$kept/mail" & pids+=($!)
 # The browser stand-in (stubs/browser/iexplore), found on PATH, keeps the URLs it is asked to open.
 export PATH="$PWD/stubs/browser:$PATH" PSICO_BROWSER_DIR="$kept/browser"
 echo "start.sh: kept in $kept: licence/ (requests), maker/mail/ (Maintenance.SendMail), mail/ (problem reports), browser/opened.txt (URLs); AcessoRemoto.log beside WinApp.exe"
-cd 006_WinApp/bin/Debug/net48
+cd WinApp/bin/Debug/net48
 export LANG=pt_BR.UTF-8
 if [ -n "${DISPLAY:-}" ]; then mono WinApp.exe "$@"; else xvfb-run -a mono WinApp.exe "$@"; fi

@@ -3,7 +3,7 @@
 
 One small HTTP server on localhost (Python standard library only) that serves, from the data it
 holds, what the program reaches:
-  * the web pages that 006_WinApp/src/Anvisa/WebAnvisa.cs reads and posts (login with e-mail and
+  * the web pages that WinApp/src/Anvisa/WebAnvisa.cs reads and posts (login with e-mail and
     password, company data, the inventory and its lots, the inventory being edited with its
     SALVAR/EXCLUIR posts, company and substance look-ups, receipts of sent files by month, and the
     product search of the register), answered in UTF-7 as that code reads them;

@@ -46,7 +46,7 @@ static class IdleProgram
         [Fact]
         public void TheDatabaseServesAgainAfterIdleAndTheProcessEnds()
         {
-            string folder = Path.Combine(StartTests.Root(), "006_WinApp", "bin", "Debug", "net48");
+            string folder = Path.Combine(StartTests.Root(), "WinApp", "bin", "Debug", "net48");
             string work = Path.Combine(Path.GetTempPath(), "idle_" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(work);
             CompilerParameters parameters = new CompilerParameters(new[] {

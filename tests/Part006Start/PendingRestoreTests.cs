@@ -25,7 +25,7 @@ namespace Tests.Part006Start
             string work = Path.Combine(Path.GetTempPath(), "restore_" + Guid.NewGuid().ToString("N"));
             string program = Path.Combine(work, "program");
             Directory.CreateDirectory(program);
-            foreach (string file in Directory.GetFiles(Path.Combine(root, "006_WinApp", "bin", "Debug", "net48")))
+            foreach (string file in Directory.GetFiles(Path.Combine(root, "WinApp", "bin", "Debug", "net48")))
                 File.Copy(file, Path.Combine(program, Path.GetFileName(file)));
             // BackUpNow below runs in a domain of the program's folder, where it finds this assembly.
             File.Copy(typeof(PendingRestoreTests).Assembly.Location, Path.Combine(program, "Tests.dll"));
