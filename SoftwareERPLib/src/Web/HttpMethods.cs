@@ -50,19 +50,12 @@ namespace SoftwareErp.Lib.Web
         public Stream DownloadStream(HttpWebResponse webResponse)
         {
             Stream stmResultado = new MemoryStream();
-            long temp = webResponse.ContentLength;
-            if (temp == -1)
-            {
-                temp = 0;
-            }
-            long size = temp;
             using (Stream st = webResponse.GetResponseStream())
             {
                 int bytes = 0;
                 byte[] buf = new byte[1024];
                 while ((bytes = st.Read(buf, 0, buf.Length)) > 0)
                 {
-                    size -= bytes;
                     stmResultado.Write(buf, 0, bytes);
                 }
             }
