@@ -194,20 +194,8 @@ namespace Caldazo.Psicotropicos.Lib.DataObjects
         [DataObjectMethod(DataObjectMethodType.Insert)]
         public static ManufactureGroupChemistry Insert(ManufactureGroupChemistry m)
         {
-            // Primeiro insere o grupo de fabricação
-            ManufactureGroup manufactureGroup = new ManufactureGroup();
-            manufactureGroup.Number = m.Number;
-            manufactureGroup.ProductId = m.ProductId;
-            manufactureGroup.ProductLength = m.ProductLength;
-            manufactureGroup.MeasureType = m.MeasureType;
-            // This path also copies MeasureType to the group, which the instance Insert does not.
-            manufactureGroup.Insert();
-
-            // Seta o id do grupo de fabricação para inserir o registro no database
-            m.Id = manufactureGroup.Id;
-
-            // Only the chemistry row is inserted here; the group row above is the one it refers to.
-            return m.InsertChemistryRow() as ManufactureGroupChemistry;
+            // The overridden Insert writes the group row first and refers the chemistry row to it.
+            return m.Insert() as ManufactureGroupChemistry;
         }
 
         [DataObjectMethod(DataObjectMethodType.Update)]
@@ -311,11 +299,6 @@ namespace Caldazo.Psicotropicos.Lib.DataObjects
         public override DataObject CreateNew()
         {
             return new ManufactureGroupChemistry();
-        }
-
-        private DataObject InsertChemistryRow()
-        {
-            return base.Insert();
         }
         protected override string[] ReadOnlyFields
         {
