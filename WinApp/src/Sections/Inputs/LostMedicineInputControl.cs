@@ -501,7 +501,7 @@ namespace WinApp.Sections.Inputs
                 objManufactureGroup = new Caldazo.Psicotropicos.Lib.DataObjects.ManufactureGroup(Convert.ToInt64(htbManufactureGroupNumber.SelectedValue));
 
                 //Verifica se a quantidade informada é superior a do lote selecionado//Tela de inserção			
-                if (Convert.ToDecimal(htbLength.Text) > objManufactureGroup.ProductLength && InputRole == InputRoles.Insert)
+                if (decLength > objManufactureGroup.ProductLength && InputRole == InputRoles.Insert)
                 {
                     ShowMessage(MessageTypes.Error, string.Format("A quantidade disponível no lote é apenas {0}", objManufactureGroup.ProductLength));
                     htbLength.Focus();
@@ -516,7 +516,7 @@ namespace WinApp.Sections.Inputs
                     if (mobjRelLostManufactureGroup.ManufactureGroupId == Convert.ToInt64(htbManufactureGroupNumber.SelectedValue))
                     {
                         // Verifica se quantidade atual + quantidade disponível é superior a que está sendo informada
-                        if (Convert.ToDecimal(htbLength.Text) > (objManufactureGroup.ProductLength + mobjRelLostManufactureGroup.ProductLength))
+                        if (decLength > (objManufactureGroup.ProductLength + mobjRelLostManufactureGroup.ProductLength))
                         {
                             ShowMessage(MessageTypes.Error, string.Format("A quantidade disponível no lote é apenas {0}", objManufactureGroup.ProductLength + mobjRelLostManufactureGroup.ProductLength));
                             htbLength.Focus();
@@ -526,7 +526,7 @@ namespace WinApp.Sections.Inputs
                     else
                     {
                         // Verifica se quantidade atual + quantidade disponível é superior a que está sendo informada                    
-                        if (Convert.ToDecimal(htbLength.Text) > (objManufactureGroup.ProductLength))
+                        if (decLength > (objManufactureGroup.ProductLength))
                         {
                             ShowMessage(MessageTypes.Error, string.Format("A quantidade disponível no lote é apenas {0}", objManufactureGroup.ProductLength));
                             htbLength.Focus();
