@@ -1,7 +1,7 @@
 -- PostgreSQL schema of SoftwareERPLib's tables, taken from the columns its data objects and
 -- queries use. Keys are generated (the data objects never write ID). Money and percentages are
--- real: the data-object layer passes decimal values as single-precision parameters, and it reads
--- an inserted row back by comparing every written value.
+-- numeric: the data-object layer passes decimal values as decimal parameters, and it reads an
+-- inserted row back by comparing every written value.
 
 CREATE TABLE category (
     id bigserial PRIMARY KEY,
@@ -28,8 +28,8 @@ CREATE TABLE company (
     warning_email_content text,
     warning_email_subject text,
     discount_message text,
-    discount_min_value real,
-    discount_percent real
+    discount_min_value numeric,
+    discount_percent numeric
 );
 
 CREATE TABLE vendor (
@@ -48,8 +48,8 @@ CREATE TABLE vendor (
     password text,
     email text,
     comments text,
-    kickback_directly real,
-    kickback_indirect real
+    kickback_directly numeric,
+    kickback_indirect numeric
 );
 
 CREATE TABLE customer (
@@ -93,8 +93,8 @@ CREATE TABLE product (
     name text,
     small_description text,
     description text,
-    price real,
-    renew_price real,
+    price numeric,
+    renew_price numeric,
     site text,
     category_id bigint,
     company_id bigint,
@@ -142,8 +142,8 @@ CREATE TABLE purchase (
     purchase_date timestamp,
     paymant_date timestamp,
     paymant_type_id bigint,
-    total_value real,
-    discount real,
+    total_value numeric,
+    discount numeric,
     status integer,
     notified_incomplete_purchase boolean,
     notified_waiting_paymant boolean,
@@ -155,7 +155,7 @@ CREATE TABLE rel_purchase_product (
     id bigserial PRIMARY KEY,
     purchase_id bigint,
     product_id bigint,
-    price real,
+    price numeric,
     length integer,
     renew boolean
 );

@@ -58,9 +58,9 @@ namespace Tests.Part004
             g.Number = "L01"; g.ProductId = p.Id; g.ProductLength = 10;
             ManufactureGroup.Insert(g);
             Assert.Equal(g.Id, ManufactureGroup.SelectByNumberAndProduct("L01", p.Id).Id);
-            g.ProductLength = 7;
+            g.ProductLength = 12345.6789m;
             ManufactureGroup.Update(g);
-            Assert.Equal(7m, new ManufactureGroup(g.Id).ProductLength);
+            Assert.Equal(12345.6789m, new ManufactureGroup(g.Id).ProductLength);
             Assert.Equal(1, Product.SelectToGridView(0, 10, "diaz", Product.PROD_MEDICINE.ToString()).Tables[0].Rows.Count);
             Assert.Single(Manufacture.SelectWhere("name", "lab", 0, 1));
             Assert.Single(ManufactureGroup.SelectWhere("number", "l01", 0, 10));

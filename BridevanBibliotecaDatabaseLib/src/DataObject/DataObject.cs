@@ -815,13 +815,15 @@ namespace Bridevan.Biblioteca.DatabaseLib.DataObject
 										break;
 				case "System.TimeSpan": command.Parameters.Add(fac.CreateDataParameter(strName,true,(TimeSpan)objValue,ParameterDirection.Input,DataRowVersion.Current));
 										break;										
-				// Double and Decimal are sent as Single, which keeps about 7 significant digits.
-				// For example, 1234567.89 is sent as 1234567.875.
-				case "System.Double"  : command.Parameters.Add(fac.CreateDataParameter(strName,true,Convert.ToSingle(objValue),ParameterDirection.Input,DataRowVersion.Current));
+				// Double and Decimal take the factory's numeric parameter, typed Decimal and holding
+				// the whole value, so 1234567.89 is sent as 1234567.89 and not rounded to a Single.
+				case "System.Double"  :
+				case "System.Decimal" : IDbDataParameter objNumber = fac.CreateDataParameter(strName,true,Convert.ToSingle(objValue),ParameterDirection.Input,DataRowVersion.Current);
+										objNumber.DbType = DbType.Decimal;
+										objNumber.Value = Convert.ToDecimal(objValue);
+										command.Parameters.Add(objNumber);
 										break;
 				case "System.Single"  : command.Parameters.Add(fac.CreateDataParameter(strName,true,(Single)objValue,ParameterDirection.Input,DataRowVersion.Current));
-										break;
-				case "System.Decimal" : command.Parameters.Add(fac.CreateDataParameter(strName,true,(Single)Convert.ToDecimal(objValue),ParameterDirection.Input,DataRowVersion.Current));
 										break;
 				case "System.Int16"	  :
 				case "System.UInt32"  : 
