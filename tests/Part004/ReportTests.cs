@@ -67,6 +67,15 @@ namespace Tests.Part004
         }
 
         [Fact]
+        public void RecordsTakeTheirParametersBySlotAndEndWithoutABody()
+        {
+            string lost = new ReportTransformer().GetHTML("<$Records$ provider=\"Caldazo.Psicotropicos.Lib.Reports.DataProviders.LostReportProvider\" param3=\""
+                + OperationTypes.OP_LOST + "\" param2=\"0\" param1=\"2024\" param0=\"3\" ><$Body$ ><$Field$ name=\"manufacture_group_number\" />;</$Body$></$Records$>");
+            Assert.Contains("L01;", lost);
+            Assert.Equal("<p>com registros</p>", new ReportTransformer().GetHTML("<$Records$ query=\"SELECT ID FROM PRODUCT\" ><p>com registros</p></$Records$>"));
+        }
+
+        [Fact]
         public void ATagWithoutAHandlerIsRejected()
         {
             Assert.Throws<Caldazo.Psicotropicos.Lib.Reports.Tags.ReportTagException>(() => new ReportTransformer().GetHTML("<p><$Chart$ name=\"x\" /></p>"));

@@ -92,17 +92,13 @@ namespace Caldazo.Psicotropicos.Lib.Reports.Tags
           if (mat.Success)
           {
             int index = Convert.ToInt32(mat.Groups["index"].Value);
-            // Insert is used only when the index lies beyond the current count, and List.Insert
-            // throws for any index greater than Count. Otherwise the value is appended, so the
-            // final order follows the order the attributes are enumerated.
-            if (parameters.Count < index)
+            // The list grows to the index with empty values, so each value lands in its own slot
+            // whatever the order of the attributes, and a missing paramN is passed as "".
+            while (parameters.Count <= index)
             {
-              parameters.Insert(index, tagInfo[attName]);
+              parameters.Add(string.Empty);
             }
-            else
-            {
-              parameters.Add(tagInfo[attName]);
-            }
+            parameters[index] = tagInfo[attName];
           }
         }
 
@@ -116,11 +112,13 @@ namespace Caldazo.Psicotropicos.Lib.Reports.Tags
 
       StringBuilder sb = new StringBuilder();
       // Rows are consumed destructively by the body case, so this loop ends once every row has
-      // been removed from the list.
+      // been removed from the list, or after one pass when there is no body.
       if (rows.Count > 0)
       {
         while (rows.Count > 0)
         {
+          // Without a body tag no row is consumed, so that content is rendered once.
+          int rowsLeft = rows.Count;
           // Pega o template de conteúdo do Body
           string contentText = tagInfo.Content;
 
@@ -264,6 +262,10 @@ namespace Caldazo.Psicotropicos.Lib.Reports.Tags
           }
 
           sb.Append(contentText);
+          if (rows.Count == rowsLeft)
+          {
+            break;
+          }
         }
       }
       else if (showEmptyBoolean)
