@@ -119,6 +119,9 @@ namespace Tests.Part006
             Product medicine = Product.SelectByRegisterMs("1058302140017");
             Assert.NotNull(medicine);
             Assert.Equal("FARMACEUTICA BETA", new Manufacture(medicine.ManufactureID).Name);
+            // A second sync finds the medicine already here and does not insert it again.
+            RunSync("UpdateMedicineData");
+            Assert.Single(Product.SelectAllMedicine().Tables[0].Select("register_ms = '1058302140017'"));
         }
     }
 }

@@ -281,7 +281,7 @@ namespace WinApp.Data
             Boolean blnError = false;
 
             // Recupera dados da base de dados
-            DataSet objUpdateDataSetDB = Product.SelectAllChemistry();
+            DataSet objUpdateDataSetDB = Product.SelectAllMedicine();
             #endregion
 
             #region Atualiza base de dados local para receber os novos registros
