@@ -144,7 +144,6 @@ namespace Tests.Part006
             string mailDir = Environment.GetEnvironmentVariable("PSICO_SMTP_DIR");
             System.Reflection.Assembly lib = typeof(Caldazo.Psicotropicos.Lib.Notification.ProblemNotification).Assembly;
             MakerSupport.SetSetting(lib, "Caldazo.Psicotropicos.Lib.Properties.Settings", "PsicoLib_SupportSmtpHost", "localhost");
-            MakerSupport.SetSetting(lib, "Caldazo.Psicotropicos.Lib.Properties.Settings", "PsicoLib_SupportSmtpPort", int.Parse(Environment.GetEnvironmentVariable("PSICO_SMTP_PORT")));
             string customer = "Farmacia " + Guid.NewGuid().ToString("N");
             using (MakerSupport.BoxCloser boxes = new MakerSupport.BoxCloser())
             using (WinApp.Data.SendDatabaseForm form = new WinApp.Data.SendDatabaseForm())
@@ -154,6 +153,12 @@ namespace Tests.Part006
                 boxesOnForm[0].Text = customer;
                 boxesOnForm[1].Text = "farmacia@example.com";
                 boxesOnForm[2].Text = "A tela de vendas fecha sozinha.";
+                // With no mail server at the address, the form says so and stays open.
+                MakerSupport.SetSetting(lib, "Caldazo.Psicotropicos.Lib.Properties.Settings", "PsicoLib_SupportSmtpPort", 1);
+                form.Controls.OfType<Button>().Single(b => b.Text == "&Enviar").PerformClick();
+                Assert.Contains("Não foi possível enviar o problema", boxes.Texts.ToString());
+                Assert.NotEqual(DialogResult.OK, form.DialogResult);
+                MakerSupport.SetSetting(lib, "Caldazo.Psicotropicos.Lib.Properties.Settings", "PsicoLib_SupportSmtpPort", int.Parse(Environment.GetEnvironmentVariable("PSICO_SMTP_PORT")));
                 form.Controls.OfType<Button>().Single(b => b.Text == "&Enviar").PerformClick();
                 Assert.Equal(DialogResult.OK, form.DialogResult);
             }

@@ -70,8 +70,9 @@ namespace Caldazo.Psicotropicos.Lib.Notification
         client.Credentials = credentials;
         client.Send(message);
       }
-      catch (Exception) // Impossivel mostrar mensagem de erro ao enviar email
+      catch (Exception) // Impossivel mostrar mensagem de erro aqui: quem chama mostra ou relata o erro
       {
+        throw;
       }
     }
   }
