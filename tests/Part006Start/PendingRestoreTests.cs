@@ -21,14 +21,8 @@ namespace Tests.Part006Start
         [Fact]
         public void APendingBackupReplacesTheDatabaseAtStart()
         {
-            string root = StartTests.Root();
             string work = Path.Combine(Path.GetTempPath(), "restore_" + Guid.NewGuid().ToString("N"));
-            string program = Path.Combine(work, "program");
-            Directory.CreateDirectory(program);
-            foreach (string file in Directory.GetFiles(Path.Combine(root, "WinApp", "bin", "Debug", "net48")))
-                File.Copy(file, Path.Combine(program, Path.GetFileName(file)));
-            // BackUpNow below runs in a domain of the program's folder, where it finds this assembly.
-            File.Copy(typeof(PendingRestoreTests).Assembly.Location, Path.Combine(program, "Tests.dll"));
+            string program = CopyProgram(work);
             string database = Path.Combine(program, "PSICOTROPICOS2.FDB");
             byte[] saved = File.ReadAllBytes(database);
             string archive = Path.Combine(work, "Backup.ibk");
@@ -72,6 +66,46 @@ namespace Tests.Part006Start
                 key.Flush();
                 Directory.Delete(work, true);
             }
+        }
+
+        /// <summary>A copy of the built program in work/program, with this assembly, which the domains there load.</summary>
+        private static string CopyProgram(string work)
+        {
+            string program = Path.Combine(work, "program");
+            Directory.CreateDirectory(program);
+            foreach (string file in Directory.GetFiles(Path.Combine(StartTests.Root(), "WinApp", "bin", "Debug", "net48")))
+                File.Copy(file, Path.Combine(program, Path.GetFileName(file)));
+            File.Copy(typeof(PendingRestoreTests).Assembly.Location, Path.Combine(program, "Tests.dll"));
+            return program;
+        }
+
+        /// <summary>
+        /// The program's idle backup pass (run in the program's folder) takes the periodic copy
+        /// at start and records it at the latest time of its schedule (every 3 hours from 0:00),
+        /// so the next copy waits its interval and not only until 3:00.
+        /// </summary>
+        [Fact]
+        public void ThePeriodicBackupRecordsTheLatestTimeOfItsSchedule()
+        {
+            string work = Path.Combine(Path.GetTempPath(), "periodic_" + Guid.NewGuid().ToString("N"));
+            AppDomain domain = AppDomain.CreateDomain("program", null, new AppDomainSetup { ApplicationBase = CopyProgram(work) + Path.DirectorySeparatorChar });
+            try
+            {
+                domain.DoCallBack(IdlePass);
+            }
+            finally
+            {
+                AppDomain.Unload(domain);
+                Directory.Delete(work, true);
+            }
+            DateTime last = new DateTime(Convert.ToInt64(WinApp.RegistryData.AppRegistry.Instance.UserKey.CreateSubKey("Backup")
+                .CreateSubKey("CopyBackup").CreateSubKey(PeriodicBackupProvider.PROVIDER_NAME).GetValue("LastExecution")));
+            Assert.InRange(DateTime.Now - last, TimeSpan.Zero, TimeSpan.FromHours(3));
+        }
+
+        private static void IdlePass()
+        {
+            BackupIdleProcess.Instance.DoProcess();
         }
 
         /// <summary>What the dialog's "Fazer Backup Agora" calls, into the archive named in the domain's data.</summary>

@@ -410,10 +410,14 @@ namespace WinApp.IdleProcesses
                         if ((DateTime.Now - aLastExecution) >= aBackupProvider.Interval ||
                             backupOnStartup)
                         {
-                            // Records today's scheduled time rather than the real finish time, so
+                            // Records the last time of the schedule (its time of day plus whole
+                            // intervals) not later than now, rather than the real finish time, so
                             // later interval checks line up with the schedule. Example: a 17:00
-                            // schedule and a run at 17:40 store 17:00 today.
+                            // daily schedule stores 17:00 today for a run at 17:40, and 17:00
+                            // yesterday for a startup run at 8:00; every 3 hours from 0:00, a run
+                            // at 10:00 stores 9:00.
                             DateTime executionTime = DateTime.Now.Date.Add(aBackupAssociation.SchedTime);
+                            executionTime = executionTime.AddTicks((long)Math.Floor((double)(DateTime.Now - executionTime).Ticks / aBackupProvider.Interval.Ticks) * aBackupProvider.Interval.Ticks);
 
                             using (BackupTemporaryDir aHelper = new BackupTemporaryDir(AppDomain.CurrentDomain.BaseDirectory))
                             {
