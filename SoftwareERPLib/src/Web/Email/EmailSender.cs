@@ -43,7 +43,7 @@ namespace SoftwareERP.Lib.Web.Email
 				oMail.Bcc.Add("copy@company.example");
 
 				SmtpClient mySmtp = new SmtpClient (Properties.Settings.Default.SmtpHost, Properties.Settings.Default.SmtpPort);
-				System.Net.NetworkCredential myCredential = new System.Net.NetworkCredential("info@company.example","SMTP_PASSWORD");
+				System.Net.NetworkCredential myCredential = new System.Net.NetworkCredential("info@company.example",Properties.Settings.Default.SmtpPassword);
 				mySmtp.UseDefaultCredentials=false;
 				mySmtp.Credentials = (System.Net.ICredentialsByHost)myCredential;
 
