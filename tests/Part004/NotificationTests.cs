@@ -71,6 +71,10 @@ namespace Tests.Part004
             Assert.Contains("Aviso\n" + mail.Body, Directory.GetFiles(makerMail).Select(File.ReadAllText));
             Assert.Contains(Directory.GetFiles(folder, "*.eml").Select(File.ReadAllText), m => m.Contains("X-Envelope-To: <suporte@support.example>")
                 && m.Contains(Path.GetFileName(attachment)) && m.Contains(Convert.ToBase64String(System.Text.Encoding.UTF8.GetBytes("registro de erro"))));
+
+            // With the maker's service out of reach the send fails, for the sender to report it.
+            SetSetting("PsicoLib_Maintenance_Maintenance", "http://127.0.0.1:1/webupdate/maintenance.asmx");
+            Assert.ThrowsAny<System.Net.WebException>(() => mail.Send());
         }
 
         [Fact]

@@ -40,9 +40,10 @@ namespace Caldazo.Psicotropicos.Lib.Notification
 				Lib.Maintenance.Maintenance maintenance = new Lib.Maintenance.Maintenance();
 				maintenance.SendMail(mstrSubject, mstrBody);	
 			}
-			catch(Exception e)
+			catch(Exception)
 			{
-				e.ToString();
+				// NotificationSender reports the failure (ExceptionOnSend) instead of Sended.
+				throw;
 			}
 		}
 	}
