@@ -20,6 +20,7 @@ namespace Tests.Part001
         public string Nome { get { return Get("nome", ""); } set { Set("nome", value); } }
         public long Idade { get { return Get("idade", 0L); } set { Set("idade", value); } }
         public Pessoa Load(long id) { return (Pessoa)SelectInternal("SELECT * FROM PESSOA WHERE ID = ?", id); }
+        public void Reset() { Clear(); }
     }
 
     public static class Databases
@@ -107,6 +108,12 @@ namespace Tests.Part001
 
             read.Delete();
             Assert.False(DataObjectRow.HasRows("SELECT * FROM PESSOA WHERE ID = ?", ana.Id));
+
+            // a cleared object keeps its table and is inserted as a new row
+            read.Reset();
+            read.Nome = "Caio";
+            read.Insert();
+            Assert.True(DataObjectRow.HasRows("SELECT * FROM PESSOA WHERE NOME = ?", "Caio"));
         }
 
         [Fact]

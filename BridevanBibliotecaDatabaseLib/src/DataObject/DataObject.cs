@@ -611,9 +611,6 @@ namespace Bridevan.Biblioteca.DatabaseLib.DataObject
 		protected void Clear()
 		{
 			this.mobjFieldsHash.Clear();						
-			// The table name is emptied too, so statements built afterwards have no table until
-			// mstrTableName is set again.
-			this.mstrTableName = "";
 		}
 
 
